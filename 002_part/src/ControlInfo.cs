@@ -1,0 +1,27 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum eScreenPos
+{
+    TopLeft, TopCenter, TopRight,
+    MiddleLeft, MiddleCenter, MiddleRight,
+    BottomLeft, BottomCenter, BottomRight
+}
+
+[System.Serializable]
+public enum ControlState
+{
+	WaitingForFirstTouch,
+	WaitingForSecondTouch,
+	MovingCharacter,
+	WaitingForMovement,
+	ZoomingCamera,
+	RotatingCamera,
+	WaitingForNoFingers
+}
+
+[System.Serializable]
+public enum ConstraintAxis
+{
+	X, Y, Z
+}

@@ -1,0 +1,59 @@
+#pragma warning disable 168, 219
+using System;
+using UnityEngine;
+[Serializable]
+public class SparoCannoneFlyerBehind : GestoreMoveEnemyBase
+{
+	public override void Awake ()
+	{
+		base.Awake ();
+	}
+	
+	public override void Start ()
+	{
+		base.Start ();
+		this.baseTrans = this.@base.transform;
+		int rot = 90;
+		Quaternion quaternion = this.baseTrans.rotation;
+		// This writes 90 into a raw quaternion component, not an angle in degrees; Unity
+		// normalises the result.
+		quaternion.x = rot;
+		this.baseTrans.rotation = quaternion;
+	}
+	
+	public override void OnEnable ()
+	{
+		base.OnEnable ();
+		this.angolo = UnityEngine.Random.Range (0, 3);
+	}
+	
+
+	public override void Update ()
+	{
+		// base.Update is not called, so this enemy only spins around x while si_muove is set.
+		if (this.si_muove) {
+			this.angolo += this.force * Time.deltaTime;
+			this.baseTrans.Rotate (this.force * Vector3.left * Time.deltaTime);
+		}
+	}
+	
+	/// <summary>
+	/// Collision is left empty on purpose so that base handling does not run for this background
+	/// flyer.
+	/// </summary>
+	public override void OnCollisionEnter (Collision collision)
+	{
+	}
+	
+	public float angolo;
+	public float incremento;
+	public int ampiezzaOscilla;
+	public ElementFly3DColliderCheck script;
+	public GameObject model3D;
+	private Transform baseTrans;
+	public SparoCannoneFlyerBehind ()
+	{
+		this.incremento = 0.05f;
+		this.ampiezzaOscilla = 5;
+	}
+}

@@ -1,0 +1,294 @@
+// Stand-in for the Unity engine's runtime services (Time, Input, Application, Screen,
+// PlayerPrefs, Debug, Physics, Resources, Handheld and friends): plain state the start program
+// sets and the game reads.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public static float time { get; private set; }
+		public static float deltaTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
+		public static float realtimeSinceStartup { get; private set; }
+		public static float fixedDeltaTime = 0.02f;
+		public static int frameCount { get; private set; }
+		public static float timeScale = 1f;
+
+		internal static void Reset() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f; frameCount = 0; timeScale = 1f; }
+		internal static void Advance(float dt)
+		{
+			frameCount++;
+			unscaledDeltaTime = dt;
+			realtimeSinceStartup += dt;
+			deltaTime = dt * timeScale;
+			time += deltaTime;
+		}
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public int fingerId { get; internal set; }
+		public Vector2 position { get; internal set; }
+		public Vector2 deltaPosition { get; internal set; }
+		public float deltaTime { get; internal set; }
+		public int tapCount { get; internal set; }
+		public TouchPhase phase { get; internal set; }
+	}
+
+	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Home = 278, Menu = 319, LeftArrow = 276, RightArrow = 275, UpArrow = 273, DownArrow = 274 }
+
+	public static class Input
+	{
+		static readonly List<List<Action>> upcoming = new List<List<Action>>();
+		static readonly List<Touch> frameTouches = new List<Touch>();
+		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>(), keysHeld = new HashSet<KeyCode>();
+		static readonly HashSet<string> buttonsDown = new HashSet<string>(), buttonsUp = new HashSet<string>(), buttonsHeld = new HashSet<string>();
+		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+		static bool mouseDown, mouseUp, mouseHeld;
+
+		public static Vector3 mousePosition { get; private set; }
+		public static Vector3 acceleration { get; private set; }
+		public static bool multiTouchEnabled = true;
+		public static int touchCount { get { return frameTouches.Count; } }
+		public static Touch[] touches { get { return frameTouches.ToArray(); } }
+		public static Touch GetTouch(int index) { return frameTouches[index]; }
+		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
+		public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
+		public static bool GetButton(string name) { return buttonsHeld.Contains(name); }
+		public static bool GetButtonDown(string name) { return buttonsDown.Contains(name); }
+		public static bool GetButtonUp(string name) { return buttonsUp.Contains(name); }
+		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
+		public static float GetAxisRaw(string name) { return GetAxis(name); }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
+		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
+
+		internal static void Reset()
+		{
+			upcoming.Clear(); frameTouches.Clear(); keysDown.Clear(); keysUp.Clear(); keysHeld.Clear();
+			buttonsDown.Clear(); buttonsUp.Clear(); buttonsHeld.Clear(); axes.Clear();
+			mouseDown = mouseUp = mouseHeld = false;
+		}
+
+		static void At(int frame, Action a)
+		{
+			while (upcoming.Count <= frame) upcoming.Add(new List<Action>());
+			upcoming[frame].Add(a);
+		}
+
+		internal static void NextFrame()
+		{
+			frameTouches.Clear(); keysDown.Clear(); keysUp.Clear(); buttonsDown.Clear(); buttonsUp.Clear();
+			mouseDown = mouseUp = false;
+			if (upcoming.Count == 0) return;
+			List<Action> now = upcoming[0];
+			upcoming.RemoveAt(0);
+			foreach (Action a in now) a();
+		}
+
+		/// <summary>Start-program hook: a touch (and the matching mouse click) at pixel x,y, from the bottom-left; it begins next frame and ends the one after.</summary>
+		public static void Tap(float x, float y)
+		{
+			var pos = new Vector2(x, y);
+			At(0, () => { frameTouches.Add(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Began, tapCount = 1 }); mouseDown = mouseHeld = true; mousePosition = pos; });
+			At(1, () => { frameTouches.Add(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Ended, tapCount = 1, deltaTime = Time.deltaTime }); mouseUp = true; mouseHeld = false; });
+		}
+
+		/// <summary>Start-program hook: a key pressed next frame and released the one after.</summary>
+		public static void PressKey(KeyCode key)
+		{
+			At(0, () => { keysDown.Add(key); keysHeld.Add(key); });
+			At(1, () => { keysUp.Add(key); keysHeld.Remove(key); });
+		}
+	}
+
+	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+
+	public static class Application
+	{
+		public static string loadedLevelName { get; internal set; } = "";
+		public static int loadedLevel { get; internal set; } = -1;
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static bool isEditor { get { return false; } }
+		public static int targetFrameRate = -1;
+		public static string persistentDataPath { get { return Path.GetDirectoryName(PlayerPrefs.FilePath) ?? "."; } }
+
+		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
+		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoad(name); }
+		public static void Quit() { Debug.Log("Application.Quit"); Engine.QuitRequested = true; }
+		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
+	}
+
+	public struct Resolution { public int width; public int height; public int refreshRate; }
+
+	public static class Screen
+	{
+		public static int width = 1280;
+		public static int height = 720;
+		public static int sleepTimeout;
+		public static float dpi = 160f;
+		public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+		public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
+	}
+
+	/// <summary>Int, float and string values by key, written to the file named by the setting GAME_PREFS_FILE.</summary>
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, string> values;
+		static string path;
+
+		public static string FilePath
+		{
+			get { return path ?? Environment.GetEnvironmentVariable("GAME_PREFS_FILE") ?? Path.Combine(Path.GetTempPath(), "game-playerprefs.txt"); }
+			set { path = value; values = null; }
+		}
+
+		static Dictionary<string, string> Values
+		{
+			get
+			{
+				if (values != null) return values;
+				values = new Dictionary<string, string>();
+				if (File.Exists(FilePath))
+					foreach (string line in File.ReadAllLines(FilePath))
+					{
+						int tab = line.IndexOf('\t');
+						if (tab > 0) values[Uri.UnescapeDataString(line.Substring(0, tab))] = Uri.UnescapeDataString(line.Substring(tab + 1));
+					}
+				return values;
+			}
+		}
+
+		static void Set(string key, string value) { Values[key] = value; Save(); }
+		static string Get(string key) { string v; return Values.TryGetValue(key, out v) ? v : null; }
+
+		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
+		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
+		public static void SetString(string key, string value) { Set(key, value ?? ""); }
+		public static int GetInt(string key, int defaultValue = 0)
+		{
+			int v; return int.TryParse(Get(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : defaultValue;
+		}
+		public static float GetFloat(string key, float defaultValue = 0f)
+		{
+			float v; return float.TryParse(Get(key), NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : defaultValue;
+		}
+		public static string GetString(string key, string defaultValue = "") { return Get(key) ?? defaultValue; }
+		public static bool HasKey(string key) { return Values.ContainsKey(key); }
+		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
+		public static void DeleteAll() { Values.Clear(); Save(); }
+		public static void Save()
+		{
+			File.WriteAllLines(FilePath, Values.Select(kv => Uri.EscapeDataString(kv.Key) + "\t" + Uri.EscapeDataString(kv.Value)));
+		}
+	}
+
+	public static class Debug
+	{
+		public static System.IO.TextWriter Out = Console.Out;
+		public static void Log(object message) { Out.WriteLine(message); }
+		public static void LogWarning(object message) { Out.WriteLine("Warning: " + message); }
+		public static void LogError(object message) { Engine.Errors.Add(Convert.ToString(message)); Out.WriteLine("Error: " + message); }
+		public static void LogException(Exception e) { Engine.Errors.Add(e.ToString()); Out.WriteLine("Exception: " + e); }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+	}
+
+	public struct Ray
+	{
+		public Vector3 origin, direction;
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+		public Vector3 GetPoint(float d) { return origin + direction * d; }
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point, normal;
+		public float distance;
+		public Collider collider;
+		public Transform transform { get { return collider ? collider.transform : null; } }
+		public Rigidbody rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
+	}
+
+	public static class SystemInfo
+	{
+		public static int graphicsPixelFillrate { get { return -1; } }
+		public static bool supportsVibration { get { return true; } }
+	}
+
+	/// <summary>Physics is not simulated: rays hit nothing; contacts come from the start program.</summary>
+	public static class Physics
+	{
+		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		public static bool Raycast(Ray ray, float distance) { return false; }
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
+		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
+	}
+
+	/// <summary>No art ships with the scripts: a load gives a blank asset of that name.</summary>
+	public static class Resources
+	{
+		public static Object Load(string path) { return new Texture2D(1, 1) { name = path }; }
+		public static Object Load(string path, Type type)
+		{
+			var asset = (Object)Activator.CreateInstance(type, true);
+			asset.name = path;
+			return asset;
+		}
+		public static void UnloadUnusedAssets() { }
+	}
+
+	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+	public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+
+	public static class Handheld
+	{
+		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode)
+		{
+			Debug.Log("PlayFullScreenMovie " + path);
+			return true;
+		}
+		public static void Vibrate() { Debug.Log("Vibrate"); }
+	}
+
+	public static class QualitySettings
+	{
+		public static int vSyncCount;
+		static int level = 3;
+		public static int GetQualityLevel() { return level; }
+		public static void SetQualityLevel(int index) { level = index; }
+	}
+
+	public static class AudioListener
+	{
+		public static float volume = 1f;
+		public static bool pause;
+	}
+
+	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
+
+	public class TouchScreenKeyboard
+	{
+		public string text;
+		public bool active = true;
+		public bool done;
+		public static bool visible { get; private set; }
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type = TouchScreenKeyboardType.Default)
+		{
+			visible = true;
+			Debug.Log("TouchScreenKeyboard.Open " + type);
+			return new TouchScreenKeyboard { text = text };
+		}
+	}
+}

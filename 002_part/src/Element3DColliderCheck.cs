@@ -35,7 +35,7 @@ public class Element3DColliderCheck : ElementColliderCheckBase
 			myAnims.CrossFade (aniStayJump, 0.2f, UnityEngine.PlayMode.StopAll);
 		}
 	}
-	public override void  OnTriggerStay (UnityEngine.Collider col)
+	public virtual void  OnTriggerStay (UnityEngine.Collider col)
 	{
 		// The run animation plays only while force is positive, so an enemy standing on a tile
 		// keeps its idle pose.
@@ -43,7 +43,7 @@ public class Element3DColliderCheck : ElementColliderCheckBase
 			myAnims.CrossFade (aniRun, 0.2f, UnityEngine.PlayMode.StopAll);
 		}
 	}
-	public override void StartToRun ()
+	public virtual void StartToRun ()
 	{
 		if (!freezed) {
 			if (!myAnims)
@@ -78,7 +78,7 @@ public class Element3DColliderCheck : ElementColliderCheckBase
 			KilledBySword (); 
 		}
 	}
-	public override void  OnTriggerExit (UnityEngine.Collider col)
+	public virtual void  OnTriggerExit (UnityEngine.Collider col)
 	{
 		if (col.CompareTag (GameTags.TILE01) && !myAnims.IsPlaying ("attackJump")) {
 			myAnims.CrossFade (aniStayJump, 0.2f, UnityEngine.PlayMode.StopAll);

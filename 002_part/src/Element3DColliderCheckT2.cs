@@ -65,7 +65,7 @@ public class Element3DColliderCheckT2 : ElementColliderCheckBase
 	/// <summary>
 	/// Only one attempt is made per activation, with a 70% chance to open, and only after landing.
 	/// </summary>
-	public override void  TryOpenMe ()
+	public virtual void  TryOpenMe ()
 	{
 		if (!tryed) {
 			if (UnityEngine.Random.value > 0.3f) {
@@ -78,7 +78,7 @@ public class Element3DColliderCheckT2 : ElementColliderCheckBase
 		}
 		
 	}
-	public override void  OpenMe ()
+	public virtual void  OpenMe ()
 	{
 		if (opened == false) {
 			tryed = true;
@@ -96,7 +96,7 @@ public class Element3DColliderCheckT2 : ElementColliderCheckBase
 			papa.audio.PlayDelayed (0.6f);
 		}
 	}
-	public override void  NowRun ()
+	public virtual void  NowRun ()
 	{
 		opened = true;
 		if (myAnims && !freezed)

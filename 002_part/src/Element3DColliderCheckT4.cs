@@ -52,7 +52,7 @@ public class Element3DColliderCheckT4 : ElementColliderCheckBase
 	/// Only the first call per activation can start the charge, and only after landing; the chance
 	/// of charging is 1 - probDiCorrere.
 	/// </summary>
-	public override void  TryTurnMe (float probDiCorrere)
+	public virtual void  TryTurnMe (float probDiCorrere)
 	{
 		if (!tryToGo) {
 			if (!beginFall) {
@@ -84,7 +84,7 @@ public class Element3DColliderCheckT4 : ElementColliderCheckBase
 	/// Forces the charge without the random check or the landing check, and marks tryToGo so
 	/// TryTurnMe does nothing afterwards.
 	/// </summary>
-	public override void  TurnMeNow ()
+	public virtual void  TurnMeNow ()
 	{
 		tryToGo = true;
 		if (!childTrans)

@@ -166,7 +166,7 @@ public class GestoreMosseScript : MonoBehaviour {
 
 	
 
-	void StopMeToKill () {
+	public void StopMeToKill () {
 		if(this.hero)			HOTween.Kill(this.heroTr);
 		if (this.giganteMossaSlice)
 			HOTween.Kill (this.giganteMossaSliceTr);
@@ -224,7 +224,7 @@ public class GestoreMosseScript : MonoBehaviour {
 	/// Skipped entirely when the hero is dead, so no duel tweens start and OnInPosizione is never
 	/// reached.
 	/// </summary>
-	void ActivateMultiPress () {
+	public void ActivateMultiPress () {
 		if (!GameStats.heroIsDead) {
 			this.sfxScontro.Play();
 			this.tendinaBg.SetActive(true);

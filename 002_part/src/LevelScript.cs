@@ -52,7 +52,7 @@ public class LevelScript : MonoBehaviour {
 	// HUD
 	public GameObject uiHud;
 	HudManager hudMan;
-	InputController inputCtrl;
+	ControllerSingleton inputCtrl;
 
 	// Segna dito
 	public GameObject segnaDito;
@@ -293,7 +293,7 @@ public class LevelScript : MonoBehaviour {
 			HOTween.Shake (myCamObj.transform, timeShakeCamIntro, parms, 0.6f, 0.12f);
 
 			// VIBRAZIONE
-			inputCtrl = FindObjectOfType (typeof(InputController)) as InputController;
+			inputCtrl = FindObjectOfType (typeof(ControllerSingleton)) as ControllerSingleton;
 			if (inputCtrl && inputCtrl.vibrazione)
 				Handheld.Vibrate ();
 

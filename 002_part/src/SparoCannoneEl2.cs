@@ -43,7 +43,7 @@ public class SparoCannoneEl2 : GestoreMoveEnemyBase
 	}
 	
 
-	public override void Aprimi ()
+	public virtual void Aprimi ()
 	{
 		if (this.script.opened == false)
 			this.script.OpenMe ();

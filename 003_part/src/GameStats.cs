@@ -371,6 +371,7 @@ public class GameStats : MonoBehaviour {
 	public static bool pause_active = false; // serve anche nelle call apple
 	
 	public static bool heroIsDead = false;
+	public static bool ground = false; // a terra, scritto da Controller2DFixedX
 	
 	public static bool gameIsRunning = false;
 	

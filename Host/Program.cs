@@ -1,0 +1,120 @@
+// The start: plays Unity's part. It loads 1GameIntro, then reads one command a line from standard
+// input and runs frames, passes input and contacts, until its input ends or the game quits.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			Scenes.RegisterAll();
+			Engine.LoadScene("1GameIntro");
+			string line;
+			while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+				if (!Commands.Run(line, Console.Out)) break;
+			return 0;
+		}
+	}
+
+	/// <summary>The start program's commands, one a line; tests use the same ones.</summary>
+	public static class Commands
+	{
+		/// <summary>Runs one command; false once the player quits.</summary>
+		public static bool Run(string line, TextWriter output)
+		{
+			string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0 || words[0].StartsWith("#")) return true;
+			string rest = line.Trim().Substring(words[0].Length).Trim();
+			switch (words[0])
+			{
+				case "wait": Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
+				case "send": Send(words); break;
+				case "tap": Input.Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture)); break;
+				case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); break;
+				case "hit": Hit(Find(words[1]), FindOther(words[2])); break;
+				case "add": Find(words[1]).AddComponent(words[2]); break;
+				case "click": GUI.Click(rest); break;
+				case "show": Show(words.Length > 1 ? Find(words[1]) : null, output); break;
+				case "quit": return false;
+				default: output.WriteLine("unknown command: " + words[0]); break;
+			}
+			return !Engine.QuitRequested;
+		}
+
+		static GameObject Find(string path)
+		{
+			GameObject go = GameObject.Find(path);
+			if (go == null) throw new ArgumentException("no active object at " + path);
+			return go;
+		}
+
+		static GameObject FindOther(string pathOrTag)
+		{
+			return GameObject.Find(pathOrTag) ?? GameObject.FindGameObjectsWithTag(pathOrTag).FirstOrDefault()
+				?? throw new ArgumentException("no active object or tag " + pathOrTag);
+		}
+
+		static void Send(string[] words)
+		{
+			object arg = null;
+			if (words.Length > 3)
+			{
+				string text = string.Join(" ", words.Skip(3));
+				int i; float f;
+				if (text.StartsWith("@")) arg = Find(text.Substring(1));
+				else if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) arg = i;
+				else if (float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) arg = f;
+				else if (text == "true" || text == "false") arg = text == "true";
+				else arg = text;
+			}
+			Find(words[1]).SendMessage(words[2], arg, SendMessageOptions.RequireReceiver);
+		}
+
+		/// <summary>The contact the physics engine would report between two objects.</summary>
+		public static void Hit(GameObject a, GameObject b)
+		{
+			Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
+			if (ca == null || cb == null) throw new ArgumentException("both objects need a collider");
+			if (ca.isTrigger || cb.isTrigger)
+			{
+				Engine.Deliver(a, "OnTriggerEnter", cb);
+				Engine.Deliver(b, "OnTriggerEnter", ca);
+				return;
+			}
+			Engine.Deliver(a, "OnCollisionEnter", new Collision(cb));
+			Engine.Deliver(b, "OnCollisionEnter", new Collision(ca));
+			if (ca is CharacterController cca) Engine.Deliver(a, "OnControllerColliderHit", new ControllerColliderHit(cca, cb));
+			if (cb is CharacterController ccb) Engine.Deliver(b, "OnControllerColliderHit", new ControllerColliderHit(ccb, ca));
+		}
+
+		static void Show(GameObject only, TextWriter output)
+		{
+			output.WriteLine("scene " + Application.loadedLevelName + ", time " + Time.time.ToString("F2", CultureInfo.InvariantCulture));
+			if (only != null) { Describe(only.transform, 0, output); return; }
+			foreach (GameObject root in UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.transform.parent == null))
+				Describe(root.transform, 0, output);
+			foreach (string label in GUI.Drawn) output.WriteLine("gui " + label);
+		}
+
+		static void Describe(Transform t, int depth, TextWriter output)
+		{
+			if (!t.gameObject.activeInHierarchy || (t.gameObject.hideFlags & HideFlags.HideInHierarchy) != 0) return;
+			Vector3 p = t.position;
+			string line = new string(' ', depth * 2) + t.name + string.Format(CultureInfo.InvariantCulture, " ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z);
+			foreach (Component c in t.GetComponents<Component>())
+			{
+				if (c is UILabel l) line += string.Format(CultureInfo.InvariantCulture, " label \"{0}\" a={1:0.##}", l.text.Replace("\n", "\\n"), l.alpha);
+				else if (c is UISprite s) line += string.Format(CultureInfo.InvariantCulture, " sprite {0} a={1:0.##}", s.spriteName, s.alpha);
+				else if (c is UIPanel pn) line += string.Format(CultureInfo.InvariantCulture, " panel a={0:0.##}", pn.alpha);
+				else if (c is GUIText g) line += " text \"" + g.text + "\"";
+			}
+			output.WriteLine(line);
+			foreach (Transform child in t) Describe(child, depth + 1, output);
+		}
+	}
+}

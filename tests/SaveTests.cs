@@ -1,0 +1,69 @@
+// The rules the saved progress rests on: ScoreContainer's load and seeding at launch, its resets,
+// and the Spawner's pools.
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+using Xunit;
+
+public class SaveTests
+{
+	[Fact]
+	public void LaunchLoadsSavedTotalsAndSeedsOnlyMissingThresholds()
+	{
+		Play.Launch("1GameIntro", () =>
+		{
+			ObscuredPrefs.SetInt("PP_TOT_KILLS", 42);
+			ObscuredPrefs.SetInt("PP_MY_GEMS", 300);
+			ObscuredPrefs.SetInt("PP_TOT_KM_NEXT", 42195);
+		});
+		Assert.Equal(42, ScoreContainer.totKills);
+		Assert.Equal(300, ScoreContainer.gems_tot);
+		Assert.Equal(42195, ScoreContainer.next_totKm);
+		Assert.Equal(100, ObscuredPrefs.GetInt("PP_TOT_KILLS_NEXT"));
+		Assert.Equal(10, ScoreContainer.next_totBossBeaten);
+	}
+
+	[Fact]
+	public void NewPlayerAndNewRunResets()
+	{
+		Play.Launch("1GameIntro", () => { ObscuredPrefs.SetInt("PP_TOT_KILLS", 42); ObscuredPrefs.SetInt("PP_TOT_KILLS_NEXT", 1000); });
+		ScoreContainer.score = 900; ScoreContainer.bestCombo = 7;
+		ScoreContainer.ResetSaveGame();
+		Assert.Equal(0, ScoreContainer.totKills);
+		Assert.Equal(0, ObscuredPrefs.GetInt("PP_TOT_KILLS"));
+		Assert.Equal(100, ObscuredPrefs.GetInt("PP_TOT_KILLS_NEXT"));
+		Assert.Equal(900, ScoreContainer.score);
+		ScoreContainer.ResetCounters();
+		Assert.Equal(0, ScoreContainer.score);
+		Assert.Equal(0, ScoreContainer.bestCombo);
+	}
+
+	[Fact]
+	public void SpawnerHandsOutPooledCopiesAndTakesThemBack()
+	{
+		Play.Launch();
+		var prefab = new GameObject("gem");
+		prefab.SetActive(false);
+		var holder = new GameObject("Spawner");
+		holder.SetActive(false);
+		var spawner = holder.AddComponent<Spawner>();
+		spawner.caches = new[] { new ObjectCache { prefab = prefab, cacheSize = 2 } };
+		holder.SetActive(true);
+
+		GameObject a = Spawner.Spawn(prefab, new Vector3(5, 1, 0), Quaternion.identity);
+		GameObject b = Spawner.Spawn(prefab, Vector3.zero, Quaternion.identity);
+		Assert.NotSame(a, b);
+		Assert.Same(holder.transform, a.transform.parent);
+		Assert.True(a.activeSelf);
+		Assert.Equal(5f, a.transform.position.x);
+
+		Spawner.MoveFloors(2f, prefab);
+		Assert.Equal(3f, a.transform.position.x);
+
+		Spawner.Destroy(a);
+		Assert.False(a.activeSelf);
+		Assert.Same(a, Spawner.Spawn(prefab, Vector3.zero, Quaternion.identity));
+
+		GameObject other = Spawner.Spawn(new GameObject("rock"), Vector3.zero, Quaternion.identity);
+		Assert.Null(other.transform.parent);
+	}
+}

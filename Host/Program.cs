@@ -37,7 +37,7 @@ namespace Host
 				case "tap": Input.Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture)); break;
 				case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); break;
 				case "hit": Hit(Find(words[1]), FindOther(words[2])); break;
-				case "add": Find(words[1]).AddComponent(words[2]); break;
+				case "add": Add(Find(words[1]), words[2]); break;
 				case "click": GUI.Click(rest); break;
 				case "show": Show(words.Length > 1 ? Find(words[1]) : null, output); break;
 				case "quit": return false;
@@ -57,6 +57,13 @@ namespace Host
 		{
 			return GameObject.Find(pathOrTag) ?? GameObject.FindGameObjectsWithTag(pathOrTag).FirstOrDefault()
 				?? throw new ArgumentException("no active object or tag " + pathOrTag);
+		}
+
+		/// <summary>Places a script as in a scene: its unset engine and screen fields get placeholder children.</summary>
+		static void Add(GameObject go, string type)
+		{
+			Component c = go.AddComponent(type);
+			if (c != null) Scenes.Fill(c);
 		}
 
 		static void Send(string[] words)

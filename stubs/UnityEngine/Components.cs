@@ -116,7 +116,8 @@ namespace UnityEngine
 				return new Bounds(transform.TransformPoint(local.center), Vector3.Scale(local.size, transform.lossyScale));
 			}
 		}
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+		[NonSerialized] internal bool visible;
+		public bool isVisible { get { return visible; } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
@@ -312,6 +313,12 @@ namespace UnityEngine
 		}
 		public Vector3 ViewportToWorldPoint(Vector3 v) { return ScreenToWorldPoint(new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z)); }
 		public Vector3 WorldToViewportPoint(Vector3 w) { Vector3 s = WorldToScreenPoint(w); return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z); }
+		internal bool Sees(Bounds b)
+		{
+			Vector3 d = b.center - transform.position;
+			return Mathf.Abs(Vector3.Dot(d, transform.right)) <= orthographicSize * aspect + b.extents.x
+				&& Mathf.Abs(Vector3.Dot(d, transform.up)) <= orthographicSize + b.extents.y;
+		}
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), transform.forward); }
 	}
 

@@ -71,6 +71,7 @@ namespace UnityEngine
 			RunCoroutines(false);
 			RunStarts();
 			ForEachActive("LateUpdate");
+			UpdateVisibility();
 			ForEachActive("OnGUI");
 			GUI.EndFrame();
 			RunCoroutines(true);
@@ -336,6 +337,21 @@ namespace UnityEngine
 			foreach (Behaviour b in behaviours.ToList())
 				if (b.started && !b.destroyed && b.isActiveAndEnabled && b is MonoBehaviour m)
 					CallMessage(m, message, null, false);
+		}
+
+		/// <summary>OnBecameVisible/OnBecameInvisible when a renderer enters or leaves every camera's view.</summary>
+		static void UpdateVisibility()
+		{
+			Camera[] cameras = Camera.allCameras;
+			foreach (GameObject go in AllObjects())
+			{
+				Renderer r = go.GetComponent<Renderer>();
+				if (r == null) continue;
+				bool visible = r.enabled && go.activeInHierarchy && cameras.Any(c => c.Sees(r.bounds));
+				if (visible == r.visible) continue;
+				r.visible = visible;
+				Deliver(go, visible ? "OnBecameVisible" : "OnBecameInvisible", null);
+			}
 		}
 
 		// ---- messages ----

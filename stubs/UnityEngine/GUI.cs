@@ -48,7 +48,11 @@ namespace UnityEngine
 		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Button(new Rect(), text); }
 	}
 
-	/// <summary>A GET of an http(s) or file:// address, done in the background; isDone when it ends.</summary>
+	/// <summary>
+	/// A GET of an http(s) or file:// address, done in the background; isDone when it ends. The
+	/// setting GAME_WWW_ROOT (an http or file:// address on this machine), when set, takes the place of
+	/// every http(s) address's scheme and host, so no run reaches the addresses the game names.
+	/// </summary>
 	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient();
@@ -58,6 +62,8 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
+			string root = Environment.GetEnvironmentVariable("GAME_WWW_ROOT");
+			if (!string.IsNullOrEmpty(root) && url.StartsWith("http")) url = root.TrimEnd('/') + new Uri(url).PathAndQuery;
 			request = url.StartsWith("file://") ? Task.Run(() => File.ReadAllText(new Uri(url).LocalPath)) : client.GetStringAsync(url);
 		}
 		public bool isDone { get { return request.IsCompleted; } }

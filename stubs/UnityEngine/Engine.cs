@@ -327,7 +327,10 @@ namespace UnityEngine
 			{
 				if (b.started || !b.awoken || b.destroyed || !b.isActiveAndEnabled) continue;
 				b.started = true;
-				if (b is MonoBehaviour m && CallMessage(m, "Start", null, false) is IEnumerator routine)
+				if (!(b is MonoBehaviour m)) continue;
+				// Scripts first written in UnityScript keep their top-level code in Main, which runs before Start.
+				CallMessage(m, "Main", null, false);
+				if (!m.destroyed && CallMessage(m, "Start", null, false) is IEnumerator routine)
 					StartCoroutine(m, routine, "Start");
 			}
 		}

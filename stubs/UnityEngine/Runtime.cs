@@ -42,15 +42,22 @@ namespace UnityEngine
 		public TouchPhase phase { get; internal set; }
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Home = 278, Menu = 319, LeftArrow = 276, RightArrow = 275, UpArrow = 273, DownArrow = 274 }
+	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Home = 278, RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306, LeftAlt = 308, Menu = 319 }
 
 	public static class Input
 	{
 		static readonly List<List<Action>> upcoming = new List<List<Action>>();
 		static readonly List<Touch> frameTouches = new List<Touch>();
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>(), keysHeld = new HashSet<KeyCode>();
-		static readonly HashSet<string> buttonsDown = new HashSet<string>(), buttonsUp = new HashSet<string>(), buttonsHeld = new HashSet<string>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+		// The engine's default input settings: each virtual button and axis is read from its keys.
+		static readonly Dictionary<string, KeyCode> buttons = new Dictionary<string, KeyCode>
+		{
+			{ "Jump", KeyCode.Space }, { "Fire1", KeyCode.LeftControl }, { "Fire2", KeyCode.LeftAlt }, { "Fire3", KeyCode.LeftShift }
+		};
+		static readonly Dictionary<string, KeyCode[]> axes = new Dictionary<string, KeyCode[]>
+		{
+			{ "Horizontal", new[] { KeyCode.LeftArrow, KeyCode.RightArrow } }, { "Vertical", new[] { KeyCode.DownArrow, KeyCode.UpArrow } }
+		};
 		static bool mouseDown, mouseUp, mouseHeld;
 
 		public static Vector3 mousePosition { get; private set; }
@@ -62,10 +69,14 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 		public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
-		public static bool GetButton(string name) { return buttonsHeld.Contains(name); }
-		public static bool GetButtonDown(string name) { return buttonsDown.Contains(name); }
-		public static bool GetButtonUp(string name) { return buttonsUp.Contains(name); }
-		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
+		public static bool GetButton(string name) { KeyCode k; return buttons.TryGetValue(name, out k) && GetKey(k); }
+		public static bool GetButtonDown(string name) { KeyCode k; return buttons.TryGetValue(name, out k) && GetKeyDown(k); }
+		public static bool GetButtonUp(string name) { KeyCode k; return buttons.TryGetValue(name, out k) && GetKeyUp(k); }
+		public static float GetAxis(string name)
+		{
+			KeyCode[] k;
+			return axes.TryGetValue(name, out k) ? (GetKey(k[1]) ? 1f : 0f) - (GetKey(k[0]) ? 1f : 0f) : 0f;
+		}
 		public static float GetAxisRaw(string name) { return GetAxis(name); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
@@ -74,7 +85,6 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			upcoming.Clear(); frameTouches.Clear(); keysDown.Clear(); keysUp.Clear(); keysHeld.Clear();
-			buttonsDown.Clear(); buttonsUp.Clear(); buttonsHeld.Clear(); axes.Clear();
 			mouseDown = mouseUp = mouseHeld = false;
 		}
 
@@ -86,7 +96,7 @@ namespace UnityEngine
 
 		internal static void NextFrame()
 		{
-			frameTouches.Clear(); keysDown.Clear(); keysUp.Clear(); buttonsDown.Clear(); buttonsUp.Clear();
+			frameTouches.Clear(); keysDown.Clear(); keysUp.Clear();
 			mouseDown = mouseUp = false;
 			if (upcoming.Count == 0) return;
 			List<Action> now = upcoming[0];

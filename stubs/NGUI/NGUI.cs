@@ -168,27 +168,40 @@ public class UIToggle : MonoBehaviour
 	bool state;
 	bool started;
 
-	/// <summary>Before Start only the starting state is set; after it, a change notifies.</summary>
-	public bool value { get { return started ? state : startsActive; } set { if (started) Set(value); else startsActive = value; } }
+	/// <summary>Before Start only the starting state is set; after it, a change notifies. A toggle
+	/// in a group is turned off only by turning another one on.</summary>
+	public bool value
+	{
+		get { return started ? state : startsActive; }
+		set { if (!started) startsActive = value; else if (group == 0 || value) Set(value); }
+	}
 
+	/// <summary>As NGUI does, Start sets the starting state as a change, so onChange hears it once.</summary>
 	void Start()
 	{
-		if (!started) { started = true; state = startsActive; Show(); }
+		if (started) return;
+		state = !startsActive;
+		started = true;
+		Set(startsActive);
 	}
 
 	void OnClick() { if (enabled) value = !value; }
 
-	/// <summary>Changes the state and, when it changes, notifies onChange with `current` set.</summary>
+	/// <summary>Changes the state; turning on first turns off the others of its group. A change
+	/// notifies onChange with `current` set, unless it happens while another toggle notifies.</summary>
 	public void Set(bool newState)
 	{
-		if (!started) { started = true; state = startsActive; }
+		if (!started) { state = startsActive = newState; Show(); return; }
 		if (state == newState) return;
+		if (group != 0 && newState)
+			foreach (UIToggle other in FindObjectsOfType<UIToggle>())
+				if (other != this && other.group == group) other.Set(false);
 		state = newState;
 		Show();
-		UIToggle previous = current;
+		if (current != null) return;
 		current = this;
 		EventDelegate.Execute(onChange);
-		current = previous;
+		current = null;
 	}
 
 	void Show() { if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f; }

@@ -112,6 +112,9 @@ namespace Host
 				else if (c is UISprite s) line += string.Format(CultureInfo.InvariantCulture, " sprite {0} a={1:0.##}", s.spriteName, s.alpha);
 				else if (c is UIPanel pn) line += string.Format(CultureInfo.InvariantCulture, " panel a={0:0.##}", pn.alpha);
 				else if (c is GUIText g) line += " text \"" + g.text + "\"";
+				if (c is UIWidget w && !w.enabled) line += " off";
+				else if (c is UIWidget tinted && (tinted.color.r < 1f || tinted.color.g < 1f || tinted.color.b < 1f))
+					line += string.Format(CultureInfo.InvariantCulture, " tint {0:0.##},{1:0.##},{2:0.##}", tinted.color.r, tinted.color.g, tinted.color.b);
 			}
 			output.WriteLine(line);
 			foreach (Transform child in t) Describe(child, depth + 1, output);

@@ -12,6 +12,9 @@ namespace Host
 		public static void RegisterAll()
 		{
 			Engine.RegisterScene("1GameIntro", BuildIntro);
+			Engine.RegisterScene("2MenuNGui", BuildMenu);
+			Engine.RegisterScene("4LoadingToGame", BuildLoading);
+			Engine.RegisterScene("0EsciConAd", BuildExit);
 		}
 
 		// ---- helpers ----

@@ -18,7 +18,7 @@ public class IntroTests
 		Play.Do("wait 6");
 		Assert.True(tap.collider.enabled);
 		Play.Do("send UIRoot/GameIntro/pressToPlay OnClick", "wait 5");
-		Assert.Contains(Engine.Errors, e => e.Contains("'2MenuNGui'"));
+		Assert.Equal("2MenuNGui", Application.loadedLevelName);
 	}
 
 	[Fact]

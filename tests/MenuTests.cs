@@ -37,6 +37,7 @@ public class MenuTests
 		Assert.NotEqual(0, X("UIMenu/pageCredits"));
 		Assert.Contains("Store: billing unavailable", log.ToString());
 		Assert.Equal(0, ObscuredPrefs.GetInt("PP_AD_FREE"));
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -61,6 +62,7 @@ public class MenuTests
 		Assert.StartsWith("[000000]MONSTERS KILLER[-] [491f7c]- 10 Gems[-]\n[ff0000]KILL 100", Text("UIMenu/pageSt_achiv/gameAchivements"));
 		Play.Do("send UIMenu/btnMenu OnClick", "wait 1");
 		Assert.Equal(0, X("UIMenu/pageMenu"));
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -90,6 +92,7 @@ public class MenuTests
 		Assert.StartsWith("[ff0000]GAME TIPS[-]\n", Text("LoadingGame/labelTips"));
 		Play.Do("wait 6");
 		Assert.True(Application.loadedLevelName == "5Game_WORLD1" || Engine.Errors.Exists(e => e.Contains("'5Game_WORLD1'")));
+		Assert.All(Engine.Errors, e => Assert.Contains("'5Game_WORLD1'", e));
 	}
 
 	[Fact]
@@ -107,6 +110,7 @@ public class MenuTests
 		Assert.Equal(0, W<UIToggle>("UIMenu/pageOptions/checkCentro").activeSprite.alpha);
 		Play.Do("key Escape", "wait 1");
 		Assert.Equal(0, X("UIMenu/pageMenu"));
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -121,5 +125,6 @@ public class MenuTests
 		Play.Do("key Escape", "wait 1", "send UIMenu/panelQuit/btnYes OnClick", "wait 2");
 		Assert.Equal("0EsciConAd", Application.loadedLevelName);
 		Assert.True(Engine.QuitRequested);
+		Assert.Empty(Engine.Errors);
 	}
 }

@@ -166,12 +166,14 @@ namespace UnityEngine
 		public bool isTrigger;
 		public Material material;
 		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+		/// <summary>The world box the collider covers (rotation left out).</summary>
+		public virtual Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 	public class BoxCollider : Collider
 	{
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
+		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); } }
 	}
 	public class SphereCollider : Collider
 	{
@@ -188,7 +190,12 @@ namespace UnityEngine
 	[Flags]
 	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4, CollidedSides = 1, CollidedAbove = 2, CollidedBelow = 4 }
 
-	/// <summary>Moves its transform by the motion; no other collider is simulated.</summary>
+	/// <summary>
+	/// Moves its transform by the motion and, as the engine's controller does, stays out of the
+	/// static solid box colliders (no rigidbody, not a trigger) of other objects: a fall stops on a
+	/// box's top (Below), a rise under its bottom (Above), and an overlap left after the move is
+	/// pushed out the shortest way (Sides when sideways). Bodies and contacts are not simulated.
+	/// </summary>
 	public class CharacterController : Collider
 	{
 		public float height = 2f, radius = 0.5f, slopeLimit = 45f, stepOffset = 0.3f;
@@ -200,12 +207,41 @@ namespace UnityEngine
 		public Vector3 velocity { get { return lastVelocity; } }
 		public bool isGrounded { get { return (lastFlags & CollisionFlags.Below) != 0; } }
 		public CollisionFlags collisionFlags { get { return lastFlags; } }
+		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(new Vector3(radius * 2f, height, radius * 2f), transform.lossyScale)); } }
 
 		public CollisionFlags Move(Vector3 motion)
 		{
-			transform.position += motion;
-			lastVelocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
+			const float skin = 0.001f;
+			Vector3 start = transform.position, end = start + motion;
+			Bounds me = bounds;
+			Vector3 off = me.center - start, ext = me.extents;
 			lastFlags = CollisionFlags.None;
+			var boxes = Engine.AllObjects().Where(g => g.activeInHierarchy && !g.transform.IsChildOf(transform))
+				.SelectMany(g => g.GetComponents<BoxCollider>()).Where(c => c.enabled && !c.isTrigger && c.attachedRigidbody == null)
+				.Select(c => c.bounds).ToList();
+			foreach (Bounds b in boxes)
+			{
+				Vector3 c = end + off;
+				if (c.x + ext.x <= b.min.x || c.x - ext.x >= b.max.x || c.z + ext.z <= b.min.z || c.z - ext.z >= b.max.z) continue;
+				if (motion.y < 0f && start.y + off.y - ext.y >= b.max.y - skin && c.y - ext.y < b.max.y)
+				{ end.y = b.max.y + ext.y - off.y; lastFlags |= CollisionFlags.Below; }
+				else if (motion.y > 0f && start.y + off.y + ext.y <= b.min.y + skin && c.y + ext.y > b.min.y)
+				{ end.y = b.min.y - ext.y - off.y; lastFlags |= CollisionFlags.Above; }
+			}
+			foreach (Bounds b in boxes)
+			{
+				Vector3 c = end + off;
+				float left = c.x + ext.x - b.min.x, right = b.max.x - (c.x - ext.x);
+				float down = c.y + ext.y - b.min.y, up = b.max.y - (c.y - ext.y);
+				if (left <= skin || right <= skin || down <= skin || up <= skin
+					|| c.z + ext.z <= b.min.z || c.z - ext.z >= b.max.z) continue;
+				float push = Mathf.Min(Mathf.Min(left, right), Mathf.Min(down, up));
+				if (push == up) { end.y += up; lastFlags |= CollisionFlags.Below; }
+				else if (push == down) { end.y -= down; lastFlags |= CollisionFlags.Above; }
+				else { end.x += push == left ? -left : right; lastFlags |= CollisionFlags.Sides; }
+			}
+			transform.position = end;
+			lastVelocity = Time.deltaTime > 0 ? (end - start) / Time.deltaTime : Vector3.zero;
 			return lastFlags;
 		}
 		public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return false; }

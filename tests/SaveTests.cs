@@ -56,7 +56,7 @@ public class SaveTests
 		Assert.True(a.activeSelf);
 		Assert.Equal(5f, a.transform.position.x);
 
-		Spawner.MoveFloors(2f, prefab);
+		Spawner.MoveFloors(-2f, prefab);
 		Assert.Equal(3f, a.transform.position.x);
 
 		Spawner.Destroy(a);

@@ -51,7 +51,7 @@ public class ObjectCache
 	{
 		for(int i = 0; i < cacheSize; i++)
 		{
-			if(objects[i].activeSelf) objects[i].transform.Translate(-gap, 0f, 0f, Space.World);
+			if(objects[i].activeSelf) objects[i].transform.Translate(gap, 0f, 0f, Space.World);
 		}
 	}
 

@@ -433,12 +433,12 @@ public class AchivementManager : MonoBehaviour
 			}
 		}
 
-		// Grants the gem-collection award using the eaten-alive count as its condition.
-		if (ScoreContainer.totEatenAlive > 0)
+		// Grants the gem-collection award on the lifetime count of gems taken.
+		if (ScoreContainer.totNumGemsTaken > 0)
 		{
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("PP_TOT_EATEN_ALIVE", ScoreContainer.totEatenAlive);
+			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("PP_TOT_N_GEM", ScoreContainer.totNumGemsTaken);
 
-			if (ScoreContainer.totEatenAlive >= 100)
+			if (ScoreContainer.totNumGemsTaken >= 5000)
 			{
 				if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("AC_TOT_N_GEM") == 0)
 				{

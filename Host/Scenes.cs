@@ -12,6 +12,7 @@ namespace Host
 		public static void RegisterAll()
 		{
 			Engine.RegisterScene("1GameIntro", BuildIntro);
+			Engine.RegisterScene("5Game_WORLD1", BuildGame);
 		}
 
 		// ---- helpers ----

@@ -26,6 +26,12 @@ public class GameTests
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 	static Vector3 HeroAt { get { return GameObject.Find("Hero").transform.position; } }
 
+	/// <summary>The menu was asked for (it loads, or is reported missing while it is not built).</summary>
+	static void AssertMenuRequested()
+	{
+		Assert.True(Application.loadedLevelName == "2MenuNGui" || Engine.Errors.Any(e => e.Contains("'2MenuNGui'")));
+	}
+
 	static void WaitFor(Func<bool> done, float seconds)
 	{
 		for (float t = 0; t < seconds && !done(); t += 0.5f) Play.Do("wait 0.5");
@@ -122,7 +128,7 @@ public class GameTests
 		Play.Do("send UIRoot/UIManager/pausePanel/quitBtn OnClick", "wait 1");
 		Assert.Equal(41, ObscuredPrefs.GetInt("PP_MY_GEMS"));
 		Assert.Equal(2, ObscuredPrefs.GetInt("PP_W1_L_MODE_STORY"));
-		Assert.Contains(Engine.Errors, e => e.Contains("'2MenuNGui'"));
+		AssertMenuRequested();
 	}
 
 	[Fact]
@@ -154,6 +160,6 @@ public class GameTests
 		Assert.Equal(6, ObscuredPrefs.GetInt("PP_CONTINUE"));
 		Assert.NotNull(GameObject.Find("Hero"));
 		Play.Do("hit Hero DeadZone", "wait 15", "send UIRoot/UIGameOver/homeBtn OnClick", "wait 2");
-		Assert.Contains(Engine.Errors, e => e.Contains("'2MenuNGui'"));
+		AssertMenuRequested();
 	}
 }

@@ -15,6 +15,7 @@ namespace Host
 			Engine.RegisterScene("2MenuNGui", BuildMenu);
 			Engine.RegisterScene("4LoadingToGame", BuildLoading);
 			Engine.RegisterScene("0EsciConAd", BuildExit);
+			Engine.RegisterScene("5Game_WORLD1", BuildGame);
 		}
 
 		// ---- helpers ----

@@ -16,6 +16,7 @@ public class GameTests
 			UnityEngine.Random.seed = 5;
 			ObscuredPrefs.SetString("PP_CURRENT_WORLD", "WORLD1");
 			ObscuredPrefs.SetInt("PP_SEL_LEVEL", level);
+			ObscuredPrefs.SetInt("PP_CONTINUE", GameStats.continue_begin);
 			prefs?.Invoke();
 			ScoreContainer.checkPP();
 			GameStats.currentGameMode = GameStats.MODE_STORY;
@@ -26,10 +27,9 @@ public class GameTests
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 	static Vector3 HeroAt { get { return GameObject.Find("Hero").transform.position; } }
 
-	/// <summary>The menu was asked for (it loads, or is reported missing while it is not built).</summary>
 	static void AssertMenuRequested()
 	{
-		Assert.True(Application.loadedLevelName == "2MenuNGui" || Engine.Errors.Any(e => e.Contains("'2MenuNGui'")));
+		Assert.Equal("2MenuNGui", Application.loadedLevelName);
 	}
 
 	static void WaitFor(Func<bool> done, float seconds)
@@ -110,7 +110,8 @@ public class GameTests
 	[Fact]
 	public void PauseStopsResumesRatesTogglesVibrationAndQuitSavesTheGems()
 	{
-		StartLevel(2, prefs: () => ObscuredPrefs.SetInt("PP_MY_GEMS", 40));
+		// a player with game time saved, whose menu keeps the save
+		StartLevel(2, prefs: () => { ObscuredPrefs.SetInt("PP_MY_GEMS", 40); ObscuredPrefs.SetInt("PP_TOT_SECS", 60); });
 		Play.Do("wait 3", "hit Hero BonusGemma", "send UIRoot/UIManager/pauseBtn OnClick", "wait 0.1");
 		Vector3 paused = HeroAt;
 		Play.Do("wait 1");
@@ -152,12 +153,12 @@ public class GameTests
 		Assert.Equal("THE FALLEN", Text("UIRoot/UIGameOver/nome"));
 		Play.Do("send UIRoot/UIGameOver/next OnClick");
 		Assert.Equal("MY PRECIOUS", Text("UIRoot/UIGameOver/nome"));
-		// 30 gems + 1 taken + 120 from the two awards = 151: 7 credits, 11 gems left.
-		Assert.Equal(7, ObscuredPrefs.GetInt("PP_CONTINUE"));
+		// 30 gems + 1 taken + 120 from the two awards = 151: 7 more credits than the 5 held, 11 gems left.
+		Assert.Equal(12, ObscuredPrefs.GetInt("PP_CONTINUE"));
 		Assert.Equal(11, ObscuredPrefs.GetInt("PP_MY_GEMS"));
 
 		Play.Do("send UIRoot/UIGameOver/tryAgainBtn OnClick", "wait 3");
-		Assert.Equal(6, ObscuredPrefs.GetInt("PP_CONTINUE"));
+		Assert.Equal(11, ObscuredPrefs.GetInt("PP_CONTINUE"));
 		Assert.NotNull(GameObject.Find("Hero"));
 		Play.Do("hit Hero DeadZone", "wait 15", "send UIRoot/UIGameOver/homeBtn OnClick", "wait 2");
 		AssertMenuRequested();

@@ -91,8 +91,8 @@ public class MenuTests
 		Assert.Equal("4LoadingToGame", Application.loadedLevelName);
 		Assert.StartsWith("[ff0000]GAME TIPS[-]\n", Text("LoadingGame/labelTips"));
 		Play.Do("wait 6");
-		Assert.True(Application.loadedLevelName == "5Game_WORLD1" || Engine.Errors.Exists(e => e.Contains("'5Game_WORLD1'")));
-		Assert.All(Engine.Errors, e => Assert.Contains("'5Game_WORLD1'", e));
+		Assert.Equal("5Game_WORLD1", Application.loadedLevelName);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]

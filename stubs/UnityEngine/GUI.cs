@@ -64,7 +64,13 @@ namespace UnityEngine
 			this.url = url;
 			string root = Environment.GetEnvironmentVariable("GAME_WWW_ROOT");
 			if (!string.IsNullOrEmpty(root) && url.StartsWith("http")) url = root.TrimEnd('/') + new Uri(url).PathAndQuery;
-			request = url.StartsWith("file://") ? Task.Run(() => File.ReadAllText(new Uri(url).LocalPath)) : client.GetStringAsync(url);
+			// A local file is read at once; a download runs in the background.
+			request = url.StartsWith("file://") ? ReadFile(new Uri(url).LocalPath) : client.GetStringAsync(url);
+		}
+		static Task<string> ReadFile(string path)
+		{
+			try { return Task.FromResult(File.ReadAllText(path)); }
+			catch (Exception e) { return Task.FromException<string>(e); }
 		}
 		public bool isDone { get { return request.IsCompleted; } }
 		public float progress { get { return isDone ? 1f : 0f; } }

@@ -30,11 +30,21 @@ namespace Host
 			string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0 || words[0].StartsWith("#")) return true;
 			string rest = line.Trim().Substring(words[0].Length).Trim();
+			try { return Run(words, rest, output); }
+			catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+			{
+				output.WriteLine("error: " + e.Message);
+				return true;
+			}
+		}
+
+		static bool Run(string[] words, string rest, TextWriter output)
+		{
 			switch (words[0])
 			{
-				case "wait": Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
+				case "wait": Engine.Run(Number(words[1])); break;
 				case "send": Send(words); break;
-				case "tap": Input.Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture)); break;
+				case "tap": Input.Tap(Number(words[1]), Number(words[2]), words.Length > 3 ? Number(words[3]) : 0f); break;
 				case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); break;
 				case "hit": Hit(Find(words[1]), FindOther(words[2])); break;
 				case "add": Add(Find(words[1]), words[2]); break;
@@ -45,6 +55,8 @@ namespace Host
 			}
 			return !Engine.QuitRequested;
 		}
+
+		static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
 		static GameObject Find(string path)
 		{
@@ -89,8 +101,9 @@ namespace Host
 			if (ca == null || cb == null) throw new ArgumentException("both objects need a collider");
 			if (ca.isTrigger || cb.isTrigger)
 			{
-				Engine.Deliver(a, "OnTriggerEnter", cb);
-				Engine.Deliver(b, "OnTriggerEnter", ca);
+				// The trigger's own object hears first: the other side's answer may switch it off.
+				if (cb.isTrigger && !ca.isTrigger) { Engine.Deliver(b, "OnTriggerEnter", ca); Engine.Deliver(a, "OnTriggerEnter", cb); }
+				else { Engine.Deliver(a, "OnTriggerEnter", cb); Engine.Deliver(b, "OnTriggerEnter", ca); }
 				return;
 			}
 			Engine.Deliver(a, "OnCollisionEnter", new Collision(cb));

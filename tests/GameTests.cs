@@ -89,7 +89,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void TutorialStepsAdvanceAsThePlayerDoesEachAndSkipEndsIt()
+	public void TutorialStepsAdvanceAsThePlayerDoesEach()
 	{
 		StartLevel(1, tutorial: true);
 		WaitFor(() => Text("UIRoot/UIManager/labelInfoAttacco") == "LEFT TAP: JUMP", 5);
@@ -100,8 +100,21 @@ public class GameTests
 		WaitFor(() => GameObject.Find("enTutorial"), 10);
 		Play.Do("tap 1000 300", "wait 0.1", "hit Hero EnemyTutorial");
 		WaitFor(() => Text("UIRoot/UIManager/labelInfoAttacco") == "LONG PRESS RIGHT TAP:\nSPIKES BREAKER", 10);
+		Assert.Equal("", Play.Do("wait 4", "tap 1000 300 1.2", "wait 1.7", "hit Tutorial/spikesTutorial4 Proiettile"));
+		WaitFor(() => Text("UIRoot/UIManager/labelInfoAttacco").StartsWith("DRINK THE ORANGE POTION"), 10);
+		Play.Do("hit Hero Tutorial/boccettaTutorial");
+		WaitFor(() => Text("UIRoot/UIManager/labelInfoAttacco") == "GET THE BONUS", 10);
+		Play.Do("hit Hero Tutorial/bonusTutorial");
+		WaitFor(() => Text("UIRoot/UIManager/labelInfoAttacco") == "CAST THE SPELL\nTAP THE ALTAR!", 10);
+		Play.Do("send UIRoot/UIManager/capitello_btn OnClick");
+		WaitFor(() => Text("UIRoot/UIManager/labelInfoAttacco") == "YOU ARE READY\nNOW RUN AND SURVIVE!", 10);
+	}
 
-		Play.Do("send UIRoot/UIManager/skipLabel OnClick", "wait 1");
+	[Fact]
+	public void SkipEndsTheTutorial()
+	{
+		StartLevel(1, tutorial: true);
+		Play.Do("wait 4", "send UIRoot/UIManager/skipLabel OnClick", "wait 1");
 		Assert.Equal(9f, GameStats.tutorialStep);
 		Assert.Equal(1, ObscuredPrefs.GetInt("PP_HIDE_TUTORIAL"));
 		Assert.Null(GameObject.Find("UIRoot/UIManager/skipLabel"));

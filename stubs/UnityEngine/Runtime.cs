@@ -104,12 +104,16 @@ namespace UnityEngine
 			foreach (Action a in now) a();
 		}
 
-		/// <summary>Start-program hook: a touch (and the matching mouse click) at pixel x,y, from the bottom-left; it begins next frame and ends the one after.</summary>
-		public static void Tap(float x, float y)
+		/// <summary>Start-program hook: a touch (and the matching mouse click) at pixel x,y, from the
+		/// bottom-left; it begins next frame, stays still for `hold` seconds and ends the frame after.</summary>
+		public static void Tap(float x, float y, float hold = 0f)
 		{
 			var pos = new Vector2(x, y);
+			int end = Mathf.Max(1, Mathf.RoundToInt(hold / Engine.FrameTime));
 			At(0, () => { frameTouches.Add(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Began, tapCount = 1 }); mouseDown = mouseHeld = true; mousePosition = pos; });
-			At(1, () => { frameTouches.Add(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Ended, tapCount = 1, deltaTime = Time.deltaTime }); mouseUp = true; mouseHeld = false; });
+			for (int f = 1; f < end; f++)
+				At(f, () => frameTouches.Add(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Stationary, tapCount = 1 }));
+			At(end, () => { frameTouches.Add(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Ended, tapCount = 1, deltaTime = Time.deltaTime }); mouseUp = true; mouseHeld = false; });
 		}
 
 		/// <summary>Start-program hook: a key pressed next frame and released the one after.</summary>

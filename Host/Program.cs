@@ -40,6 +40,8 @@ namespace Host
 
 		static bool Run(string[] words, string rest, TextWriter output)
 		{
+			// The player's input brings the game back after an outside page (Application.OpenURL) took it away.
+			if (words[0] == "tap" || words[0] == "key" || words[0] == "send" || words[0] == "click") Engine.ReturnToGame();
 			switch (words[0])
 			{
 				case "wait": Engine.Run(Number(words[1])); break;

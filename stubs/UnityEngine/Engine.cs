@@ -29,6 +29,8 @@ namespace UnityEngine
 		public static readonly List<string> Errors = new List<string>();
 		/// <summary>Set once the game calls Application.Quit.</summary>
 		public static bool QuitRequested { get; internal set; }
+		/// <summary>Set while the game is in the background (an address opened outside it); it runs no frames.</summary>
+		public static bool InBackground { get; private set; }
 
 		class InvokeEntry { public MonoBehaviour target; public string method; public float time; public float repeat; }
 
@@ -38,7 +40,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 			objects.Clear(); behaviours.Clear(); scenes.Clear(); pendingDestroy.Clear(); timedDestroy.Clear();
 			invokes.Clear(); coroutines.Clear(); Errors.Clear();
-			deferredAwake = null; pendingScene = null; pendingOperation = null; QuitRequested = false;
+			deferredAwake = null; pendingScene = null; pendingOperation = null; QuitRequested = false; InBackground = false;
 			Time.Reset(); Input.Reset(); Application.loadedLevelName = ""; Application.loadedLevel = -1;
 			Screen.width = 1280; Screen.height = 720;
 			AudioListener.volume = 1f; GUI.Reset();
@@ -61,6 +63,7 @@ namespace UnityEngine
 		/// <summary>Runs one frame of 1/60 s of simulated time.</summary>
 		public static void Step()
 		{
+			if (InBackground) return;
 			Time.Advance(FrameTime);
 			Input.NextFrame();
 			RunStarts();
@@ -99,6 +102,24 @@ namespace UnityEngine
 		{
 			foreach (var b in behaviours.ToList())
 				if (b is MonoBehaviour m && !b.destroyed && b.owner.activeInHierarchy) CallMessage(m, message, arg, false);
+		}
+
+		/// <summary>The game leaves the foreground, as a device does when another app opens: it loses focus, then pauses.</summary>
+		internal static void GoToBackground()
+		{
+			if (InBackground) return;
+			Broadcast("OnApplicationFocus", false);
+			Broadcast("OnApplicationPause", true);
+			InBackground = true;
+		}
+
+		/// <summary>Start-program hook: the player comes back to the game, which resumes, then gets focus.</summary>
+		public static void ReturnToGame()
+		{
+			if (!InBackground) return;
+			InBackground = false;
+			Broadcast("OnApplicationPause", false);
+			Broadcast("OnApplicationFocus", true);
 		}
 
 		// ---- objects ----

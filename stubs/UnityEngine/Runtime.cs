@@ -138,7 +138,8 @@ namespace UnityEngine
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoad(name); }
 		public static void Quit() { Debug.Log("Application.Quit"); Engine.QuitRequested = true; }
-		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
+		/// <summary>The address opens outside the game, which goes to the background until the player comes back.</summary>
+		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); Engine.GoToBackground(); }
 	}
 
 	public struct Resolution { public int width; public int height; public int refreshRate; }

@@ -73,11 +73,10 @@ namespace Host
 				?? throw new ArgumentException("no active object or tag " + pathOrTag);
 		}
 
-		/// <summary>Places a script as in a scene: its unset engine and screen fields get placeholder children.</summary>
+		/// <summary>Places a script as in a scene: its unset engine and screen fields get placeholder children before it wakes.</summary>
 		static void Add(GameObject go, string type)
 		{
-			Component c = go.AddComponent(type);
-			if (c != null) Scenes.Fill(c);
+			Engine.Place(() => { Component c = go.AddComponent(type); if (c != null) Scenes.Fill(c); });
 		}
 
 		static void Send(string[] words)

@@ -48,6 +48,7 @@ namespace Host
 				bool isLibraryComponent = typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(Component).Assembly && !t.IsAbstract;
 				if (!(isObject || isLibraryComponent) || f.GetValue(component) as UnityEngine.Object) continue;
 				GameObject child = Obj(f.Name, component.gameObject);
+				child.transform.localPosition = Vector3.zero;
 				f.SetValue(component, isObject ? child : t == typeof(Transform) ? child.transform : (object)child.AddComponent(t));
 			}
 			return component;

@@ -52,6 +52,21 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
 
+		/// <summary>Start-program hook: places components as a scene does; those added inside `place` wake
+		/// (Awake, OnEnable) only after it has set their fields.</summary>
+		public static void Place(Action place)
+		{
+			deferredAwake = new List<Behaviour>();
+			try { place(); }
+			finally
+			{
+				List<Behaviour> toWake = deferredAwake;
+				deferredAwake = null;
+				foreach (Behaviour b in toWake)
+					if (!b.destroyed && !b.awoken && b.owner.activeInHierarchy) Awaken(b);
+			}
+		}
+
 		/// <summary>Loads a scene at once (the start program's first scene).</summary>
 		public static void LoadScene(string name)
 		{

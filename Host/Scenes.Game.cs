@@ -476,12 +476,19 @@ namespace Host
 			awards.prev = Button(Obj("prev", gameOver, null, typeof(UIButton)), gameOver, "OnPressPrev").GetComponent<UIButton>();
 			awards.next = Button(Obj("next", gameOver, null, typeof(UIButton)), gameOver, "OnPressNext").GetComponent<UIButton>();
 			Fill(awards);
+			// The Facebook post panel, off-screen until the share button opens it.
 			var share = gameOver.AddComponent<UniShareSample>();
 			share.gover_gobj = gameOver;
+			share.gObjSave = over.wwwGameSaver;
+			share.shareBtn = over.shareBtn.gameObject.AddComponent<UIButton>();
+			GameObject post = (share.panelPost = W<UIPanel>(gameOver, "panelPost")).gameObject;
+			share.labelPost = W<UILabel>(post, "labelPost");
+			share.scudo = W<UISprite>(post, "scudo");
+			share.labelScudo = W<UILabel>(share.scudo.gameObject, "labelScudo");
+			share.scudo.gameObject.SetActive(false);
+			Button(Obj("postBtn", post), gameOver, "OnConfirmPost");
+			Button(Obj("closeBtn", post), gameOver, "OnPressClose");
 			Fill(share);
-			var shareBtns = gameOver.AddComponent<ShareBtns>();
-			shareBtns.gameStats = gameOver;
-			Fill(shareBtns);
 			gameOver.SetActive(false);
 
 			// The scene destroyer: every piece it tears down at the end of the level.

@@ -140,6 +140,15 @@ namespace Host
 			stats.gameStats = W<UILabel>((mm.pageSt_stats = W<UIPanel>(ui, "pageSt_stats")).gameObject, "gameStats");
 			stats.gameAchivements = W<UILabel>((mm.pageSt_achiv = W<UIPanel>(ui, "pageSt_achiv")).gameObject, "gameAchivements");
 
+			// the share pages, whose gems go into the stats (MenuStats.updateGameStats on UIMenu)
+			var share = Obj("share", mm.pageMenu.gameObject).AddComponent<ShareBtns>();
+			share.gameStats = ui;
+			share.labelFb = W<UILabel>(Btn(share.gameObject, "btnFb", share.gameObject, "OnShareFb").gameObject, "labelFb");
+			share.labelGPlus = W<UILabel>(Btn(share.gameObject, "btnGPlus", share.gameObject, "OnShareGPlus").gameObject, "labelGPlus");
+			share.labelTwitter = W<UILabel>(Btn(share.gameObject, "btnTwitter", share.gameObject, "OnShareTwitter").gameObject, "labelTwitter");
+			share.labelFb.text = share.labelGPlus.text = share.labelTwitter.text = "+200 GEMS";
+			Fill(share);
+
 			// the quit dialog and the cheat notice
 			page = (mm.panelQuit = W<UIPanel>(ui, "panelQuit")).gameObject;
 			mm.bgQuit = W<UISprite>(page, "bgQuit");

@@ -268,6 +268,27 @@ namespace Host
 			Path(paths, "PathDivora", new Vector3(-6, 12, 30), new Vector3(2, 10, 25), new Vector3(6, 8, 22));
 			Path(paths, "ManonaEntra", new Vector3(60, -10, 40), new Vector3(50, 0, 40), new Vector3(58, -4.7f, 40));
 
+			// The background layers BgResizer fits to the screen and scrolls: two grounds (1024 x 128 cells,
+			// 32 units wide, tinted with the level's darkness colour), two mountains, the gradient and two lava strips.
+			var resizer = bgs.AddComponent<BgResizer>();
+			(resizer.sole, resizer.palazzi, resizer.palazziPath) = (sole.gameObject, palazzi.myGfx, paths.transform.Find("PathPalazzi").gameObject);
+			(resizer.montagna1, resizer.gradient, resizer.basalto01) = (sole.montagna1, sole.gradientBg, sole.lava1);
+			resizer.montagna2 = Obj("montagna2", bgs, null, typeof(MeshRenderer));
+			resizer.basalto02rear = Obj("basalto02rear", bgs, null, typeof(MeshRenderer));
+			foreach (GameObject layer in new[] { sole.gradientBg, sole.lava1 }) layer.AddComponent<MeshFilter>().sharedMesh = new Mesh();
+			foreach (string n in new[] { "terra1", "terra2" })
+			{
+				GameObject terra = Obj(n, bgs, null, typeof(MeshFilter), typeof(MeshRenderer));
+				terra.GetComponent<MeshFilter>().sharedMesh = new Mesh();
+				terra.renderer.material.color = new Color(0.8f, 0.8f, 0.8f);
+				var ground = terra.AddComponent<PixelPerfect_C>();
+				(ground.arrText, ground.textureSize, ground.SpriteSize) = (new[] { new Texture2D(1024, 1024) }, new Vector2(1024, 1024), new Vector2(1024, 128));
+				ground.SIZEMultiplicator = 4f / (128f * (float)GameStats.misuraTextures);
+				typeof(BgResizer).GetField(n).SetValue(resizer, terra);
+			}
+			(resizer.posTextX, resizer.posTextY) = (new[] { 0, 0 }, new[] { 0, 512 });
+			Fill(resizer);
+
 			GameObject intro = Obj("Intro");
 			var introScript = intro.AddComponent<IntroGameScript>();
 			introScript.bat = Obj("bat", intro, null, typeof(Rigidbody));

@@ -40,6 +40,8 @@ namespace Host
 
 		static bool Run(string[] words, string rest, TextWriter output)
 		{
+			// The player's input brings the game back after an outside page (Application.OpenURL) took it away.
+			if (words[0] == "tap" || words[0] == "key" || words[0] == "send" || words[0] == "click") Engine.ReturnToGame();
 			switch (words[0])
 			{
 				case "wait": Engine.Run(Number(words[1])); break;
@@ -71,11 +73,10 @@ namespace Host
 				?? throw new ArgumentException("no active object or tag " + pathOrTag);
 		}
 
-		/// <summary>Places a script as in a scene: its unset engine and screen fields get placeholder children.</summary>
+		/// <summary>Places a script as in a scene: its unset engine and screen fields get placeholder children before it wakes.</summary>
 		static void Add(GameObject go, string type)
 		{
-			Component c = go.AddComponent(type);
-			if (c != null) Scenes.Fill(c);
+			Engine.Place(() => { Component c = go.AddComponent(type); if (c != null) Scenes.Fill(c); });
 		}
 
 		static void Send(string[] words)

@@ -1,7 +1,8 @@
 // Stand-in for the UniShare social plug-in (Facebook sign-in and post). There is no network: a
 // post without a session answers Cancel, Authorize opens a local session, a post with a session
 // answers Success, and GetUserInfo answers with the session's profile, all through the same
-// callbacks the service uses. Json.JsonReader hands on to LitJson.
+// callbacks the service uses. A local session has an id and no profile names. Json.JsonReader
+// hands on to LitJson.
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
@@ -35,7 +36,7 @@ namespace UniShare
 		public event CallBack OnCallBack;
 		public event OauthCallBack OnOauthCallBack;
 
-		bool signedIn;
+		string session;
 		/// <summary>The posts made in this session, newest last.</summary>
 		public readonly List<string> posts = new List<string>();
 
@@ -43,14 +44,14 @@ namespace UniShare
 
 		public void Authorize()
 		{
-			signedIn = true;
+			session = System.Guid.NewGuid().ToString("N");
 			Debug.Log("Facebook: signed in");
 			if (OnOauthCallBack != null) OnOauthCallBack(PlatformType.Facebook, true);
 		}
 
 		public void ShareWithImage(string message, string title, string link, string description, string caption, string imageUrl)
 		{
-			if (!signedIn) { Answer(ReturnType.Cancel, METHOD_FEED, "not signed in"); return; }
+			if (session == null) { Answer(ReturnType.Cancel, METHOD_FEED, "not signed in"); return; }
 			posts.Add(message);
 			Debug.Log("Facebook: posted \"" + message + "\" with " + link);
 			Answer(ReturnType.Success, METHOD_FEED, "{\"id\":\"" + posts.Count + "\"}");
@@ -58,8 +59,8 @@ namespace UniShare
 
 		public void GetUserInfo()
 		{
-			if (!signedIn) { Answer(ReturnType.Failure, METHOD_ME, "not signed in"); return; }
-			Answer(ReturnType.Success, METHOD_ME, JsonMapper.ToJson(new Dictionary<string, string> { { "id", "local" }, { "first_name", "Player" }, { "last_name", "One" } }));
+			if (session == null) { Answer(ReturnType.Failure, METHOD_ME, "not signed in"); return; }
+			Answer(ReturnType.Success, METHOD_ME, JsonMapper.ToJson(new Dictionary<string, string> { { "id", session } }));
 		}
 
 		void Answer(ReturnType type, string command, string description)

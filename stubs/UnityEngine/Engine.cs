@@ -52,7 +52,7 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
 
-		/// <summary>Start-program hook: places components as a scene does; those added inside `place` wake
+		/// <summary>Places objects and components as a scene load does: those added inside `place` wake
 		/// (Awake, OnEnable) only after it has set their fields.</summary>
 		public static void Place(Action place)
 		{
@@ -340,19 +340,11 @@ namespace UnityEngine
 			foreach (GameObject go in AllObjects().Where(g => g.transform.parentTransform == null && !g.keepOnLoad))
 				DestroyNow(go);
 			timedDestroy.RemoveAll(e => e.Value.destroyed);
-			deferredAwake = new List<Behaviour>();
-			try { builder(); }
-			finally
-			{
-				List<Behaviour> toWake = deferredAwake;
-				deferredAwake = null;
-				Application.loadedLevelName = name;
-				Application.loadedLevel = scenes.Keys.ToList().IndexOf(name);
-				foreach (Behaviour b in toWake)
-					if (!b.destroyed && !b.awoken && b.owner.activeInHierarchy) Awaken(b);
-				op.isDone = true;
-				op.progress = 1f;
-			}
+			Application.loadedLevelName = name;
+			Application.loadedLevel = scenes.Keys.ToList().IndexOf(name);
+			Place(builder);
+			op.isDone = true;
+			op.progress = 1f;
 		}
 
 		// ---- frame phases ----

@@ -149,11 +149,11 @@ using Holoville.HOTween.Core;
 #endif
                     while (i < Input.touchCount && hitted == false)
                     {
-                        if (Input.GetTouch(0).phase == TouchPhase.Began)
+                        if (Input.GetTouch(i).phase == TouchPhase.Began)
                         {
                             hitted = true;
                         }
-                        else if (Input.GetTouch(0).phase == TouchPhase.Canceled)
+                        else if (Input.GetTouch(i).phase == TouchPhase.Canceled)
                         {
                             hitted = true;
                         }

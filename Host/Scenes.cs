@@ -16,6 +16,7 @@ namespace Host
 			Engine.RegisterScene("4LoadingToGame", BuildLoading);
 			Engine.RegisterScene("0EsciConAd", BuildExit);
 			Engine.RegisterScene("5Game_WORLD1", BuildGame);
+			Engine.RegisterScene("7GameWin", BuildWin);
 		}
 
 		// ---- helpers ----

@@ -187,7 +187,8 @@ namespace Host
 			tiles.boccettaVerde = greenBottle;
 			tiles.barricata = barricata;
 			tiles.punte3D = punte3D;
-			tiles.cuboTrigger = Obj("cuboTrigger", tilesBox);
+			tiles.cuboTrigger = Trigger("cuboTrigger", tilesBox, "TriggerPlayer");
+			tiles.cuboTrigger.transform.position = new Vector3(48, 12, 21);
 
 			// Enemies and shots.
 			GameObject enemy1 = Enemy<SparoCannone, Element3DColliderCheck>("enemy3D1", "Enemy", blood);
@@ -326,7 +327,7 @@ namespace Host
 			Quad(Obj("gfx", gem), 48, 48);
 			gem.transform.position = new Vector3(52, 8, 21);
 
-			GameObject bomba = Obj("Bomba", null, null, typeof(Rigidbody), typeof(SphereCollider));
+			GameObject bomba = Trigger("Bomba", null, "EnemyImmortal", typeof(Rigidbody), typeof(SphereCollider));
 			var bombaScript = bomba.AddComponent<GestoreBomba>();
 			bombaScript.cam = cam;
 			bombaScript.esplosioneSangue = blood.particleEmitter;
@@ -353,18 +354,19 @@ namespace Host
 			var mosseScript = mosse.AddComponent<GestoreMosseScript>();
 			mosseScript.hero = hero; mosseScript.hud = ui; mosseScript.segnaDito = segnaDito;
 			mosseScript.giganteMossaSlice = Obj("giganteMossaSlice", mosse);
-			Model(mosseScript.giganteMossaSlice, "model", "attackJump", "exult");
+			Model(mosseScript.giganteMossaSlice, "model", "attackJump", "exult", "fall");
 			mosseScript.aloneGfx = Obj("alone", mosse, null, typeof(MeshRenderer));
 			mosseScript.alone = mosseScript.aloneGfx;
 			mosseScript.mossaCerchioDellaMorte = cerchio;
 			mosseScript.esplSotto = Emitter(mosse, "esplSotto").particleEmitter;
 			Fill(mosseScript);
+			player.objMossa = mosse;
 			mosseScript.tendinaBg.SetActive(false);
 
 			GameObject terremoto = Obj("ManoSlapScreen", null, "ManoSlapScreen", typeof(AudioSource));
 			Fill(terremoto.AddComponent<ManoTerremoto>());
 			GameObject flyingGiant = Obj("MossaFlyingGiant", uiRoot, null, typeof(AudioSource));
-			Fill(flyingGiant.AddComponent<GestoreMossaFlyingGiant>());
+			var flying = flyingGiant.AddComponent<GestoreMossaFlyingGiant>();
 			GameObject deadZone = Trigger("DeadZone", null, "DeadZone");
 			deadZone.transform.position = new Vector3(21, -6, 21);
 			deadZone.transform.localScale = new Vector3(200, 2, 40);
@@ -461,6 +463,49 @@ namespace Host
 			Fill(hud);
 			hud.shareGObj.SetActive(false);
 			Obj("UIAd", uiRoot).AddComponent<GamePauseAd>();
+
+			// The moves' inputs: the flying giant's body and skull buttons, the finger trail that
+			// strikes the hand, and the pair-press final move beside the rune circle (both hear its GoMossa).
+			flying.flyG = Trigger("FlyingGiant", null, "EnemyImmortal").transform;
+			Model(flying.flyG.gameObject, "model");
+			flying.flyG.position = new Vector3(60, 16, 21);
+			flying.flyG.gameObject.SetActive(false);
+			for (int i = 1; i <= 3; i++)
+			{
+				GameObject skull = Obj("skull" + i, flyingGiant, null, typeof(UIButton), typeof(UISprite));
+				var skullBtn = skull.GetComponent<UIButton>();
+				skullBtn.onClick.Add(new EventDelegate(flying, "OnPressSkull" + i));
+				skullBtn.enabled = false;
+				typeof(GestoreMossaFlyingGiant).GetField("skull" + i).SetValue(flying, skullBtn);
+				typeof(GestoreMossaFlyingGiant).GetField("skull" + i + "_sp").SetValue(flying, skull.GetComponent<UISprite>());
+			}
+			Fill(flying);
+			flying.panelloMossa.alpha = flying.runaTutorial.alpha = flying.skullTutorial.alpha = flying.dito.alpha = 0;
+			var swipeRune = segnaDito.AddComponent<SwipeRune>();
+			segnaDito.AddComponent<SphereCollider>().isTrigger = true;
+			swipeRune.mano = mano;
+			swipeRune.explos = blood;
+			Fill(swipeRune);
+			var pairs = cerchio.AddComponent<GestoreMossaCoppiaClick>();
+			pairs.panelElementi = W<UIPanel>(cerchio, "panelElementi");
+			for (int p = 0; p < 6; p++)
+			{
+				string name = "coppia" + (p % 2 + 1) + "_" + "abc"[p / 2];
+				UISprite sp = W<UISprite>(pairs.panelElementi.gameObject, name);
+				sp.gameObject.AddComponent<BoxCollider>();
+				foreach (bool press in new[] { true, false })
+				{
+					var m = sp.gameObject.AddComponent<UIButtonMessage>();
+					m.target = cerchio;
+					m.trigger = press ? UIButtonMessage.Trigger.OnPress : UIButtonMessage.Trigger.OnRelease;
+					m.functionName = (press ? "onPressC" : "onReleaseC") + (p / 2 + 1);
+				}
+				typeof(GestoreMossaCoppiaClick).GetField(name).SetValue(pairs, sp);
+			}
+			pairs.anchorRifTR = hud.anchorRifTR;
+			pairs.manona = mano;
+			pairs.manonaFront = manona.manonaFront;
+			pairs.panelElementi.gameObject.SetActive(false);
 
 			// The game-over screen, hidden until the level shows it.
 			var over = gameOver.AddComponent<GameOverScene>();

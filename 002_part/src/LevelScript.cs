@@ -1316,6 +1316,7 @@ public class LevelScript : MonoBehaviour {
 	public void SetStats () {
 
 	LanciaColosso ();
+	LanciaFlyerGiant ();
 
 		// ogni 2 livelli fa partire animazione palazzo
 		if(currLevel%2 == 0 && currLevel <= 14) palazziScript.StartPalazziTween();

@@ -159,7 +159,7 @@ namespace Host
 			popping.spuntaAnim = "spunta";
 			popping.urtoEsplosione = wood;
 
-			GameObject barricata = Prefab("barricata", "EnemyBarricata", typeof(BoxCollider), typeof(Rigidbody));
+			GameObject barricata = Trigger("barricata", prefabs, "EnemyBarricata", typeof(BoxCollider), typeof(Rigidbody));
 			for (int i = 0; i < 3; i++) Obj("asse" + i, barricata, null, typeof(BoxCollider), typeof(Rigidbody));
 			barricata.AddComponent<BarricataScript>();
 			Obj("SfxBarricata", null, null, typeof(AudioSource));
@@ -202,7 +202,7 @@ namespace Host
 			flyCheck.elmTrail1 = Obj("trail1", flyer, null, typeof(TrailRenderer));
 			flyCheck.elmTrail2 = Obj("trail2", flyer, null, typeof(TrailRenderer));
 			flyCheck.elmTrail3 = Obj("trail3", flyer, null, typeof(TrailRenderer));
-			GameObject rock = Prefab("enemyRoccia", "EnemyRocce", typeof(SphereCollider), typeof(Rigidbody));
+			GameObject rock = Trigger("enemyRoccia", prefabs, "EnemyRocce", typeof(SphereCollider), typeof(Rigidbody));
 			var roccia = rock.AddComponent<Roccia>();
 			roccia.child = Model(rock, "sasso");
 			roccia.ombra = Obj("ombra", rock);
@@ -284,7 +284,7 @@ namespace Host
 			Fill(colossoScript);
 			colosso.transform.position = new Vector3(-20, 12, 30);
 
-			GameObject mano = Obj("ColossoManona", null, "Manona", typeof(AudioSource), typeof(BoxCollider));
+			GameObject mano = Trigger("ColossoManona", null, "Manona", typeof(AudioSource), typeof(BoxCollider));
 			var manona = mano.AddComponent<GestoreManona>();
 			manona.myGameobj = mano;
 			manona.colossoObj = colosso; manona.colossoTr = colosso.transform; manona.testa3D = colossoScript.myTesta3D.transform;
@@ -353,7 +353,7 @@ namespace Host
 			GameObject mosse = Obj("MosseElementi", null, "Mosse", typeof(AudioSource));
 			var mosseScript = mosse.AddComponent<GestoreMosseScript>();
 			mosseScript.hero = hero; mosseScript.hud = ui; mosseScript.segnaDito = segnaDito;
-			mosseScript.giganteMossaSlice = Obj("giganteMossaSlice", mosse);
+			mosseScript.giganteMossaSlice = Trigger("giganteMossaSlice", mosse, null);
 			Model(mosseScript.giganteMossaSlice, "model", "attackJump", "exult", "fall");
 			mosseScript.aloneGfx = Obj("alone", mosse, null, typeof(MeshRenderer));
 			mosseScript.alone = mosseScript.aloneGfx;

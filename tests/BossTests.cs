@@ -1,0 +1,82 @@
+// J10, J13: the bosses and special moves as the level starts them, answered with taps, swipes and
+// contacts, and the last level's final move leading to the win screen.
+using System;
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+using Xunit;
+
+public class BossTests
+{
+	static void StartLevel(int level)
+	{
+		Play.Launch("5Game_WORLD1", () =>
+		{
+			UnityEngine.Random.seed = 5;
+			ObscuredPrefs.SetString("PP_CURRENT_WORLD", "WORLD1");
+			ObscuredPrefs.SetInt("PP_SEL_LEVEL", level);
+			ObscuredPrefs.SetInt("PP_CONTINUE", GameStats.continue_begin);
+			ObscuredPrefs.SetInt("PP_TOT_SECS", 60);
+			ScoreContainer.checkPP();
+			GameStats.currentGameMode = GameStats.MODE_STORY;
+			GameStats.hideTutorial = true;
+		});
+	}
+
+	static bool Active(string path) { return GameObject.Find(path); }
+
+	/// <summary>Plays until `done`, as a player would: drinks the bottles that keep the hero running, and
+	/// answers each move as it comes (skulls tapped, duel taps, end-of-road jump and rune swipe, strikes
+	/// on the hand, taps on the rune circle).</summary>
+	static void PlayUntil(Func<bool> done, float seconds)
+	{
+		bool runesSwiped = false;
+		for (float t = 0; t < seconds && !done(); t += 0.25f)
+		{
+			Play.Do("wait 0.25");
+			if (GameObject.FindWithTag("Boccetta")) Play.Do("hit Hero Boccetta");
+			if (Active("FlyingGiant")) Play.Do("send UIRoot/MossaFlyingGiant/skull1 OnClick", "send UIRoot/MossaFlyingGiant/skull2 OnClick", "send UIRoot/MossaFlyingGiant/skull3 OnClick");
+			if (Active("UIRoot/UIManager/ditoUpMultiTouch"))
+				for (int i = 0; i < 60; i++) Play.Do("tap 900 300", "wait 0.034");
+			GameObject end = GameObject.FindWithTag("TriggerPlayer"), hero = GameObject.Find("Hero");
+			if (GameStats.hideTiles && hero && Mathf.Abs(end.transform.position.x - hero.transform.position.x - 1) < 2)
+				Play.Do("hit Hero TriggerPlayer", "wait 0.1", "tap 200 300");
+			if (GameStats.mossa_swipeRuna && !runesSwiped)
+				Play.Do("send Cubetti/c0 Hitted", "send Cubetti/c1 Hitted", "send Cubetti/c2 Hitted", "send Cubetti/c3 Hitted");
+			runesSwiped = GameStats.mossa_swipeRuna;
+			if (GameStats.colosso_EntraMano) Play.Do("hit SegnaDito ColossoManona");
+			if (Active("UIRoot/CerchioDellaMorte") && GameObject.Find("UIRoot/CerchioDellaMorte/runaRotante").GetComponent<UISprite>().alpha > 0.9f)
+				for (int i = 0; i < 300 && Active("UIRoot/CerchioDellaMorte"); i++) Play.Do("tap 640 650", "wait 0.0167");
+		}
+		Assert.True(done());
+	}
+
+	[Fact]
+	public void MovesTakeTheirAnswersAndCountTheBeatenBosses()
+	{
+		StartLevel(3);
+		PlayUntil(() => Active("FlyingGiant"), 60);
+		Play.Do("send UIRoot/MossaFlyingGiant/skull1 OnClick", "send UIRoot/MossaFlyingGiant/skull2 OnClick", "send UIRoot/MossaFlyingGiant/skull3 OnClick", "wait 1.5");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Active("FlyingGiant"));
+		PlayUntil(() => ScoreContainer.totBossBeaten == 1, 40);
+		PlayUntil(() => ScoreContainer.handsInARow == 1, 40);
+		Assert.True(GameStats.colosso_Energy <= 0);
+		Assert.True(Active("Hero"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheLastLevelsFinalMoveWinsTheChapterAndUnlocksTurbo()
+	{
+		StartLevel(14);
+		PlayUntil(() => Application.loadedLevelName == "7GameWin", 200);
+		Play.Do("wait 10");
+		Assert.Equal("ONE STEP FORWARD\nCHAPTER 1", GameObject.Find("UIRoot/UIGameOver/nome").GetComponent<UILabel>().text);
+		Assert.Equal(1, ObscuredPrefs.GetInt("PP_W1_STORY_END"));
+		Assert.Equal(1, ObscuredPrefs.GetInt("PP_TOT_COLOSSUS_BEATEN"));
+		Play.Do("send UIRoot/UIGameOver/homeBtn OnClick", "wait 3");
+		Assert.Equal("2MenuNGui", Application.loadedLevelName);
+		Assert.True(GameObject.Find("UIMenu/pageMenu/btn_turbo").collider.enabled);
+		Assert.Empty(Engine.Errors);
+	}
+}

@@ -57,7 +57,7 @@ public class OscillaScript : MonoBehaviour
 					// The exact float compare works because MoveTowardsAngle returns the target
 					// itself once it is within one step.
 					if (this.angle == this.galeoneInclina)
-						this.angleFin = -this.galeoneInclina; else if (this.angle == this.angleFinRev)
+						this.angleFin = this.angleFinRev; else if (this.angle == this.angleFinRev)
 						this.angleFin = this.galeoneInclina;
 					this.cam.transform.eulerAngles = new Vector3 (0, 0, this.angle);
 				} else if (this.endShake) {

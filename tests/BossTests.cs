@@ -66,6 +66,23 @@ public class BossTests
 	}
 
 	[Fact]
+	public void TheGreenBottleRocksTheCameraBothWays()
+	{
+		StartLevel(9);
+		PlayUntil(() => GameObject.FindWithTag("BoccettaOscilla"), 80);
+		Play.Do("hit Hero BoccettaOscilla");
+		string swings = "";
+		for (int i = 0; i < 80; i++)
+		{
+			Play.Do("wait 0.125");
+			float z = Camera.main.transform.eulerAngles.z;
+			string side = z > 14 && z < 180 ? "+" : z < 346 && z > 180 ? "-" : "";
+			if (side != "" && !swings.EndsWith(side)) swings += side;
+		}
+		Assert.Equal("+-+-", swings);
+	}
+
+	[Fact]
 	public void TheLastLevelsFinalMoveWinsTheChapterAndUnlocksTurbo()
 	{
 		StartLevel(14);

@@ -55,7 +55,7 @@ public class BossTests
 	{
 		StartLevel(3);
 		PlayUntil(() => Active("FlyingGiant"), 60);
-		Play.Do("send UIRoot/MossaFlyingGiant/skull1 OnClick", "send UIRoot/MossaFlyingGiant/skull2 OnClick", "send UIRoot/MossaFlyingGiant/skull3 OnClick", "wait 1.5");
+		Play.Do("wait 1.5");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Active("FlyingGiant"));
 		PlayUntil(() => ScoreContainer.totBossBeaten == 1, 40);

@@ -23,16 +23,26 @@ public class SaveTests
 	}
 
 	[Fact]
-	public void NewPlayerAndNewRunResets()
+	public void TheMenuResetsOnlyASaveWithNoGameTimeAndEachRunStartsFromZero()
 	{
-		Play.Launch("1GameIntro", () => { ObscuredPrefs.SetInt("PP_TOT_KILLS", 42); ObscuredPrefs.SetInt("PP_TOT_KILLS_NEXT", 1000); });
-		ScoreContainer.score = 900; ScoreContainer.bestCombo = 7;
-		ScoreContainer.ResetSaveGame();
+		Play.Launch("2MenuNGui", () => { ObscuredPrefs.SetInt("PP_TOT_KILLS", 42); ObscuredPrefs.SetInt("PP_TOT_KILLS_NEXT", 1000); });
+		Play.Do("wait 0.1");
 		Assert.Equal(0, ScoreContainer.totKills);
 		Assert.Equal(0, ObscuredPrefs.GetInt("PP_TOT_KILLS"));
 		Assert.Equal(100, ObscuredPrefs.GetInt("PP_TOT_KILLS_NEXT"));
-		Assert.Equal(900, ScoreContainer.score);
-		ScoreContainer.ResetCounters();
+
+		Play.Launch("2MenuNGui", () => { ObscuredPrefs.SetInt("PP_TOT_KILLS", 42); ObscuredPrefs.SetInt("PP_TOT_SECS", 60); });
+		Play.Do("wait 0.1");
+		Assert.Equal(42, ObscuredPrefs.GetInt("PP_TOT_KILLS"));
+
+		Play.Launch("5Game_WORLD1", () =>
+		{
+			ObscuredPrefs.SetInt("PP_SEL_LEVEL", 2);
+			GameStats.currentGameMode = GameStats.MODE_STORY;
+			ScoreContainer.score = 900;
+			ScoreContainer.bestCombo = 7;
+		});
+		Play.Do("wait 0.1");
 		Assert.Equal(0, ScoreContainer.score);
 		Assert.Equal(0, ScoreContainer.bestCombo);
 	}

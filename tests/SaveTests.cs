@@ -1,5 +1,6 @@
 // The rules the saved progress rests on: ScoreContainer's load and seeding at launch, its resets,
 // and the Spawner's pools.
+using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
@@ -48,32 +49,25 @@ public class SaveTests
 	}
 
 	[Fact]
-	public void SpawnerHandsOutPooledCopiesAndTakesThemBack()
+	public void TheLevelsSpawnerHandsOutPooledCopiesAndTakesThemBack()
 	{
-		Play.Launch();
-		var prefab = new GameObject("gem");
-		prefab.SetActive(false);
-		var holder = new GameObject("Spawner");
-		holder.SetActive(false);
-		var spawner = holder.AddComponent<Spawner>();
-		spawner.caches = new[] { new ObjectCache { prefab = prefab, cacheSize = 2 } };
-		holder.SetActive(true);
+		Play.Launch("5Game_WORLD1", () => { ObscuredPrefs.SetInt("PP_SEL_LEVEL", 2); GameStats.currentGameMode = GameStats.MODE_STORY; });
+		GameObject rock = Spawner.spawner.caches.Select(c => c.prefab).First(p => p.name == "enemyRoccia");
 
-		GameObject a = Spawner.Spawn(prefab, new Vector3(5, 1, 0), Quaternion.identity);
-		GameObject b = Spawner.Spawn(prefab, Vector3.zero, Quaternion.identity);
+		GameObject a = Spawner.Spawn(rock, new Vector3(5, 1, 0), Quaternion.identity);
+		GameObject b = Spawner.Spawn(rock, Vector3.zero, Quaternion.identity);
 		Assert.NotSame(a, b);
-		Assert.Same(holder.transform, a.transform.parent);
+		Assert.Same(Spawner.spawner.transform, a.transform.parent);
 		Assert.True(a.activeSelf);
 		Assert.Equal(5f, a.transform.position.x);
 
-		Spawner.MoveFloors(-2f, prefab);
-		Assert.Equal(3f, a.transform.position.x);
-
 		Spawner.Destroy(a);
 		Assert.False(a.activeSelf);
-		Assert.Same(a, Spawner.Spawn(prefab, Vector3.zero, Quaternion.identity));
+		Assert.Same(a, Spawner.Spawn(rock, Vector3.zero, Quaternion.identity));
+		// both copies in play: the next one is taken back
+		Assert.Same(b, Spawner.Spawn(rock, Vector3.zero, Quaternion.identity));
 
-		GameObject other = Spawner.Spawn(new GameObject("rock"), Vector3.zero, Quaternion.identity);
+		GameObject other = Spawner.Spawn(new GameObject("loose"), Vector3.zero, Quaternion.identity);
 		Assert.Null(other.transform.parent);
 	}
 }

@@ -113,7 +113,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Sends a focus or pause change to every active behaviour, as the device does.</summary>
-		public static void Broadcast(string message, object arg)
+		internal static void Broadcast(string message, object arg)
 		{
 			foreach (var b in behaviours.ToList())
 				if (b is MonoBehaviour m && !b.destroyed && b.owner.activeInHierarchy) CallMessage(m, message, arg, false);

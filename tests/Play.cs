@@ -14,6 +14,7 @@ using Xunit;
 
 public static class Play
 {
+	static string prefsFile;
 	static readonly List<KeyValuePair<FieldInfo, object>> initialStatics = new List<KeyValuePair<FieldInfo, object>>();
 
 	static Play()
@@ -40,7 +41,8 @@ public static class Play
 	{
 		Engine.Reset();
 		foreach (var entry in initialStatics) entry.Key.SetValue(null, Copy(entry.Value));
-		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".txt");
+		if (prefsFile != null) File.Delete(prefsFile);
+		PlayerPrefs.FilePath = prefsFile = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".txt");
 		Debug.Out = TextWriter.Null;
 		seedPrefs?.Invoke();
 		Host.Scenes.RegisterAll();

@@ -802,32 +802,7 @@ namespace Host
 			pairs.panelElementi.gameObject.SetActive(false);
 
 			// The game-over screen, hidden until the level shows it.
-			var over = gameOver.AddComponent<GameOverScene>();
-			var awards = gameOver.AddComponent<AchivementManager>();
-			over.achivMan = awards;
-			over.tryAgainBtn = Button(Obj("tryAgainBtn", gameOver, null, typeof(UISprite)), gameOver, "OnTryAgainPress").GetComponent<UISprite>();
-			over.homeBtn = Button(Obj("homeBtn", gameOver, null, typeof(UISprite)), gameOver, "OnHomePress").GetComponent<UISprite>();
-			over.shareBtn = Button(Obj("shareBtn", gameOver, null, typeof(UISprite)), gameOver, "OnPressShare").GetComponent<UISprite>();
-			over.nguiUIroot = uiRoot.GetComponent<UIRoot>();
-			over.wwwGameSaver = Obj("wwwGameSaver", gameOver);
-			over.wwwGameSaver.SetActive(false);
-			Fill(over);
-			awards.prev = Button(Obj("prev", gameOver, null, typeof(UIButton)), gameOver, "OnPressPrev").GetComponent<UIButton>();
-			awards.next = Button(Obj("next", gameOver, null, typeof(UIButton)), gameOver, "OnPressNext").GetComponent<UIButton>();
-			Fill(awards);
-			// The Facebook post panel, off-screen until the share button opens it.
-			var share = gameOver.AddComponent<UniShareSample>();
-			share.gover_gobj = gameOver;
-			share.gObjSave = over.wwwGameSaver;
-			share.shareBtn = over.shareBtn.gameObject.AddComponent<UIButton>();
-			GameObject post = (share.panelPost = W<UIPanel>(gameOver, "panelPost")).gameObject;
-			share.labelPost = W<UILabel>(post, "labelPost");
-			share.scudo = W<UISprite>(post, "scudo");
-			share.labelScudo = W<UILabel>(share.scudo.gameObject, "labelScudo");
-			share.scudo.gameObject.SetActive(false);
-			Button(Obj("postBtn", post), gameOver, "OnConfirmPost");
-			Button(Obj("closeBtn", post), gameOver, "OnPressClose");
-			Fill(share);
+			GameOverScreen(gameOver, uiRoot.GetComponent<UIRoot>(), false);
 			gameOver.SetActive(false);
 
 			// The scene destroyer: every piece it tears down at the end of the level.
@@ -844,32 +819,43 @@ namespace Host
 		// ==== 7GameWin, the chapter's end: the game-over screen in its win form (GameOverScene with
 		// isWinScene), its awards and the post to share the result. ====
 
+		/// <summary>The game-over screen on `go`: GameOverScene and its buttons, the awards, and the
+		/// Facebook post panel, off-screen until the share button opens it.</summary>
+		static void GameOverScreen(GameObject go, UIRoot root, bool isWinScene)
+		{
+			var over = go.AddComponent<GameOverScene>();
+			var awards = go.AddComponent<AchivementManager>();
+			var share = go.AddComponent<UniShareSample>();
+			over.isWinScene = isWinScene;
+			over.achivMan = awards;
+			over.nguiUIroot = root;
+			over.tryAgainBtn = Btn(go, "tryAgainBtn", go, "OnTryAgainPress");
+			over.homeBtn = Btn(go, "homeBtn", go, "OnHomePress");
+			over.shareBtn = Btn(go, "shareBtn", go, "OnPressShare");
+			over.wwwGameSaver = Obj("wwwGameSaver", go);
+			over.wwwGameSaver.SetActive(false);
+			Fill(over);
+			awards.prev = Button(Obj("prev", go, null, typeof(UIButton)), go, "OnPressPrev").GetComponent<UIButton>();
+			awards.next = Button(Obj("next", go, null, typeof(UIButton)), go, "OnPressNext").GetComponent<UIButton>();
+			Fill(awards);
+			share.gover_gobj = go;
+			share.gObjSave = over.wwwGameSaver;
+			share.shareBtn = over.shareBtn.gameObject.AddComponent<UIButton>();
+			GameObject post = (share.panelPost = W<UIPanel>(go, "panelPost")).gameObject;
+			share.labelPost = W<UILabel>(post, "labelPost");
+			share.scudo = W<UISprite>(post, "scudo");
+			share.labelScudo = W<UILabel>(share.scudo.gameObject, "labelScudo");
+			share.scudo.gameObject.SetActive(false);
+			Btn(post, "postBtn", go, "OnConfirmPost");
+			Btn(post, "closeBtn", go, "OnPressClose");
+			Fill(share);
+		}
+
 		static void BuildWin()
 		{
 			GameObject root = Obj("UIRoot", null, null, typeof(UIRoot));
 			Obj("Camera", root, "MainCamera", typeof(Camera));
-			GameObject win = Obj("UIGameOver", root);
-			var over = win.AddComponent<GameOverScene>();
-			var awards = win.AddComponent<AchivementManager>();
-			var share = win.AddComponent<UniShareSample>();
-			over.isWinScene = true;
-			over.achivMan = awards;
-			over.nguiUIroot = root.GetComponent<UIRoot>();
-			over.tryAgainBtn = Btn(win, "tryAgainBtn", win, "OnTryAgainPress");
-			over.homeBtn = Btn(win, "homeBtn", win, "OnHomePress");
-			over.shareBtn = Btn(win, "shareBtn", win, "OnPressShare");
-			over.wwwGameSaver = Obj("wwwGameSaver", win);
-			over.wwwGameSaver.SetActive(false);
-			Fill(over);
-			awards.prev = Button(Obj("prev", win, null, typeof(UIButton)), win, "OnPressPrev").GetComponent<UIButton>();
-			awards.next = Button(Obj("next", win, null, typeof(UIButton)), win, "OnPressNext").GetComponent<UIButton>();
-			Fill(awards);
-			share.gover_gobj = win;
-			share.shareBtn = over.shareBtn.gameObject.AddComponent<UIButton>();
-			share.panelPost = W<UIPanel>(win, "panelPost");
-			Btn(share.panelPost.gameObject, "postBtn", win, "OnConfirmPost");
-			Btn(share.panelPost.gameObject, "closeBtn", win, "OnPressClose");
-			Fill(share);
+			GameOverScreen(Obj("UIGameOver", root), root.GetComponent<UIRoot>(), true);
 		}
 	}
 }

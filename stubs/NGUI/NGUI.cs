@@ -4,75 +4,41 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum UIWidgetPivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
-
 public class UIWidget : MonoBehaviour
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
-
 	public Color color = Color.white;
 	public int width = 100;
 	public int height = 100;
-	public int depth;
-	public Pivot pivot = Pivot.Center;
 
 	public float alpha { get { return color.a; } set { color.a = value; } }
-	public Vector2 localSize { get { return new Vector2(width, height); } }
-	public virtual void MakePixelPerfect() { }
-	public void MarkAsChanged() { }
+	/// <summary>No art ships here: a widget's pixel-perfect size is the size it has.</summary>
+	public void MakePixelPerfect() { }
 }
 
 public class UISprite : UIWidget
 {
 	public string spriteName = "";
-
-	/// <summary>Sprites have no art here: pixel-perfect size is the sprite's own, kept as set.</summary>
-	public override void MakePixelPerfect() { }
-}
-
-public class UITexture : UIWidget
-{
-	public Texture mainTexture;
 }
 
 public class UILabel : UIWidget
 {
 	public string text = "";
-	public int fontSize = 20;
 	public bool autoResizeBoxCollider;
-	public Color effectColor = Color.black;
 }
 
 public class UIPanel : MonoBehaviour
 {
 	public float alpha = 1f;
-	public int depth;
 }
 
 public class UIRoot : MonoBehaviour
 {
-	public enum Scaling { PixelPerfect, FixedSize, FixedSizeOnMobiles }
-
-	public Scaling scalingStyle = Scaling.PixelPerfect;
 	public int manualHeight = 720;
-	public int minimumHeight = 320;
-	public int maximumHeight = 1536;
-
-	public int activeHeight
-	{
-		get { return scalingStyle == Scaling.PixelPerfect ? Mathf.Clamp(Screen.height, minimumHeight, maximumHeight) : manualHeight; }
-	}
 }
 
 public class UIAnchor : MonoBehaviour
 {
-	public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
-
-	public Camera uiCamera;
-	public GameObject container;
-	public Side side = Side.Center;
 	public Vector2 relativeOffset = Vector2.zero;
-	public Vector2 pixelOffset = Vector2.zero;
 }
 
 /// <summary>A target and method, called when a button, toggle or slider notifies.</summary>
@@ -98,7 +64,6 @@ public class UIButtonColor : MonoBehaviour
 public class UIButton : UIButtonColor
 {
 	public List<EventDelegate> onClick = new List<EventDelegate>();
-	public Color disabledColor = Color.grey;
 
 	public bool isEnabled
 	{
@@ -116,8 +81,6 @@ public class UIImageButton : MonoBehaviour
 {
 	public UISprite target;
 	public string normalSprite = "";
-	public string hoverSprite = "";
-	public string pressedSprite = "";
 	public string disabledSprite = "";
 
 	public bool isEnabled
@@ -211,9 +174,7 @@ public class UIProgressBar : MonoBehaviour
 {
 	public static UIProgressBar current;
 
-	public UIWidget foregroundWidget;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	public int numberOfSteps;
 	[SerializeField] protected float mValue = 1f;
 
 	/// <summary>Setting a new value notifies onChange with `current` set, as dragging the bar does.</summary>
@@ -223,7 +184,6 @@ public class UIProgressBar : MonoBehaviour
 		set
 		{
 			float v = Mathf.Clamp01(value);
-			if (numberOfSteps > 1) v = Mathf.Round(v * (numberOfSteps - 1)) / (numberOfSteps - 1);
 			if (v == mValue) return;
 			mValue = v;
 			UIProgressBar previous = current;
@@ -236,22 +196,10 @@ public class UIProgressBar : MonoBehaviour
 
 public class UISlider : UIProgressBar { }
 
+/// <summary>The game names only its delegate type.</summary>
 public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
-	public delegate void BoolDelegate(GameObject go, bool state);
-
-	public VoidDelegate onClick;
-	public BoolDelegate onPress;
-
-	void OnClick() { if (onClick != null) onClick(gameObject); }
-	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-
-	public static UIEventListener Get(GameObject go)
-	{
-		UIEventListener listener = go.GetComponent<UIEventListener>();
-		return listener != null ? listener : go.AddComponent<UIEventListener>();
-	}
 }
 
 public static class NGUITools

@@ -11,10 +11,8 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		public int width, height;
-		public FilterMode filterMode;
 		public TextureWrapMode wrapMode;
 	}
-	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum TextureWrapMode { Repeat, Clamp }
 	public class Texture2D : Texture
 	{
@@ -41,13 +39,9 @@ namespace UnityEngine
 		public Material(Shader shader) { this.shader = shader; }
 
 		public void SetColor(string name, Color value) { if (name == "_Color") color = value; else properties[name] = value; }
-		public Color GetColor(string name) { object v; return name == "_Color" ? color : properties.TryGetValue(name, out v) ? (Color)v : Color.white; }
 		public void SetTexture(string name, Texture value) { if (name == "_MainTex") mainTexture = value; else properties[name] = value; }
-		public Texture GetTexture(string name) { object v; return name == "_MainTex" ? mainTexture : properties.TryGetValue(name, out v) ? (Texture)v : null; }
 		public void SetTextureOffset(string name, Vector2 value) { if (name == "_MainTex") mainTextureOffset = value; else properties[name + "_ST_offset"] = value; }
-		public Vector2 GetTextureOffset(string name) { object v; return name == "_MainTex" ? mainTextureOffset : properties.TryGetValue(name + "_ST_offset", out v) ? (Vector2)v : Vector2.zero; }
 		public void SetTextureScale(string name, Vector2 value) { if (name == "_MainTex") mainTextureScale = value; else properties[name + "_ST_scale"] = value; }
-		public Vector2 GetTextureScale(string name) { object v; return name == "_MainTex" ? mainTextureScale : properties.TryGetValue(name + "_ST_scale", out v) ? (Vector2)v : Vector2.one; }
 		public void SetFloat(string name, float value) { properties[name] = value; }
 		public float GetFloat(string name) { object v; return properties.TryGetValue(name, out v) ? (float)v : 0f; }
 	}
@@ -69,17 +63,6 @@ namespace UnityEngine
 		public Vector3[] vertices = new Vector3[0];
 		public Vector2[] uv = new Vector2[0];
 		public int[] triangles = new int[0];
-		public void RecalculateBounds()
-		{
-			if (vertices.Length == 0) return;
-			Vector3 lo = vertices[0], hi = vertices[0];
-			foreach (Vector3 v in vertices)
-			{
-				lo = new Vector3(Mathf.Min(lo.x, v.x), Mathf.Min(lo.y, v.y), Mathf.Min(lo.z, v.z));
-				hi = new Vector3(Mathf.Max(hi.x, v.x), Mathf.Max(hi.y, v.y), Mathf.Max(hi.z, v.z));
-			}
-			bounds = new Bounds((lo + hi) * 0.5f, hi - lo);
-		}
 	}
 
 	public class MeshFilter : Component
@@ -93,7 +76,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		public Material sharedMaterial = new Material();
 		[NonSerialized] bool ownMaterial;
-		public bool castShadows, receiveShadows;
 
 		/// <summary>As in the engine, the first access gives this renderer its own copy of the shared material.</summary>
 		public Material material
@@ -106,7 +88,6 @@ namespace UnityEngine
 			set { sharedMaterial = value; ownMaterial = true; }
 		}
 		public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
-		public Material[] sharedMaterials { get { return new[] { sharedMaterial }; } set { if (value.Length > 0) sharedMaterial = value[0]; } }
 		public Bounds bounds
 		{
 			get
@@ -117,16 +98,13 @@ namespace UnityEngine
 			}
 		}
 		[NonSerialized] internal bool visible;
-		public bool isVisible { get { return visible; } }
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
 
 	public class TrailRenderer : Renderer
 	{
 		public float time = 5f;
 		public float startWidth = 1f, endWidth;
-		public bool autodestruct;
 	}
 
 	public class AudioClip : Object
@@ -181,12 +159,6 @@ namespace UnityEngine
 		public Vector3 center;
 		public float radius = 0.5f;
 	}
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f, height = 2f;
-	}
-	public class MeshCollider : Collider { public Mesh sharedMesh; }
 
 	[Flags]
 	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4, CollidedSides = 1, CollidedAbove = 2, CollidedBelow = 4 }
@@ -201,7 +173,6 @@ namespace UnityEngine
 	{
 		public float height = 2f, radius = 0.5f, slopeLimit = 45f, stepOffset = 0.3f;
 		public Vector3 center;
-		public bool detectCollisions = true;
 		[NonSerialized] Vector3 lastVelocity;
 		[NonSerialized] CollisionFlags lastFlags;
 
@@ -245,7 +216,6 @@ namespace UnityEngine
 			lastVelocity = Time.deltaTime > 0 ? (end - start) / Time.deltaTime : Vector3.zero;
 			return lastFlags;
 		}
-		public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return false; }
 	}
 
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
@@ -268,9 +238,6 @@ namespace UnityEngine
 			Vector3 d = transform.position - position;
 			if (d.magnitude <= radius) AddForce(d.normalized * force * (1f - d.magnitude / Mathf.Max(radius, 0.001f)), mode);
 		}
-		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { }
-		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
 	}
 
 	public struct ContactPoint { public Vector3 point, normal; }
@@ -281,7 +248,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
 		public GameObject gameObject { get { return collider ? collider.gameObject : null; } }
 		public Transform transform { get { return collider ? collider.transform : null; } }
-		public Vector3 relativeVelocity { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
 		public Collision(Collider other) { collider = other; }
 	}
@@ -296,7 +262,6 @@ namespace UnityEngine
 		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
 		public Vector3 moveDirection { get; internal set; }
-		public float moveLength { get; internal set; }
 		public ControllerColliderHit(CharacterController controller, Collider other)
 		{
 			this.controller = controller; collider = other;
@@ -304,20 +269,16 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	/// <summary>An orthographic camera; Camera.main is the enabled one tagged MainCamera.</summary>
 	public class Camera : Behaviour
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
 		public float depth;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public Color backgroundColor = Color.black;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public int cullingMask = -1;
 
 		public static Camera main
 		{
@@ -331,7 +292,6 @@ namespace UnityEngine
 
 		public int pixelWidth { get { return Mathf.RoundToInt(Screen.width * rect.width); } }
 		public int pixelHeight { get { return Mathf.RoundToInt(Screen.height * rect.height); } }
-		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight); } }
 		public float aspect { get { return pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight; } }
 
 		public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -340,15 +300,6 @@ namespace UnityEngine
 			float ny = (p.y - rect.y * Screen.height) / pixelHeight * 2f - 1f;
 			return transform.position + transform.right * (nx * orthographicSize * aspect) + transform.up * (ny * orthographicSize) + transform.forward * p.z;
 		}
-		public Vector3 WorldToScreenPoint(Vector3 w)
-		{
-			Vector3 d = w - transform.position;
-			float nx = Vector3.Dot(d, transform.right) / (orthographicSize * aspect);
-			float ny = Vector3.Dot(d, transform.up) / orthographicSize;
-			return new Vector3((nx + 1f) * 0.5f * pixelWidth + rect.x * Screen.width, (ny + 1f) * 0.5f * pixelHeight + rect.y * Screen.height, Vector3.Dot(d, transform.forward));
-		}
-		public Vector3 ViewportToWorldPoint(Vector3 v) { return ScreenToWorldPoint(new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z)); }
-		public Vector3 WorldToViewportPoint(Vector3 w) { Vector3 s = WorldToScreenPoint(w); return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z); }
 		internal bool Sees(Bounds b)
 		{
 			Vector3 d = b.center - transform.position;
@@ -360,8 +311,6 @@ namespace UnityEngine
 
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum AnimationBlendMode { Blend, Additive }
 
 	public class AnimationClip : Object
 	{
@@ -374,12 +323,10 @@ namespace UnityEngine
 		public string name;
 		public AnimationClip clip;
 		public bool enabled;
-		public float time, speed = 1f, weight;
+		public float time, speed = 1f;
 		public int layer;
 		public WrapMode wrapMode;
-		public AnimationBlendMode blendMode;
 		public float length { get { return clip != null ? clip.length : 1f; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
 		public static implicit operator bool(AnimationState s) { return s != null; }
 	}
 
@@ -387,21 +334,18 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		[NonSerialized] float lastUpdate = -1f;
 
 		public AnimationState this[string name] { get { Tick(); AnimationState s; return states.TryGetValue(name, out s) ? s : null; } }
 		public IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
-		public int GetClipCount() { return states.Count; }
 
 		public void AddClip(AnimationClip c, string name)
 		{
 			states[name] = new AnimationState { name = name, clip = c, wrapMode = c != null && c.wrapMode != WrapMode.Default ? c.wrapMode : wrapMode };
 			if (clip == null) clip = c;
 		}
-		public AnimationClip GetClip(string name) { AnimationState s; return states.TryGetValue(name, out s) ? s.clip : null; }
 
 		void Tick()
 		{
@@ -426,16 +370,12 @@ namespace UnityEngine
 			AnimationState s;
 			if (!states.TryGetValue(name, out s)) { Debug.Log("The animation state " + name + " could not be played because it couldn't be found!"); return false; }
 			foreach (AnimationState o in states.Values) if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) o.enabled = false;
-			s.enabled = true; s.time = 0f; s.weight = 1f;
+			s.enabled = true; s.time = 0f;
 			return true;
 		}
 		public void CrossFade(string name, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) { Play(name, mode); }
-		public void Blend(string name, float targetWeight = 1f, float fadeLength = 0.3f) { AnimationState s = this[name]; if (s != null) { s.enabled = true; s.weight = targetWeight; } }
-		public AnimationState PlayQueued(string name, QueueMode queue = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer) { Play(name, mode); return this[name]; }
-		public AnimationState CrossFadeQueued(string name, float fadeLength = 0.3f, QueueMode queue = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer) { return PlayQueued(name, queue, mode); }
 		public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0; } }
 		public void Stop(string name) { AnimationState s; if (states.TryGetValue(name, out s)) { s.enabled = false; s.time = 0; } }
-		public void Sample() { }
 	}
 
 	/// <summary>Legacy particle emitter settings; `emit` switches emission on and off.</summary>
@@ -445,39 +385,19 @@ namespace UnityEngine
 		public bool emit = true;
 		public float minSize = 0.1f, maxSize = 0.1f, minEnergy = 3f, maxEnergy = 3f, minEmission = 50f, maxEmission = 50f;
 		public Vector3 worldVelocity, localVelocity, rndVelocity;
-		public bool useWorldSpace = true;
-		public int particleCount { get { return emit ? Mathf.RoundToInt((minEmission + maxEmission) * 0.5f * (minEnergy + maxEnergy) * 0.5f) : 0; } }
 		public void Emit() { }
 		public void Emit(int count) { }
-		public void ClearParticles() { }
 	}
 	public class ParticleAnimator : Component
 	{
-		public bool autodestruct;
-		public bool doesAnimateColor = true;
 		public Color[] colorAnimation = new Color[5];
-		public Vector3 force, rndForce;
-		public float damping = 1f, sizeGrow;
 	}
-	public class ParticleRenderer : Renderer { }
-
-	public enum TextAlignment { Left, Center, Right }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
 	public class GUIText : Behaviour
 	{
 		public string text = "";
 		public Material material = new Material();
 		public Color color = Color.white;
-		public int fontSize;
-		public Vector2 pixelOffset;
-		public TextAnchor anchor;
-		public TextAlignment alignment;
 	}
 
-	public class Light : Behaviour
-	{
-		public Color color = Color.white;
-		public float intensity = 1f, range = 10f;
-	}
 }

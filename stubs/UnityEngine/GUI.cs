@@ -53,7 +53,7 @@ namespace UnityEngine
 	/// setting GAME_WWW_ROOT (an http or file:// address on this machine), when set, takes the place of
 	/// every http(s) address's scheme and host, so no run reaches the addresses the game names.
 	/// </summary>
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient();
 		readonly Task<string> request;
@@ -77,6 +77,5 @@ namespace UnityEngine
 		public string text { get { return request.IsCompletedSuccessfully ? request.Result : ""; } }
 		public string error { get { return request.IsFaulted ? request.Exception.GetBaseException().Message : null; } }
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? "").Replace("%20", "+"); }
-		public void Dispose() { }
 	}
 }

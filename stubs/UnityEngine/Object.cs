@@ -17,7 +17,6 @@ namespace UnityEngine
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 		public HideFlags hideFlags;
 
-		public int GetInstanceID() { return id; }
 		public override int GetHashCode() { return id; }
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
@@ -38,7 +37,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -101,10 +99,6 @@ namespace UnityEngine
 		}
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public void SetActive(bool value) { Engine.SetActive(this, value); }
-		public void SetActiveRecursively(bool value)
-		{
-			foreach (Transform t in ownTransform.SelfAndDescendants().ToList()) t.owner.SetActive(value);
-		}
 		public bool CompareTag(string tag) { return ownTag == tag; }
 
 		public Component AddComponent(Type componentType) { return Engine.AddComponent(this, componentType); }
@@ -212,8 +206,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
@@ -227,10 +219,8 @@ namespace UnityEngine
 			var routine = Engine.CallMessage(this, methodName, value, true) as IEnumerator;
 			return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

@@ -36,7 +36,6 @@ namespace UnityEngine
 	{
 		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
-		public Vector2 deltaPosition { get; internal set; }
 		public float deltaTime { get; internal set; }
 		public int tapCount { get; internal set; }
 		public TouchPhase phase { get; internal set; }
@@ -58,11 +57,10 @@ namespace UnityEngine
 		{
 			{ "Horizontal", new[] { KeyCode.LeftArrow, KeyCode.RightArrow } }, { "Vertical", new[] { KeyCode.DownArrow, KeyCode.UpArrow } }
 		};
-		static bool mouseDown, mouseUp, mouseHeld;
+		static bool mouseDown;
 
 		public static Vector3 mousePosition { get; private set; }
 		public static Vector3 acceleration { get; private set; }
-		public static bool multiTouchEnabled = true;
 		public static int touchCount { get { return frameTouches.Count; } }
 		public static Touch[] touches { get { return frameTouches.ToArray(); } }
 		public static Touch GetTouch(int index) { return frameTouches[index]; }
@@ -79,13 +77,11 @@ namespace UnityEngine
 		}
 		public static float GetAxisRaw(string name) { return GetAxis(name); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 
 		internal static void Reset()
 		{
 			upcoming.Clear(); frameTouches.Clear(); keysDown.Clear(); keysUp.Clear(); keysHeld.Clear();
-			mouseDown = mouseUp = mouseHeld = false;
+			mouseDown = false;
 		}
 
 		static void At(int frame, Action a)
@@ -97,7 +93,7 @@ namespace UnityEngine
 		internal static void NextFrame()
 		{
 			frameTouches.Clear(); keysDown.Clear(); keysUp.Clear();
-			mouseDown = mouseUp = false;
+			mouseDown = false;
 			if (upcoming.Count == 0) return;
 			List<Action> now = upcoming[0];
 			upcoming.RemoveAt(0);
@@ -110,10 +106,10 @@ namespace UnityEngine
 		{
 			var pos = new Vector2(x, y);
 			int end = Mathf.Max(1, Mathf.RoundToInt(hold / Engine.FrameTime));
-			At(0, () => { frameTouches.Add(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Began, tapCount = 1 }); mouseDown = mouseHeld = true; mousePosition = pos; });
+			At(0, () => { frameTouches.Add(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Began, tapCount = 1 }); mouseDown = true; mousePosition = pos; });
 			for (int f = 1; f < end; f++)
 				At(f, () => frameTouches.Add(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Stationary, tapCount = 1 }));
-			At(end, () => { frameTouches.Add(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Ended, tapCount = 1, deltaTime = Time.deltaTime }); mouseUp = true; mouseHeld = false; });
+			At(end, () => { frameTouches.Add(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Ended, tapCount = 1, deltaTime = Time.deltaTime }); });
 		}
 
 		/// <summary>Start-program hook: a key pressed next frame and released the one after.</summary>
@@ -133,7 +129,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
 		public static int targetFrameRate = -1;
-		public static string persistentDataPath { get { return Path.GetDirectoryName(PlayerPrefs.FilePath) ?? "."; } }
 
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoad(name); }
@@ -149,10 +144,7 @@ namespace UnityEngine
 		public static int width = 1280;
 		public static int height = 720;
 		public static int sleepTimeout;
-		public static float dpi = 160f;
-		public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-		public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
+		public static Resolution[] resolutions { get { return new[] { new Resolution { width = width, height = height, refreshRate = 60 } }; } }
 	}
 
 	/// <summary>Int, float and string values by key, written to the file named by the setting GAME_PREFS_FILE.</summary>
@@ -215,14 +207,12 @@ namespace UnityEngine
 		public static void LogError(object message) { Engine.Errors.Add(Convert.ToString(message)); Out.WriteLine("Error: " + message); }
 		public static void LogException(Exception e) { Engine.Errors.Add(e.ToString()); Out.WriteLine("Exception: " + e); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
 	public struct Ray
 	{
 		public Vector3 origin, direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float d) { return origin + direction * d; }
 	}
 
 	public struct RaycastHit
@@ -248,7 +238,6 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return false; }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
 	}
 
 	/// <summary>No art ships with the scripts: a load gives a blank asset of that name.</summary>
@@ -261,7 +250,6 @@ namespace UnityEngine
 			asset.name = path;
 			return asset;
 		}
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
@@ -280,9 +268,7 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		public static int vSyncCount;
-		static int level = 3;
-		public static int GetQualityLevel() { return level; }
-		public static void SetQualityLevel(int index) { level = index; }
+		public static int GetQualityLevel() { return 3; }
 	}
 
 	public static class AudioListener

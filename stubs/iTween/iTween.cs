@@ -11,7 +11,6 @@ public class iTweenPath : MonoBehaviour
 	static readonly Dictionary<string, iTweenPath> paths = new Dictionary<string, iTweenPath>();
 
 	public string pathName = "";
-	public Color pathColor = Color.cyan;
 	public List<Vector3> nodes = new List<Vector3>() { Vector3.zero, Vector3.zero };
 
 	static iTweenPath() { Engine.StaticResets.Add(paths.Clear); }
@@ -30,12 +29,7 @@ public class iTweenPath : MonoBehaviour
 }
 
 /// <summary>An inspector-set tween holder; the game only keeps a reference to it.</summary>
-public class iTweenEvent : MonoBehaviour
-{
-	public string tweenName = "";
-	public bool playAutomatically = true;
-	public float delay;
-}
+public class iTweenEvent : MonoBehaviour { }
 
 public class iTween : MonoBehaviour
 {

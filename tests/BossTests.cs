@@ -7,20 +7,8 @@ using Xunit;
 
 public class BossTests
 {
-	static void StartLevel(int level)
-	{
-		Play.Launch("5Game_WORLD1", () =>
-		{
-			UnityEngine.Random.seed = 5;
-			ObscuredPrefs.SetString("PP_CURRENT_WORLD", "WORLD1");
-			ObscuredPrefs.SetInt("PP_SEL_LEVEL", level);
-			ObscuredPrefs.SetInt("PP_CONTINUE", GameStats.continue_begin);
-			ObscuredPrefs.SetInt("PP_TOT_SECS", 60);
-			ScoreContainer.checkPP();
-			GameStats.currentGameMode = GameStats.MODE_STORY;
-			GameStats.hideTutorial = true;
-		});
-	}
+	// a player with game time saved, whose menu keeps the save
+	static void StartLevel(int level) { Play.Level(level, prefs: () => ObscuredPrefs.SetInt("PP_TOT_SECS", 60)); }
 
 	static bool Active(string path) { return GameObject.Find(path); }
 

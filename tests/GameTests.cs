@@ -9,21 +9,6 @@ using Xunit;
 public class GameTests
 {
 	/// <summary>The level as the menu starts it: a story game at the selected level.</summary>
-	static void StartLevel(int level, bool tutorial = false, Action prefs = null)
-	{
-		Play.Launch("5Game_WORLD1", () =>
-		{
-			UnityEngine.Random.seed = 5;
-			ObscuredPrefs.SetString("PP_CURRENT_WORLD", "WORLD1");
-			ObscuredPrefs.SetInt("PP_SEL_LEVEL", level);
-			ObscuredPrefs.SetInt("PP_CONTINUE", GameStats.continue_begin);
-			prefs?.Invoke();
-			ScoreContainer.checkPP();
-			GameStats.currentGameMode = GameStats.MODE_STORY;
-			GameStats.hideTutorial = !tutorial;
-		});
-	}
-
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 	static Vector3 HeroAt { get { return GameObject.Find("Hero").transform.position; } }
 
@@ -41,7 +26,7 @@ public class GameTests
 	[Fact]
 	public void LevelScrollsSpawnsCountsAndMovesToTheNextLevel()
 	{
-		StartLevel(1);
+		Play.Level(1);
 		Play.Do("wait 6");
 		var tiles = GameObject.Find("TilesBox").GetComponentsInChildren<TilePiece>();
 		float[] before = tiles.Select(t => t.transform.position.x).ToArray();
@@ -73,7 +58,7 @@ public class GameTests
 	[Fact]
 	public void LeftTapJumpsTwiceAndRightTapAttacks()
 	{
-		StartLevel(2);
+		Play.Level(2);
 		Play.Do("wait 3");
 		float ground = HeroAt.y;
 		Play.Do("tap 200 300", "wait 0.3");
@@ -91,7 +76,7 @@ public class GameTests
 	[Fact]
 	public void TutorialStepsAdvanceAsThePlayerDoesEach()
 	{
-		StartLevel(1, tutorial: true);
+		Play.Level(1, tutorial: true);
 		WaitFor(() => Text("UIRoot/UIManager/labelInfoAttacco") == "LEFT TAP: JUMP", 5);
 		Play.Do("tap 200 300");
 		WaitFor(() => Text("UIRoot/UIManager/labelInfoAttacco") == "LEFT TAP (IN AIR):\nDOUBLE JUMP", 20);
@@ -113,7 +98,7 @@ public class GameTests
 	[Fact]
 	public void SkipEndsTheTutorial()
 	{
-		StartLevel(1, tutorial: true);
+		Play.Level(1, tutorial: true);
 		Play.Do("wait 4", "send UIRoot/UIManager/skipLabel OnClick", "wait 1");
 		Assert.Equal(9f, GameStats.tutorialStep);
 		Assert.Equal(1, ObscuredPrefs.GetInt("PP_HIDE_TUTORIAL"));
@@ -124,7 +109,7 @@ public class GameTests
 	public void PauseStopsResumesRatesTogglesVibrationAndQuitSavesTheGems()
 	{
 		// a player with game time saved, whose menu keeps the save
-		StartLevel(2, prefs: () => { ObscuredPrefs.SetInt("PP_MY_GEMS", 40); ObscuredPrefs.SetInt("PP_TOT_SECS", 60); });
+		Play.Level(2, prefs: () => { ObscuredPrefs.SetInt("PP_MY_GEMS", 40); ObscuredPrefs.SetInt("PP_TOT_SECS", 60); });
 		Play.Do("wait 3", "hit Hero BonusGemma", "send UIRoot/UIManager/pauseBtn OnClick", "wait 0.1");
 		Vector3 paused = HeroAt;
 		Play.Do("wait 1");
@@ -148,7 +133,7 @@ public class GameTests
 	[Fact]
 	public void DeathShowsTheGameOverSavesRecordsAwardsAndCredits()
 	{
-		StartLevel(1, prefs: () =>
+		Play.Level(1, prefs: () =>
 		{
 			ObscuredPrefs.SetInt("PP_HIGHSCORE_STORY", 500);
 			ObscuredPrefs.SetInt("PP_TOT_HERO_FALL", 99);

@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
 
@@ -47,6 +48,23 @@ public static class Play
 		seedPrefs?.Invoke();
 		Host.Scenes.RegisterAll();
 		Engine.LoadScene(scene);
+	}
+
+	/// <summary>A launch straight into the level, with the prefs and choices the menu leaves: world 1,
+	/// `level` selected, the starting credits, story mode, the tutorial shown only if asked.</summary>
+	public static void Level(int level, bool tutorial = false, Action prefs = null)
+	{
+		Launch("5Game_WORLD1", () =>
+		{
+			UnityEngine.Random.seed = 5;
+			ObscuredPrefs.SetString("PP_CURRENT_WORLD", "WORLD1");
+			ObscuredPrefs.SetInt("PP_SEL_LEVEL", level);
+			ObscuredPrefs.SetInt("PP_CONTINUE", GameStats.continue_begin);
+			prefs?.Invoke();
+			ScoreContainer.checkPP();
+			GameStats.currentGameMode = GameStats.MODE_STORY;
+			GameStats.hideTutorial = !tutorial;
+		});
 	}
 
 	/// <summary>Runs start-program commands, one a line; returns what they printed.</summary>

@@ -36,10 +36,8 @@ public class SaveTests
 		Play.Do("wait 0.1");
 		Assert.Equal(42, ObscuredPrefs.GetInt("PP_TOT_KILLS"));
 
-		Play.Launch("5Game_WORLD1", () =>
+		Play.Level(2, prefs: () =>
 		{
-			ObscuredPrefs.SetInt("PP_SEL_LEVEL", 2);
-			GameStats.currentGameMode = GameStats.MODE_STORY;
 			ScoreContainer.score = 900;
 			ScoreContainer.bestCombo = 7;
 		});
@@ -51,7 +49,7 @@ public class SaveTests
 	[Fact]
 	public void TheLevelsSpawnerHandsOutPooledCopiesAndTakesThemBack()
 	{
-		Play.Launch("5Game_WORLD1", () => { ObscuredPrefs.SetInt("PP_SEL_LEVEL", 2); GameStats.currentGameMode = GameStats.MODE_STORY; });
+		Play.Level(2);
 		GameObject rock = Spawner.spawner.caches.Select(c => c.prefab).First(p => p.name == "enemyRoccia");
 
 		GameObject a = Spawner.Spawn(rock, new Vector3(5, 1, 0), Quaternion.identity);

@@ -9,12 +9,7 @@ public class ScreenTests
 	[Fact]
 	public void BackgroundScrollsAndPlacedComponentsFitFadeJumpAndKeepAlive()
 	{
-		Play.Launch("5Game_WORLD1", () =>
-		{
-			ObscuredPrefs.SetString("PP_CURRENT_WORLD", "WORLD1");
-			ObscuredPrefs.SetInt("PP_SEL_LEVEL", 2);
-			GameStats.currentGameMode = GameStats.MODE_STORY;
-		});
+		Play.Level(2);
 		Play.Do("wait 4");
 		Transform ground = GameObject.Find("Bgs/terra1").transform;
 		float x = ground.position.x;

@@ -10,16 +10,7 @@ public class ShareTests
 	[Fact]
 	public void ThePostAndEachSharePagePayTheirGemsOnce()
 	{
-		Play.Launch("5Game_WORLD1", () =>
-		{
-			ObscuredPrefs.SetString("PP_CURRENT_WORLD", "WORLD1");
-			ObscuredPrefs.SetInt("PP_SEL_LEVEL", 1);
-			ObscuredPrefs.SetInt("PP_CONTINUE", GameStats.continue_begin);
-			ObscuredPrefs.SetInt("PP_MY_GEMS", 10);
-			ScoreContainer.checkPP();
-			GameStats.currentGameMode = GameStats.MODE_STORY;
-			GameStats.hideTutorial = true;
-		});
+		Play.Level(1, prefs: () => ObscuredPrefs.SetInt("PP_MY_GEMS", 10));
 		Play.Do("wait 3", "hit Hero DeadZone", "wait 15", "send UIRoot/UIGameOver/shareBtn OnClick", "wait 1");
 		Assert.Equal(Vector3.zero, GameObject.Find("UIRoot/UIGameOver/panelPost").transform.localPosition);
 		// no session yet: the post is cancelled, the sign-in opens one and the post goes through

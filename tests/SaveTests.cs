@@ -1,5 +1,5 @@
 // The rules the saved progress rests on: ScoreContainer's load and seeding at launch, its resets,
-// and the Spawner's pools.
+// a run's totals added at the game over, and the Spawner's pools.
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
@@ -26,11 +26,19 @@ public class SaveTests
 	[Fact]
 	public void TheMenuResetsOnlyASaveWithNoGameTimeAndEachRunStartsFromZero()
 	{
-		Play.Launch("2MenuNGui", () => { ObscuredPrefs.SetInt("PP_TOT_KILLS", 42); ObscuredPrefs.SetInt("PP_TOT_KILLS_NEXT", 1000); });
+		// a new player who shared before a first run: the totals go, the gems are money and stay
+		Play.Launch("2MenuNGui", () =>
+		{
+			ObscuredPrefs.SetInt("PP_TOT_KILLS", 42);
+			ObscuredPrefs.SetInt("PP_TOT_KILLS_NEXT", 1000);
+			ObscuredPrefs.SetInt("PP_MY_GEMS", 200);
+		});
 		Play.Do("wait 0.1");
 		Assert.Equal(0, ScoreContainer.totKills);
 		Assert.Equal(0, ObscuredPrefs.GetInt("PP_TOT_KILLS"));
 		Assert.Equal(100, ObscuredPrefs.GetInt("PP_TOT_KILLS_NEXT"));
+		Assert.Equal(200, ObscuredPrefs.GetInt("PP_MY_GEMS"));
+		Assert.Equal(200, ScoreContainer.gems_tot);
 
 		Play.Launch("2MenuNGui", () => { ObscuredPrefs.SetInt("PP_TOT_KILLS", 42); ObscuredPrefs.SetInt("PP_TOT_SECS", 60); });
 		Play.Do("wait 0.1");
@@ -44,6 +52,19 @@ public class SaveTests
 		Play.Do("wait 0.1");
 		Assert.Equal(0, ScoreContainer.score);
 		Assert.Equal(0, ScoreContainer.bestCombo);
+	}
+
+	[Fact]
+	public void EachGameOverAddsItsRunsLengthAndGemsToTheTotals()
+	{
+		Play.Level(1, prefs: () => ObscuredPrefs.SetInt("PP_TOT_SECS", 60));
+		Play.Do("wait 3", "hit Hero BonusGemma", "wait 1", "hit Hero BonusGemma", "wait 2.5", "hit Hero DeadZone", "wait 15");
+		Assert.Equal(66, ObscuredPrefs.GetInt("PP_TOT_SECS"));
+		Assert.Equal(2, ObscuredPrefs.GetInt("PP_TOT_N_GEM"));
+		Assert.Equal(2 * GameStats.gemmaVal, ObscuredPrefs.GetInt("PP_TOT_VAL_GEM"));
+		// the next run starts once the level is loaded again
+		Play.Do("send UIRoot/UIGameOver/tryAgainBtn OnClick", "wait 1.8", "wait 6.5", "hit Hero DeadZone", "wait 15");
+		Assert.Equal(72, ObscuredPrefs.GetInt("PP_TOT_SECS"));
 	}
 
 	[Fact]

@@ -59,8 +59,8 @@ public class BonusGemmaScript : MonoBehaviour {
 	
 	public void OnTaken () {
 		contaPreso++;
-		// Adds the current gem value, not one, to the total.
-		ScoreContainer.totNumGemsTaken += GameStats.gemmaVal;
+		// The gem's value goes to the total value of the gems taken; HudManager counts the gem itself.
+		ScoreContainer.totValGemsTaken += GameStats.gemmaVal;
 		
 		if(myGameObj) HOTween.Kill(myTransform);
 		renderer.enabled = false;

@@ -51,8 +51,8 @@ public class OscillaScript : MonoBehaviour
 			if (!this.areTwRunning) {
 				if (this.shakeCam) {
 					// MoveTowardsAngle takes the short way around 0/360. eulerAngles reads back
-					// 0..360, so a tilt of -15 comes back as 345, and that is why angleFinRev is
-					// compared.
+					// 0..360, so the swing goes to angleFinRev (345, the tilt of -15 as it reads back)
+					// and that same angle is compared.
 					this.angle = Mathf.MoveTowardsAngle (this.cam.transform.eulerAngles.z, this.angleFin, this.speed * Time.deltaTime);
 					// The exact float compare works because MoveTowardsAngle returns the target
 					// itself once it is within one step.

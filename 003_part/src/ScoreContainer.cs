@@ -74,79 +74,71 @@ public class ScoreContainer {
 	/// threshold with its first tier.
 	/// </summary>
 	public static void checkPP() {
-		totGameSecs = ObscuredPrefs.GetInt("PP_TOT_SECS");
-		totKm = ObscuredPrefs.GetInt("PP_TOT_KM");
-		totKills = ObscuredPrefs.GetInt("PP_TOT_KILLS");
-		totBossBeaten = ObscuredPrefs.GetInt("PP_BOSS_BEATEN");
-		colossusBeaten = ObscuredPrefs.GetInt("PP_TOT_COLOSSUS_BEATEN");
-		totTowers = ObscuredPrefs.GetInt("PP_TOT_TOWERS");
-		totArrowBroken = ObscuredPrefs.GetInt("PP_TOT_ARROW_BROKEN");
-		totHeroDeads = ObscuredPrefs.GetInt("PP_TOT_HERO_DEAD");
-		totHeroFalls = ObscuredPrefs.GetInt("PP_TOT_HERO_FALL");
-		totBonusTaken = ObscuredPrefs.GetInt("PP_TOT_BONUS_TAKEN");
-		totArmoursTaken = ObscuredPrefs.GetInt("PP_TOT_ARMOUR");
-		totKingArmoursTaken = ObscuredPrefs.GetInt("PP_TOT_KING_ARMOUR");
-		totEnShieldTaken = ObscuredPrefs.GetInt("PP_TOT_EN_SHIELD");
-		totHeartsTaken = ObscuredPrefs.GetInt("PP_TOT_HEART");
-		totValGemsTaken = ObscuredPrefs.GetInt("PP_TOT_VAL_GEM");
-		totNumGemsTaken = ObscuredPrefs.GetInt("PP_TOT_N_GEM");
-		totGreenBottle = ObscuredPrefs.GetInt("PP_TOT_BOCCETTE_VERDI");
-		totBlackBottle = ObscuredPrefs.GetInt("PP_TOT_BOCCETTE_NERE");
-		totFalligSaver = ObscuredPrefs.GetInt("PP_TOT_FALLING_SAVER");
-		totEatenAlive = ObscuredPrefs.GetInt("PP_TOT_EATEN_ALIVE");
-		totDeadByBomb = ObscuredPrefs.GetInt("PP_TOT_DEAD_BY_BOMB");
-		totDeadByRock = ObscuredPrefs.GetInt("PP_TOT_HERO_HIT_ROCK");
-		totEnFreezed = ObscuredPrefs.GetInt("PP_TOT_EN_FREEZEN");
-		totSpikesBraker = ObscuredPrefs.GetInt("PP_TOT_SPIKES_BRAKER");
-		bestComboEver = ObscuredPrefs.GetInt("PP_BEST_COMBO_EVER");
-		gems_tot = ObscuredPrefs.GetInt("PP_MY_GEMS");
-		tot_pressed_check = ObscuredPrefs.GetInt("PP_CLICK_HELP");
-
-		next_totKills = seedNext("PP_TOT_KILLS_NEXT", first_totKills);
-		next_totKm = seedNext("PP_TOT_KM_NEXT", first_totKm);
-		next_totSpikesBraker = seedNext("PP_TOT_SPIKES_BRAKER_NEXT", first_totSpikesBraker);
-		next_totBossBeaten = seedNext("PP_TOT_BOSS_BEATEN_NEXT", first_totBossBeaten);
-		next_topCombo = seedNext("PP_BEST_COMBO_NEXT", first_topCombo);
-	}
-
-	static int seedNext(string key, int firstTier) {
-		if(!ObscuredPrefs.HasKey(key)) ObscuredPrefs.SetInt(key, firstTier);
-		return ObscuredPrefs.GetInt(key);
+		load(false);
 	}
 
 	/// <summary>
 	/// A new player's save: every total back to 0 and every threshold back to its first tier, in
-	/// memory and in prefs.
+	/// memory and in prefs. The gems are the player's money, not a total, and stay.
 	/// </summary>
 	public static void ResetSaveGame() {
-		foreach(string key in new string[] {
-			"PP_TOT_SECS", "PP_TOT_KM", "PP_TOT_KILLS", "PP_BOSS_BEATEN", "PP_TOT_COLOSSUS_BEATEN",
-			"PP_TOT_TOWERS", "PP_TOT_ARROW_BROKEN", "PP_TOT_HERO_DEAD", "PP_TOT_HERO_FALL",
-			"PP_TOT_BONUS_TAKEN", "PP_TOT_ARMOUR", "PP_TOT_KING_ARMOUR", "PP_TOT_EN_SHIELD",
-			"PP_TOT_HEART", "PP_TOT_VAL_GEM", "PP_TOT_N_GEM", "PP_TOT_BOCCETTE_VERDI",
-			"PP_TOT_BOCCETTE_NERE", "PP_TOT_FALLING_SAVER", "PP_TOT_EATEN_ALIVE", "PP_TOT_DEAD_BY_BOMB",
-			"PP_TOT_HERO_HIT_ROCK", "PP_TOT_EN_FREEZEN", "PP_TOT_SPIKES_BRAKER", "PP_BEST_COMBO_EVER",
-			"PP_MY_GEMS" }) {
-			ObscuredPrefs.SetInt(key, 0);
-		}
-		ObscuredPrefs.SetInt("PP_TOT_KILLS_NEXT", first_totKills);
-		ObscuredPrefs.SetInt("PP_TOT_KM_NEXT", first_totKm);
-		ObscuredPrefs.SetInt("PP_TOT_SPIKES_BRAKER_NEXT", first_totSpikesBraker);
-		ObscuredPrefs.SetInt("PP_TOT_BOSS_BEATEN_NEXT", first_totBossBeaten);
-		ObscuredPrefs.SetInt("PP_BEST_COMBO_NEXT", first_topCombo);
-		next_totArrowBroken = 500;
 		highscore = km_hs = 0;
-		checkPP();
+		load(true);
 	}
 
-	/// <summary>Zeroes the values of one run (LevelScript.Start).</summary>
+	static void load(bool reset) {
+		totGameSecs = total("PP_TOT_SECS", reset);
+		totKm = total("PP_TOT_KM", reset);
+		totKills = total("PP_TOT_KILLS", reset);
+		totBossBeaten = total("PP_BOSS_BEATEN", reset);
+		colossusBeaten = total("PP_TOT_COLOSSUS_BEATEN", reset);
+		totTowers = total("PP_TOT_TOWERS", reset);
+		totArrowBroken = total("PP_TOT_ARROW_BROKEN", reset);
+		totHeroDeads = total("PP_TOT_HERO_DEAD", reset);
+		totHeroFalls = total("PP_TOT_HERO_FALL", reset);
+		totBonusTaken = total("PP_TOT_BONUS_TAKEN", reset);
+		totArmoursTaken = total("PP_TOT_ARMOUR", reset);
+		totKingArmoursTaken = total("PP_TOT_KING_ARMOUR", reset);
+		totEnShieldTaken = total("PP_TOT_EN_SHIELD", reset);
+		totHeartsTaken = total("PP_TOT_HEART", reset);
+		totValGemsTaken = total("PP_TOT_VAL_GEM", reset);
+		totNumGemsTaken = total("PP_TOT_N_GEM", reset);
+		totGreenBottle = total("PP_TOT_BOCCETTE_VERDI", reset);
+		totBlackBottle = total("PP_TOT_BOCCETTE_NERE", reset);
+		totFalligSaver = total("PP_TOT_FALLING_SAVER", reset);
+		totEatenAlive = total("PP_TOT_EATEN_ALIVE", reset);
+		totDeadByBomb = total("PP_TOT_DEAD_BY_BOMB", reset);
+		totDeadByRock = total("PP_TOT_HERO_HIT_ROCK", reset);
+		totEnFreezed = total("PP_TOT_EN_FREEZEN", reset);
+		totSpikesBraker = total("PP_TOT_SPIKES_BRAKER", reset);
+		bestComboEver = total("PP_BEST_COMBO_EVER", reset);
+		gems_tot = ObscuredPrefs.GetInt("PP_MY_GEMS");
+		tot_pressed_check = ObscuredPrefs.GetInt("PP_CLICK_HELP");
+
+		next_totKills = threshold("PP_TOT_KILLS_NEXT", first_totKills, reset);
+		next_totKm = threshold("PP_TOT_KM_NEXT", first_totKm, reset);
+		next_totSpikesBraker = threshold("PP_TOT_SPIKES_BRAKER_NEXT", first_totSpikesBraker, reset);
+		next_totBossBeaten = threshold("PP_TOT_BOSS_BEATEN_NEXT", first_totBossBeaten, reset);
+		next_topCombo = threshold("PP_BEST_COMBO_NEXT", first_topCombo, reset);
+	}
+
+	static int total(string key, bool reset) {
+		if(reset) ObscuredPrefs.SetInt(key, 0);
+		return ObscuredPrefs.GetInt(key);
+	}
+
+	static int threshold(string key, int firstTier, bool reset) {
+		if(reset || !ObscuredPrefs.HasKey(key)) ObscuredPrefs.SetInt(key, firstTier);
+		return ObscuredPrefs.GetInt(key);
+	}
+
+	/// <summary>Zeroes the values of one run (LevelScript.Start) that no other script sets as the run
+	/// starts: PlayerScriptAdv.Start sets the run's start time (time_oneGame, startTimeCombo).</summary>
 	public static void ResetCounters() {
 		score = 0;
 		km = 0;
 		combo_counter = 0;
-		startTimeCombo = 0;
 		bestCombo = 0;
-		time_oneGame = 0;
 		totBottleInRow = 0;
 		handsInARow = 0;
 	}

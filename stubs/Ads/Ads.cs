@@ -13,19 +13,15 @@ public class AdmobAd
 	public enum AdLayout { None, TOP_CENTER, BOTTOM_CENTER }
 
 	static AdmobAd instance;
-	public bool bannerLoaded { get; private set; }
-	public bool bannerVisible { get; private set; }
 
 	public static AdmobAd Instance() { return instance ?? (instance = new AdmobAd()); }
 
 	public void LoadBannerAd(BannerAdType type, AdLayout layout, bool visibleAtStart = false)
 	{
-		bannerLoaded = true;
-		bannerVisible = visibleAtStart;
 		Debug.Log("Admob: banner " + type + " requested at " + layout + " (no ad server)");
 	}
-	public void ShowBannerAd() { if (bannerLoaded) bannerVisible = true; Debug.Log("Admob: show banner"); }
-	public void HideBannerAd() { bannerVisible = false; Debug.Log("Admob: hide banner"); }
+	public void ShowBannerAd() { Debug.Log("Admob: show banner"); }
+	public void HideBannerAd() { Debug.Log("Admob: hide banner"); }
 }
 
 public static class AdBuddizBinding
@@ -72,7 +68,6 @@ public interface IRevMobListener
 public class RevMob
 {
 	readonly string listenerName;
-	public int timeoutSeconds { get; private set; }
 
 	RevMob(string listenerName) { this.listenerName = listenerName; }
 
@@ -82,7 +77,7 @@ public class RevMob
 		return new RevMob(gameObjectName);
 	}
 
-	public void SetTimeoutInSeconds(int seconds) { timeoutSeconds = seconds; }
+	public void SetTimeoutInSeconds(int seconds) { }
 	public void ShowFullscreen() { Fail("Fullscreen"); }
 	public void ShowPopup() { Fail("Popup"); }
 	public void HideBanner() { }

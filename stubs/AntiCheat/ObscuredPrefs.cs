@@ -13,6 +13,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static void SetString(string key, string value) { PlayerPrefs.SetString(key, value); }
 		public static string GetString(string key, string defaultValue = "") { return PlayerPrefs.GetString(key, defaultValue); }
 		public static bool HasKey(string key) { return PlayerPrefs.HasKey(key); }
-		public static void DeleteKey(string key) { PlayerPrefs.DeleteKey(key); }
 	}
 }

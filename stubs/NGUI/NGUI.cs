@@ -109,7 +109,6 @@ public class UIButtonMessage : MonoBehaviour
 
 	void OnClick() { if (trigger == Trigger.OnClick) Send(); }
 	void OnPress(bool isPressed) { if (trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease)) Send(); }
-	void OnDoubleClick() { if (trigger == Trigger.OnDoubleClick) Send(); }
 
 	void Send()
 	{
@@ -211,8 +210,6 @@ public static class NGUITools
 	{
 		foreach (Transform child in go.transform) child.gameObject.SetActive(state);
 	}
-	public static bool GetActive(Behaviour mb) { return mb && mb.enabled && mb.gameObject.activeInHierarchy; }
-	public static bool GetActive(GameObject go) { return go && go.activeInHierarchy; }
 	public static void Destroy(Object obj)
 	{
 		if (!obj) return;

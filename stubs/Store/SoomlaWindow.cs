@@ -5,8 +5,6 @@ using UnityEngine;
 public class SoomlaWindow : MonoBehaviour
 {
 	GameObject menu;
-	/// <summary>What the store answered last, for the start program's `show`.</summary>
-	public string lastAnswer = "";
 
 	void refindMenuObj() { menu = GameObject.Find("UIMenu"); }
 
@@ -16,7 +14,6 @@ public class SoomlaWindow : MonoBehaviour
 
 	void Answer(string text)
 	{
-		lastAnswer = text;
 		Debug.Log("Store: " + text + (menu ? "" : " (no menu)"));
 	}
 }

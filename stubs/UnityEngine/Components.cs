@@ -11,23 +11,15 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		public int width, height;
-		public TextureWrapMode wrapMode;
 	}
-	public enum TextureWrapMode { Repeat, Clamp }
 	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public Texture2D() : this(1, 1) { }
 	}
 
-	public class Shader : Object
-	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
-	}
-
 	public class Material : Object
 	{
-		public Shader shader;
 		public Color color = Color.white;
 		public Texture mainTexture;
 		public Vector2 mainTextureOffset;
@@ -35,8 +27,7 @@ namespace UnityEngine
 		Dictionary<string, object> properties = new Dictionary<string, object>();
 
 		public Material() { }
-		public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; properties = new Dictionary<string, object>(source.properties); }
-		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; properties = new Dictionary<string, object>(source.properties); }
 
 		public void SetColor(string name, Color value) { if (name == "_Color") color = value; else properties[name] = value; }
 		public void SetTexture(string name, Texture value) { if (name == "_MainTex") mainTexture = value; else properties[name] = value; }
@@ -226,8 +217,8 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool useGravity = true, isKinematic;
-		public float mass = 1f, drag, angularDrag = 0.05f;
-		public Vector3 velocity, angularVelocity;
+		public float mass = 1f;
+		public Vector3 velocity;
 		public RigidbodyConstraints constraints;
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { if (!isKinematic) velocity += force / mass * (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? 1f : Time.fixedDeltaTime); }

@@ -41,7 +41,7 @@ namespace UnityEngine
 			objects.Clear(); behaviours.Clear(); scenes.Clear(); pendingDestroy.Clear(); timedDestroy.Clear();
 			invokes.Clear(); coroutines.Clear(); Errors.Clear();
 			deferredAwake = null; pendingScene = null; pendingOperation = null; QuitRequested = false; InBackground = false;
-			Time.Reset(); Input.Reset(); Application.loadedLevelName = ""; Application.loadedLevel = -1;
+			Time.Reset(); Input.Reset(); Application.loadedLevelName = "";
 			Screen.width = 1280; Screen.height = 720;
 			AudioListener.volume = 1f; GUI.Reset();
 			foreach (Action reset in StaticResets) reset();
@@ -341,7 +341,6 @@ namespace UnityEngine
 				DestroyNow(go);
 			timedDestroy.RemoveAll(e => e.Value.destroyed);
 			Application.loadedLevelName = name;
-			Application.loadedLevel = scenes.Keys.ToList().IndexOf(name);
 			Place(builder);
 			op.isDone = true;
 			op.progress = 1f;
@@ -452,11 +451,6 @@ namespace UnityEngine
 		internal static void CancelInvoke(MonoBehaviour target, string method)
 		{
 			invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string method)
-		{
-			return invokes.Any(i => i.target == target && (method == null || i.method == method));
 		}
 
 		static void RunInvokes()

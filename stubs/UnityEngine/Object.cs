@@ -132,12 +132,6 @@ namespace UnityEngine
 			Engine.Send(ownTransform.SelfAndDescendants().Select(t => t.owner), methodName, parameter, options);
 		}
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			var chain = new List<GameObject>();
-			for (Transform t = ownTransform; t != null; t = t.parentTransform) chain.Add(t.owner);
-			Engine.Send(chain, methodName, value, options);
-		}
 
 		public static GameObject Find(string name) { return Engine.Find(name); }
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
@@ -183,7 +177,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.BroadcastMessage(methodName, parameter, options); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { owner.BroadcastMessage(methodName, null, options); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessageUpwards(methodName, value, options); }
 
 		public Renderer renderer { get { return owner.renderer; } }
 		public AudioSource audio { get { return owner.audio; } }
@@ -210,8 +203,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName, object value = null)
@@ -237,6 +228,4 @@ namespace UnityEngine
 	public class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class HideInInspector : Attribute { }
 }

@@ -34,10 +34,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
-		public float deltaTime { get; internal set; }
-		public int tapCount { get; internal set; }
 		public TouchPhase phase { get; internal set; }
 	}
 
@@ -59,7 +56,6 @@ namespace UnityEngine
 		};
 		static bool mouseDown;
 
-		public static Vector3 mousePosition { get; private set; }
 		public static Vector3 acceleration { get; private set; }
 		public static int touchCount { get { return frameTouches.Count; } }
 		public static Touch[] touches { get { return frameTouches.ToArray(); } }
@@ -106,10 +102,10 @@ namespace UnityEngine
 		{
 			var pos = new Vector2(x, y);
 			int end = Mathf.Max(1, Mathf.RoundToInt(hold / Engine.FrameTime));
-			At(0, () => { frameTouches.Add(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Began, tapCount = 1 }); mouseDown = true; mousePosition = pos; });
+			At(0, () => { frameTouches.Add(new Touch { position = pos, phase = TouchPhase.Began }); mouseDown = true; });
 			for (int f = 1; f < end; f++)
-				At(f, () => frameTouches.Add(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Stationary, tapCount = 1 }));
-			At(end, () => { frameTouches.Add(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Ended, tapCount = 1, deltaTime = Time.deltaTime }); });
+				At(f, () => frameTouches.Add(new Touch { position = pos, phase = TouchPhase.Stationary }));
+			At(end, () => frameTouches.Add(new Touch { position = pos, phase = TouchPhase.Ended }));
 		}
 
 		/// <summary>Start-program hook: a key pressed next frame and released the one after.</summary>
@@ -125,7 +121,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = "";
-		public static int loadedLevel { get; internal set; } = -1;
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
 		public static int targetFrameRate = -1;
@@ -191,7 +186,6 @@ namespace UnityEngine
 		}
 		public static string GetString(string key, string defaultValue = "") { return Get(key) ?? defaultValue; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save()
 		{
@@ -217,10 +211,9 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider ? collider.transform : null; } }
 		public Rigidbody rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
 	}
 
@@ -235,8 +228,6 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		public static bool Raycast(Ray ray, float distance) { return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return false; }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
 	}
 

@@ -41,16 +41,18 @@ namespace Host
 		static bool Run(string[] words, string rest, TextWriter output)
 		{
 			// The player's input brings the game back after an outside page (Application.OpenURL) took it away.
-			if (words[0] == "tap" || words[0] == "key" || words[0] == "send" || words[0] == "click") Engine.ReturnToGame();
+			if (new[] { "tap", "swipe", "key", "send", "click", "type" }.Contains(words[0])) Engine.ReturnToGame();
 			switch (words[0])
 			{
 				case "wait": Engine.Run(Number(words[1])); break;
 				case "send": Send(words); break;
 				case "tap": Input.Tap(Number(words[1]), Number(words[2]), words.Length > 3 ? Number(words[3]) : 0f); break;
+				case "swipe": Input.Swipe(words.Skip(1).Select(ScreenPoint).ToList(), SwipeStep); break;
 				case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); break;
 				case "hit": Hit(Find(words[1]), FindOther(words[2])); break;
 				case "add": Add(Find(words[1]), words[2]); break;
 				case "click": GUI.Click(rest); break;
+				case "type": TouchScreenKeyboard.Type(rest); break;
 				case "show": Show(words.Length > 1 ? Find(words[1]) : null, output); break;
 				case "quit": return false;
 				default: output.WriteLine("unknown command: " + words[0]); break;
@@ -59,6 +61,20 @@ namespace Host
 		}
 
 		static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
+
+		/// <summary>The pixels a swiping finger covers in one frame.</summary>
+		const float SwipeStep = 24f;
+
+		/// <summary>A point of a swipe: pixels as X,Y, or the screen place of the object at a path through the main camera.</summary>
+		static Vector2 ScreenPoint(string point)
+		{
+			string[] xy = point.Split(',');
+			if (xy.Length == 2) return new Vector2(Number(xy[0]), Number(xy[1]));
+			return Camera.main.WorldToScreenPoint(Find(point).transform.position);
+		}
+
+		/// <summary>The messages NGUI's camera sends to the object under a press.</summary>
+		static readonly string[] presses = { "OnClick", "OnPress", "OnDoubleClick" };
 
 		static GameObject Find(string path)
 		{
@@ -92,7 +108,11 @@ namespace Host
 				else if (text == "true" || text == "false") arg = text == "true";
 				else arg = text;
 			}
-			Find(words[1]).SendMessage(words[2], arg, SendMessageOptions.RequireReceiver);
+			GameObject target = Find(words[1]);
+			// a press reaches only an object whose collider is on, as NGUI's camera finds it
+			if (presses.Contains(words[2]) && !(target.collider && target.collider.enabled))
+				throw new ArgumentException(words[1] + " can't be pressed: its collider is off");
+			target.SendMessage(words[2], arg, SendMessageOptions.RequireReceiver);
 		}
 
 		/// <summary>The contact the physics engine would report between two objects.</summary>

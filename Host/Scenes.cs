@@ -113,6 +113,7 @@ namespace Host
 		static UIToggle Toggle(GameObject parent, string name, MonoBehaviour target, string function, bool on, int group = 0)
 		{
 			UIToggle t = W<UIToggle>(parent, name);
+			t.gameObject.AddComponent<BoxCollider>();
 			t.startsActive = on;
 			t.group = group;
 			t.activeSprite = W<UISprite>(t.gameObject, "check");
@@ -350,6 +351,8 @@ namespace Host
 		{
 			GameObject root = Prefab(name, tag, typeof(BoxCollider), typeof(Rigidbody), typeof(AudioSource));
 			root.transform.localScale = new Vector3(2, 2, 2);
+			// its body stands from the feet, half a unit under its place, as tall as the hero
+			(root.GetComponent<BoxCollider>().center, root.GetComponent<BoxCollider>().size) = (new Vector3(0, 0.5f, 0), new Vector3(1, 1.5f, 1));
 			GameObject check = Obj("collider", root);
 			var move = root.AddComponent<TMove>();
 			move.@base = check;
@@ -561,6 +564,10 @@ namespace Host
 				typeof(BgResizer).GetField(n).SetValue(resizer, terra);
 			}
 			(resizer.posTextX, resizer.posTextY) = (new[] { 0, 0 }, new[] { 0, 512 });
+			// what the finger's ray meets wherever the player swipes: a box as big as the view (BgResizer
+			// sizes it), behind the play area and out of the way of the hero's rays
+			resizer.cuboPerSwipe = Obj("cuboPerSwipe", bgs, null, typeof(BoxCollider));
+			resizer.cuboPerSwipe.transform.position = new Vector3(12f * 16f / 9f, 12f, 50f);
 			Fill(resizer);
 
 			GameObject intro = Obj("Intro");
@@ -759,14 +766,14 @@ namespace Host
 			Obj("UIAd", uiRoot).AddComponent<GamePauseAd>();
 
 			// The moves' inputs: the flying giant's body and skull buttons, the finger trail that
-			// strikes the hand, and the pair-press final move beside the rune circle (both hear its GoMossa).
+			// strikes the hand, and the pair-press move on its own object (no script starts it: `send UIRoot/MossaCoppiaClick GoMossa`).
 			flying.flyG = Trigger("FlyingGiant", null, "EnemyImmortal").transform;
 			Model(flying.flyG.gameObject, "model");
 			flying.flyG.position = new Vector3(60, 16, 21);
 			flying.flyG.gameObject.SetActive(false);
 			for (int i = 1; i <= 3; i++)
 			{
-				GameObject skull = Obj("skull" + i, flyingGiant, null, typeof(UIButton), typeof(UISprite));
+				GameObject skull = Obj("skull" + i, flyingGiant, null, typeof(BoxCollider), typeof(UIButton), typeof(UISprite));
 				var skullBtn = skull.GetComponent<UIButton>();
 				skullBtn.onClick.Add(new EventDelegate(flying, "OnPressSkull" + i));
 				skullBtn.enabled = false;
@@ -780,8 +787,9 @@ namespace Host
 			swipeRune.mano = mano;
 			swipeRune.explos = blood;
 			Fill(swipeRune);
-			var pairs = cerchio.AddComponent<GestoreMossaCoppiaClick>();
-			pairs.panelElementi = W<UIPanel>(cerchio, "panelElementi");
+			GameObject pairsObj = Obj("MossaCoppiaClick", uiRoot);
+			var pairs = pairsObj.AddComponent<GestoreMossaCoppiaClick>();
+			pairs.panelElementi = W<UIPanel>(pairsObj, "panelElementi");
 			for (int p = 0; p < 6; p++)
 			{
 				string name = "coppia" + (p % 2 + 1) + "_" + "abc"[p / 2];
@@ -790,7 +798,7 @@ namespace Host
 				foreach (bool press in new[] { true, false })
 				{
 					var m = sp.gameObject.AddComponent<UIButtonMessage>();
-					m.target = cerchio;
+					m.target = pairsObj;
 					m.trigger = press ? UIButtonMessage.Trigger.OnPress : UIButtonMessage.Trigger.OnRelease;
 					m.functionName = (press ? "onPressC" : "onReleaseC") + (p / 2 + 1);
 				}

@@ -15,7 +15,7 @@ public class BossTests
 	/// <summary>Plays until `done`, as a player would: drinks the bottles that keep the hero running, and
 	/// answers each move as it comes (skulls tapped, duel taps, end-of-road jump and rune swipe, strikes
 	/// on the hand, taps on the rune circle).</summary>
-	static void PlayUntil(Func<bool> done, float seconds)
+	static void PlayUntil(Func<bool> done, float seconds, bool swipeRunes = true)
 	{
 		bool runesSwiped = false;
 		for (float t = 0; t < seconds && !done(); t += 0.25f)
@@ -28,8 +28,8 @@ public class BossTests
 			GameObject end = GameObject.FindWithTag("TriggerPlayer"), hero = GameObject.Find("Hero");
 			if (GameStats.hideTiles && hero && Mathf.Abs(end.transform.position.x - hero.transform.position.x - 1) < 2)
 				Play.Do("hit Hero TriggerPlayer", "wait 0.1", "tap 200 300");
-			if (GameStats.mossa_swipeRuna && !runesSwiped)
-				Play.Do("send Cubetti/c0 Hitted", "send Cubetti/c1 Hitted", "send Cubetti/c2 Hitted", "send Cubetti/c3 Hitted");
+			if (GameStats.mossa_swipeRuna && !runesSwiped && swipeRunes)
+				Play.Do("swipe Cubetti/c0 Cubetti/c1 Cubetti/c2 Cubetti/c3");
 			runesSwiped = GameStats.mossa_swipeRuna;
 			if (GameStats.colosso_EntraMano) Play.Do("hit SegnaDito ColossoManona");
 			if (Active("UIRoot/CerchioDellaMorte") && GameObject.Find("UIRoot/CerchioDellaMorte/runaRotante").GetComponent<UISprite>().alpha > 0.9f)
@@ -54,6 +54,29 @@ public class BossTests
 	}
 
 	[Fact]
+	public void ASwipeTakesTheRunesItCrossesAndTheWrongOrderFailsTheMove()
+	{
+		StartLevel(7);
+		PlayUntil(() => GameStats.mossa_swipeRuna, 80, swipeRunes: false);
+		Play.Do("swipe Cubetti/c1 Cubetti/c0", "wait 1");
+		Assert.True(GameStats.swipeEnded);
+		Assert.False(GameStats.swipeEndState);
+		Assert.Equal(Color.red, GameObject.Find("UIRoot/UIManager/runa01").GetComponent<UISprite>().color);
+	}
+
+	[Fact]
+	public void ThePairsGameStartsOnlyWhenSentAndItsThreePairsEndTheBattle()
+	{
+		StartLevel(2);
+		Play.Do("wait 3", "send UIRoot/MossaCoppiaClick GoMossa", "wait 0.5");
+		foreach (string pair in new[] { "a", "b", "c" })
+			Play.Do("send UIRoot/MossaCoppiaClick/panelElementi/coppia1_" + pair + " OnPress true",
+				"send UIRoot/MossaCoppiaClick/panelElementi/coppia2_" + pair + " OnPress true");
+		Assert.False(Active("UIRoot/MossaCoppiaClick/panelElementi"));
+		Assert.True(GameStats.mossa_sidesPress);
+	}
+
+	[Fact]
 	public void TheGreenBottleRocksTheCameraBothWays()
 	{
 		StartLevel(9);
@@ -74,6 +97,9 @@ public class BossTests
 	public void TheLastLevelsFinalMoveWinsTheChapterAndUnlocksTurbo()
 	{
 		StartLevel(14);
+		PlayUntil(() => Active("UIRoot/CerchioDellaMorte"), 200);
+		// the rune circle's GoMossa starts the circle alone
+		Assert.False(Active("UIRoot/MossaCoppiaClick/panelElementi"));
 		PlayUntil(() => Application.loadedLevelName == "7GameWin", 200);
 		Play.Do("wait 10");
 		Assert.Equal("ONE STEP FORWARD\nCHAPTER 1", GameObject.Find("UIRoot/UIGameOver/nome").GetComponent<UILabel>().text);

@@ -74,6 +74,18 @@ public class GameTests
 	}
 
 	[Fact]
+	public void ASwordStrikeKillsAnEnemyAndTheGameOverCountsIt()
+	{
+		Play.Level(2);
+		// a jump onto the higher ground ahead, then a strike as the first enemy comes within the sword's reach
+		Play.Do("wait 7.4", "tap 200 300", "wait 3.9", "tap 1000 300", "wait 0.6");
+		Assert.Equal("000250", Text("UIRoot/UIManager/puntiKillsTxt"));
+		Play.Do("hit Hero DeadZone", "wait 15");
+		Assert.Equal("[aaaaaa]BEST COMBO: [ffffff]1", Text("UIRoot/UIGameOver/l5_bestCombo"));
+		Assert.Equal(1, ObscuredPrefs.GetInt("PP_TOT_KILLS"));
+	}
+
+	[Fact]
 	public void TutorialStepsAdvanceAsThePlayerDoesEach()
 	{
 		Play.Level(1, tutorial: true);
@@ -115,7 +127,10 @@ public class GameTests
 		Play.Do("wait 1");
 		Assert.Equal(paused, HeroAt);
 		Assert.Equal(0f, Time.timeScale);
-		Play.Do("send UIRoot/UIManager/pausePanel/rateBtn OnClick", "send UIRoot/UIManager/pausePanel/vibrationBtn OnClick");
+		// the rate prompt is the device's dialog, answered by the player
+		Play.Do("send UIRoot/UIManager/pausePanel/rateBtn OnClick", "wait 0.1", "click No, thanks", "wait 0.1");
+		Assert.False(PlayerPrefs.HasKey(GameStats.USER_HASE_RATED));
+		Play.Do("send UIRoot/UIManager/pausePanel/rateBtn OnClick", "wait 0.1", "click Rate", "wait 0.1", "send UIRoot/UIManager/pausePanel/vibrationBtn OnClick");
 		Assert.Equal(1, PlayerPrefs.GetInt(GameStats.USER_HASE_RATED));
 		Assert.Equal("VIBRATION [ff0000]OFF", Text("UIRoot/UIManager/pausePanel/vibrationBtn/vibrationLabel"));
 		Play.Do("send UIRoot/UIManager/pausePanel/resumeBtn OnClick", "wait 0.5");

@@ -18,6 +18,8 @@ public class MenuTests
 		Debug.Out = log;
 		Play.Do("wait 1");
 		Assert.Equal(5, ObscuredPrefs.GetInt("PP_CONTINUE"));
+		// turbo is locked until the story is finished: its button can't be pressed
+		Assert.StartsWith("error:", Play.Do("send UIMenu/pageMenu/btn_turbo OnClick"));
 		Play.Do("send UIMenu/pageMenu/btnHelp OnClick", "send UIMenu/pageGameModes/tab3 OnClick", "wait 1");
 		Assert.Equal(0, X("UIMenu/pageGameModes"));
 		Assert.StartsWith("TURBO MODE", Text("UIMenu/pageGameModes/gmode_testo"));
@@ -78,9 +80,10 @@ public class MenuTests
 		Debug.Out = log;
 		Play.Do("wait 1");
 		Assert.Contains("Admob: banner SMART_BANNER requested", log.ToString());
-		Assert.True(W<UISprite>("UIMenu/pageMenu/btn_turbo").collider.enabled);
+		Assert.Equal("", Play.Do("send UIMenu/pageMenu/btn_turbo OnClick", "wait 1"));
+		Assert.Equal(0, X("UIMenu/pageCharaSel"));
 		Assert.False(W<UISprite>("UIMenu/pageMenu/btn_extreme").collider.enabled);
-		Play.Do("send UIMenu/pageMenu/mode_story OnClick", "wait 1", "send UIMenu/pageChara01/hero OnClick", "wait 1",
+		Play.Do("send UIMenu/btnMenu OnClick", "wait 1", "send UIMenu/pageMenu/mode_story OnClick", "wait 1", "send UIMenu/pageChara01/hero OnClick", "wait 1",
 			"send UIMenu/pageMappa/chapter1 OnClick", "wait 1");
 		Assert.Equal(Color.white, W<UISprite>("UIMenu/pageLevel01/l01_torre1").color);
 		Assert.Equal("miniSkullBlack", W<UISprite>("UIMenu/pageLevel01/l01_skull2").spriteName);

@@ -1,5 +1,6 @@
-// Stand-in for the UniRate rating prompt. There is no store page: the prompt is logged and answered
-// as the player's choice to rate (OnUserAttemptToRate).
+// Stand-in for the UniRate rating prompt. There is no store page: the prompt is the device's dialog,
+// drawn as OnGUI buttons the player answers with the start's `click`; "Rate" reaches
+// OnUserAttemptToRate, the others close it.
 using System;
 using UnityEngine;
 
@@ -29,9 +30,22 @@ public class UniRate : MonoBehaviour
 		}
 	}
 
+	bool prompting;
+
 	public void PromptIfNetworkAvailable()
 	{
-		Debug.Log("UniRate: rate prompt shown; the player chose to rate");
-		if (OnUserAttemptToRate != null) OnUserAttemptToRate();
+		Debug.Log("UniRate: rate prompt shown");
+		prompting = true;
+	}
+
+	void OnGUI()
+	{
+		if (!prompting) return;
+		if (GUI.Button(new Rect(), "Rate"))
+		{
+			prompting = false;
+			if (OnUserAttemptToRate != null) OnUserAttemptToRate();
+		}
+		else if (GUI.Button(new Rect(), "Remind me later") | GUI.Button(new Rect(), "No, thanks")) prompting = false;
 	}
 }

@@ -291,6 +291,12 @@ namespace UnityEngine
 			float ny = (p.y - rect.y * Screen.height) / pixelHeight * 2f - 1f;
 			return transform.position + transform.right * (nx * orthographicSize * aspect) + transform.up * (ny * orthographicSize) + transform.forward * p.z;
 		}
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			Vector3 d = p - transform.position;
+			return new Vector3((Vector3.Dot(d, transform.right) / (orthographicSize * aspect) + 1f) * 0.5f * pixelWidth + rect.x * Screen.width,
+				(Vector3.Dot(d, transform.up) / orthographicSize + 1f) * 0.5f * pixelHeight + rect.y * Screen.height, Vector3.Dot(d, transform.forward));
+		}
 		internal bool Sees(Bounds b)
 		{
 			Vector3 d = b.center - transform.position;

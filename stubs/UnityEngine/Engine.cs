@@ -43,7 +43,7 @@ namespace UnityEngine
 			deferredAwake = null; pendingScene = null; pendingOperation = null; QuitRequested = false; InBackground = false;
 			Time.Reset(); Input.Reset(); Application.loadedLevelName = "";
 			Screen.width = 1280; Screen.height = 720;
-			AudioListener.volume = 1f; GUI.Reset();
+			AudioListener.volume = 1f; GUI.Reset(); TouchScreenKeyboard.open = null;
 			foreach (Action reset in StaticResets) reset();
 		}
 

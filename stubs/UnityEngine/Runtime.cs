@@ -108,6 +108,26 @@ namespace UnityEngine
 			At(end, () => frameTouches.Add(new Touch { position = pos, phase = TouchPhase.Ended }));
 		}
 
+		/// <summary>Start-program hook: a touch that goes down at the first point next frame, moves through
+		/// the others one step a frame (at most `step` pixels a step) and lifts at the last.</summary>
+		public static void Swipe(IList<Vector2> points, float step)
+		{
+			int frame = 0;
+			Vector2 first = points[0], last = points[points.Count - 1];
+			At(frame++, () => { frameTouches.Add(new Touch { position = first, phase = TouchPhase.Began }); mouseDown = true; });
+			for (int i = 1; i < points.Count; i++)
+			{
+				Vector2 from = points[i - 1], to = points[i];
+				int steps = Mathf.Max(1, (int)Math.Ceiling(Vector2.Distance(from, to) / step));
+				for (int s = 1; s <= steps; s++)
+				{
+					Vector2 p = Vector2.Lerp(from, to, (float)s / steps);
+					At(frame++, () => frameTouches.Add(new Touch { position = p, phase = TouchPhase.Moved }));
+				}
+			}
+			At(frame, () => frameTouches.Add(new Touch { position = last, phase = TouchPhase.Ended }));
+		}
+
 		/// <summary>Start-program hook: a key pressed next frame and released the one after.</summary>
 		public static void PressKey(KeyCode key)
 		{
@@ -223,12 +243,43 @@ namespace UnityEngine
 		public static bool supportsVibration { get { return true; } }
 	}
 
-	/// <summary>Physics is not simulated: rays hit nothing; contacts come from the start program.</summary>
+	/// <summary>Bodies are not simulated and contacts come from the start program; a ray is tested against
+	/// the world boxes of the active, enabled colliders, triggers included: the nearest box it enters
+	/// within the distance is hit, and a box that holds the ray's origin is not.</summary>
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-		public static bool Raycast(Ray ray, float distance) { return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
+		public static bool Raycast(Ray ray, float distance) { RaycastHit hit; return Cast(ray, out hit, distance); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Cast(new Ray(origin, direction), out hit, distance); }
+
+		static bool Cast(Ray ray, out RaycastHit hit, float distance)
+		{
+			hit = new RaycastHit { distance = distance };
+			foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy))
+				foreach (Collider c in go.GetComponents<Collider>())
+				{
+					float enter;
+					Bounds b = c.bounds;
+					if (c.enabled && !b.Contains(ray.origin) && Enter(b, ray, out enter) && enter <= hit.distance)
+						hit = new RaycastHit { collider = c, point = ray.origin + ray.direction * enter, distance = enter };
+				}
+			return hit.collider != null;
+		}
+
+		/// <summary>Where a ray from outside the box enters it, along each axis's pair of faces.</summary>
+		static bool Enter(Bounds b, Ray ray, out float enter)
+		{
+			float near = 0f, far = float.MaxValue;
+			for (int i = 0; i < 3; i++)
+			{
+				float o = ray.origin[i], d = ray.direction[i], lo = b.min[i], hi = b.max[i];
+				if (d == 0f) { if (o < lo || o > hi) near = float.MaxValue; continue; }
+				near = Mathf.Max(near, Mathf.Min((lo - o) / d, (hi - o) / d));
+				far = Mathf.Min(far, Mathf.Max((lo - o) / d, (hi - o) / d));
+			}
+			enter = near;
+			return near <= far;
+		}
 	}
 
 	/// <summary>No art ships with the scripts: a load gives a blank asset of that name.</summary>
@@ -270,17 +321,25 @@ namespace UnityEngine
 
 	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
 
+	/// <summary>The device's on-screen keyboard: the player types a line into the open one with the start's `type`.</summary>
 	public class TouchScreenKeyboard
 	{
+		internal static TouchScreenKeyboard open;
 		public string text;
-		public bool active = true;
-		public bool done;
-		public static bool visible { get; private set; }
+		public bool done { get; private set; }
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type = TouchScreenKeyboardType.Default)
 		{
-			visible = true;
 			Debug.Log("TouchScreenKeyboard.Open " + type);
-			return new TouchScreenKeyboard { text = text };
+			return open = new TouchScreenKeyboard { text = text };
+		}
+
+		/// <summary>Start-program hook: the player types a line into the open keyboard and closes it.</summary>
+		public static void Type(string line)
+		{
+			if (open == null) throw new ArgumentException("no keyboard is open");
+			open.text = line;
+			open.done = true;
+			open = null;
 		}
 	}
 }

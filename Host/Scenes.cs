@@ -38,13 +38,15 @@ namespace Host
 
 		/// <summary>
 		/// Fills each null public Component or GameObject field (of the engine's and libraries' types)
-		/// with a new child object of that type, named after the field.
+		/// with a new child object of that type, named after the field, and each null public array with
+		/// an empty one, as a scene holds them.
 		/// </summary>
 		public static T Fill<T>(T component) where T : Component
 		{
 			foreach (FieldInfo f in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{
 				Type t = f.FieldType;
+				if (t.IsArray && f.GetValue(component) == null) f.SetValue(component, Array.CreateInstance(t.GetElementType(), 0));
 				bool isObject = t == typeof(GameObject);
 				bool isLibraryComponent = typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(Component).Assembly && !t.IsAbstract;
 				if (!(isObject || isLibraryComponent) || f.GetValue(component) as UnityEngine.Object) continue;
@@ -763,6 +765,9 @@ namespace Host
 			hud.checkPointTxt.text = "CHECKPOINT";
 			Fill(hud);
 			hud.shareGObj.SetActive(false);
+			// the ink stain fades in from hidden; the death sprites show with the game-over panel
+			hud.macchia.alpha = 0;
+			hud.gOver_sprite.transform.parent = hud.gOverBlood_sprite.transform.parent = hud.panelGameOver.transform;
 			Obj("UIAd", uiRoot).AddComponent<GamePauseAd>();
 
 			// The moves' inputs: the flying giant's body and skull buttons, the finger trail that

@@ -19,7 +19,8 @@ public class MenuTests
 		Play.Do("wait 1");
 		Assert.Equal(5, ObscuredPrefs.GetInt("PP_CONTINUE"));
 		// turbo is locked until the story is finished: its button can't be pressed
-		Assert.StartsWith("error:", Play.Do("send UIMenu/pageMenu/btn_turbo OnClick"));
+		Assert.StartsWith("error:", Play.Do("send UIMenu/pageMenu/btn_turbo OnClick", "wait 1"));
+		Assert.NotEqual(0, GameObject.Find("UIMenu/pageChara01").transform.localPosition.y);
 		Play.Do("send UIMenu/pageMenu/btnHelp OnClick", "send UIMenu/pageGameModes/tab3 OnClick", "wait 1");
 		Assert.Equal(0, X("UIMenu/pageGameModes"));
 		Assert.StartsWith("TURBO MODE", Text("UIMenu/pageGameModes/gmode_testo"));
@@ -81,7 +82,7 @@ public class MenuTests
 		Play.Do("wait 1");
 		Assert.Contains("Admob: banner SMART_BANNER requested", log.ToString());
 		Assert.Equal("", Play.Do("send UIMenu/pageMenu/btn_turbo OnClick", "wait 1"));
-		Assert.Equal(0, X("UIMenu/pageCharaSel"));
+		Assert.Equal(0, GameObject.Find("UIMenu/pageChara01").transform.localPosition.y);
 		Assert.False(W<UISprite>("UIMenu/pageMenu/btn_extreme").collider.enabled);
 		Play.Do("send UIMenu/btnMenu OnClick", "wait 1", "send UIMenu/pageMenu/mode_story OnClick", "wait 1", "send UIMenu/pageChara01/hero OnClick", "wait 1",
 			"send UIMenu/pageMappa/chapter1 OnClick", "wait 1");

@@ -354,7 +354,8 @@ namespace Host
 			GameObject root = Prefab(name, tag, typeof(BoxCollider), typeof(Rigidbody), typeof(AudioSource));
 			root.transform.localScale = new Vector3(2, 2, 2);
 			// its body stands from the feet, half a unit under its place, as tall as the hero
-			(root.GetComponent<BoxCollider>().center, root.GetComponent<BoxCollider>().size) = (new Vector3(0, 0.5f, 0), new Vector3(1, 1.5f, 1));
+			var body = root.GetComponent<BoxCollider>();
+			(body.center, body.size) = (new Vector3(0, 0.5f, 0), new Vector3(1, 1.5f, 1));
 			GameObject check = Obj("collider", root);
 			var move = root.AddComponent<TMove>();
 			move.@base = check;

@@ -176,4 +176,18 @@ public class GameTests
 		Play.Do("hit Hero DeadZone", "wait 15", "send UIRoot/UIGameOver/homeBtn OnClick", "wait 2");
 		AssertMenuRequested();
 	}
+
+	[Fact]
+	public void AnInfinityGameOverWithNoCreditsLeftKeepsTheStorysLevel()
+	{
+		Play.Level(1, mode: GameStats.MODE_INFINITY, prefs: () =>
+		{
+			ObscuredPrefs.SetInt("PP_CONTINUE", 0);
+			ObscuredPrefs.SetInt("PP_W1_L_MODE_STORY", 6);
+		});
+		Play.Do("wait 3", "hit Hero DeadZone", "wait 15");
+		Assert.Equal(6, ObscuredPrefs.GetInt("PP_W1_L_MODE_STORY"));
+		Assert.Equal(1, ObscuredPrefs.GetInt("PP_SEL_LEVEL"));
+		Assert.Equal(GameStats.continue_begin, ObscuredPrefs.GetInt("PP_CONTINUE"));
+	}
 }

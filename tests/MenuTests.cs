@@ -84,8 +84,13 @@ public class MenuTests
 		Assert.Equal("", Play.Do("send UIMenu/pageMenu/btn_turbo OnClick", "wait 1"));
 		Assert.Equal(0, GameObject.Find("UIMenu/pageChara01").transform.localPosition.y);
 		Assert.False(W<UISprite>("UIMenu/pageMenu/btn_extreme").collider.enabled);
-		Play.Do("send UIMenu/btnMenu OnClick", "wait 1", "send UIMenu/pageMenu/mode_story OnClick", "wait 1", "send UIMenu/pageChara01/hero OnClick", "wait 1",
-			"send UIMenu/pageMappa/chapter1 OnClick", "wait 1");
+		Play.Do("send UIMenu/btnMenu OnClick", "wait 1", "send UIMenu/pageMenu/mode_story OnClick", "wait 1", "send UIMenu/frecciaDx OnClick", "wait 1",
+			"send UIMenu/pageChara02/hero OnClick", "wait 1", "send UIMenu/btnBack OnClick", "wait 1");
+		// back from the map on the second hero's page: only the arrow back to the first is there
+		Assert.Null(GameObject.Find("UIMenu/frecciaDx"));
+		Play.Do("send UIMenu/frecciaSin OnClick", "wait 1");
+		Assert.Equal(0, X("UIMenu/pageChara01"));
+		Play.Do("send UIMenu/pageChara01/hero OnClick", "wait 1", "send UIMenu/pageMappa/chapter1 OnClick", "wait 1");
 		Assert.Equal(Color.white, W<UISprite>("UIMenu/pageLevel01/l01_torre1").color);
 		Assert.Equal("miniSkullBlack", W<UISprite>("UIMenu/pageLevel01/l01_skull2").spriteName);
 		Assert.Equal(Color.black, W<UISprite>("UIMenu/pageLevel01/l01_torre2").color);

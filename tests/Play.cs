@@ -51,8 +51,8 @@ public static class Play
 	}
 
 	/// <summary>A launch straight into the level, with the prefs and choices the menu leaves: world 1,
-	/// `level` selected, the starting credits, story mode, the tutorial shown only if asked.</summary>
-	public static void Level(int level, bool tutorial = false, Action prefs = null)
+	/// `level` selected, the starting credits, story mode (or `mode`), the tutorial shown only if asked.</summary>
+	public static void Level(int level, bool tutorial = false, Action prefs = null, string mode = null)
 	{
 		Launch("5Game_WORLD1", () =>
 		{
@@ -62,7 +62,7 @@ public static class Play
 			ObscuredPrefs.SetInt("PP_CONTINUE", GameStats.continue_begin);
 			prefs?.Invoke();
 			ScoreContainer.checkPP();
-			GameStats.currentGameMode = GameStats.MODE_STORY;
+			GameStats.currentGameMode = mode ?? GameStats.MODE_STORY;
 			GameStats.hideTutorial = !tutorial;
 		});
 	}

@@ -228,6 +228,7 @@ public class BgResizer : MonoBehaviour
 			basalto01_tr.position=startPosBasalto1;
 			
 			
+			startPosBasalto2=basalto02_tr.position;
 			startPosBasalto2.x=startPosBasalto1.x;
 			startPosBasalto2.z=65;
 			basalto02_tr.position=startPosBasalto2;
@@ -296,7 +297,8 @@ public class BgResizer : MonoBehaviour
 			pos.x-=speedMont;
 			if(pos.x<=limiteTerre)
 			{
-				// montagna2 has not moved yet this frame, hence the extra -speedMont.
+				// montagna2 has not moved yet this frame, hence the extra -speedMont; montagna1 below
+				// has, so it needs none.
 				pos.x=wMontagna+montagna2_tr.position.x-speedMont;
 			}
 			
@@ -306,7 +308,7 @@ public class BgResizer : MonoBehaviour
 			pos.x-=speedMont;
 			if(pos.x<=limiteTerre)
 			{
-				pos.x=wMontagna+montagna1_tr.position.x-speedMont;
+				pos.x=wMontagna+montagna1_tr.position.x;
 			}
 			
 			montagna2_tr.position=pos;

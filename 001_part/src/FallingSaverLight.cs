@@ -38,7 +38,7 @@ public class FallingSaverLight : MonoBehaviour {
 	private void ComeSaverLight() {
 		myAudio.Play();
 		
-		if(cylinderTw.IsTweening(cylinder)) {
+		if(cylinderTw.IsTweening(myTrans)) {
 		}
 		else {
 			Vector3 hPos = GameStats.hero.transform.position;

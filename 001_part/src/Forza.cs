@@ -14,7 +14,7 @@ public class Forza : MonoBehaviour {
 	}
 	
 	
-	void FixedUpdate () {
+	void Update () {
 		if (Input.GetMouseButtonDown (0)) {
 			Debug.Log ("DONE");
 			rigidbody.AddForce(Vector3.up * spinta );

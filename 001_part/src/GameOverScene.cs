@@ -528,10 +528,11 @@ public class GameOverScene : MonoBehaviour,IRevMobListener
 			else
 			{
 				// No continues left and none earned: the continue count goes back to its starting
-				// value and the level returns to 1.
+				// value and the level returns to 1. Extreme and infinity keep no saved level of their own.
 				ObscuredPrefs.SetInt("PP_CONTINUE", GameStats.continue_begin);
 				
-				if(GameStats.currentGameMode==GameStats.MODE_EXTREME)
+				if(GameStats.currentGameMode==GameStats.MODE_EXTREME
+					|| GameStats.currentGameMode==GameStats.MODE_INFINITY)
 				{
 					GameStats.currentLevel=1;
 				}

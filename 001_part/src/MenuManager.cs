@@ -752,8 +752,8 @@ public class MenuManager : MonoBehaviour {
 		} else if(current_page == PAGE_WORLD) {
 			NGUITools.SetActive(btnBack,false);
 			NGUITools.SetActive(btnMenu,true);
-			NGUITools.SetActive(frecciaDx,true);
-			NGUITools.SetActive(frecciaSin,false);
+			NGUITools.SetActive(frecciaDx,charaSelected == pageChara01Tr);
+			NGUITools.SetActive(frecciaSin,charaSelected != pageChara01Tr);
 			current_page = PAGE_CHARA;
 			mappaIn.Reverse();
 			mappaIn.Play();
@@ -776,9 +776,10 @@ public class MenuManager : MonoBehaviour {
 			statsAllIn.Reverse();
 			statsAllIn.Play();
 		}
-		// Every back press leaves the paging state at 0 whichever branch ran. The next page's
-		// opener must set maxPageSect again.
+		// Back on character choice the paging state is its two pages, on the chosen hero's page.
+		// Every other back press leaves it at 0, and the next page's opener sets maxPageSect again.
 		maxPageSect = pageNum = 0;
+		if(current_page == PAGE_CHARA) { maxPageSect = 1; pageNum = charaSelected == pageChara01Tr ? 0 : 1; }
 	}
 	
 	void OnInfinityMode() {

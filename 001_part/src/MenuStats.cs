@@ -23,19 +23,20 @@ public class MenuStats : MonoBehaviour {
 
 	void Start () {
 
-		// Ints become floats, and whole values print with no decimals.
-		float myScoreS = ObscuredPrefs.GetInt("PP_HIGHSCORE_STORY");
+		// Scores and distance stay ints, so they print whole at any size; the chapters become
+		// floats, and whole values print with no decimals.
+		int myScoreS = ObscuredPrefs.GetInt("PP_HIGHSCORE_STORY");
 		float myChS = ObscuredPrefs.GetInt("PP_CH_STORY");
 
-		float myScoreI = ObscuredPrefs.GetInt("PP_HIGHSCORE_INFINITY");
-		float myKmI = ObscuredPrefs.GetInt("PP_BEST_KM_INFINITY");
+		int myScoreI = ObscuredPrefs.GetInt("PP_HIGHSCORE_INFINITY");
+		int myKmI = ObscuredPrefs.GetInt("PP_BEST_KM_INFINITY");
 
-		float myScoreE = ObscuredPrefs.GetInt("PP_HIGHSCORE_EXTREME");
+		int myScoreE = ObscuredPrefs.GetInt("PP_HIGHSCORE_EXTREME");
 		// Extreme and turbo show one more than the stored chapter, so a stored 0 reads "CHAPTER
 		// 1"; story shows the raw value.
 		float myChE = ObscuredPrefs.GetInt("PP_CH_EXTREME") + 1;
 
-		float myScoreT = ObscuredPrefs.GetInt("PP_HIGHSCORE_TURBO");
+		int myScoreT = ObscuredPrefs.GetInt("PP_HIGHSCORE_TURBO");
 		float myChT = ObscuredPrefs.GetInt("PP_CH_TURBO") + 1;
 
 

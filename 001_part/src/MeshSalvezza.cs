@@ -32,8 +32,11 @@ public class MeshSalvezza : MonoBehaviour
 				MeshFilter mf = go.GetComponent<MeshFilter>();    
 				mf.mesh = m;
 				MeshRenderer mr = go.GetComponent <MeshRenderer>();
-				mr.bounds.SetMinMax(new Vector3(-10000f,-10000f,-10000f), new Vector3(10000f,10000f,10000f));
-				m.bounds.SetMinMax( new Vector3(-10000f,-10000f,-10000f), new Vector3(10000f,10000f,10000f));
+				// Bounds is a struct handed back by copy: the copy is enlarged and given to the mesh,
+				// whose bounds the renderer's follow.
+				Bounds big = mr.bounds;
+				big.SetMinMax( new Vector3(-10000f,-10000f,-10000f), new Vector3(10000f,10000f,10000f));
+				m.bounds = big;
 
 				// When a reference object is set, its renderer's material replaces the inspector
 				// material.

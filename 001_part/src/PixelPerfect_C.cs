@@ -60,10 +60,12 @@ public class PixelPerfect_C : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Reapplies Start's setup for currentTexture, but never reparents.
+	/// Reapplies Start's setup for currentTexture, but never reparents. Like Start, it sets nothing
+	/// up while the texture array is empty.
 	/// </summary>
 	public void Reset(){
 			
+			if(arrText.Length == 0) return;
 			// An index past the end falls back to the last texture.
 			if(currentTexture >= arrText.Length){
 				currentTexture = arrText.Length - 1;

@@ -20,8 +20,8 @@ public class RatioFixAL : MonoBehaviour
         
 		float targetaspect = 16.0f / 9.0f;
         
-        // Uses the aspect of the last listed resolution.
-        float windowaspect = (float)resolutions[resolutions.Length - 1].width / (float)resolutions[resolutions.Length - 1].height;
+        // Uses the aspect of the screen the game is shown on.
+        float windowaspect = (float)Screen.width / (float)Screen.height;
 		
         
 		// E.g. 4:3 gives 1.333 / 1.778 = 0.75: height 0.75, centred at y 0.125.

@@ -368,7 +368,6 @@ namespace Host
 				t4.aniExult = "exult"; t4.aniBreath = "breath"; t4.aniUrla = "urla";
 				t4.attack1 = "attack1"; t4.attack2 = "attack2"; t4.charge = "charge";
 			}
-			c.startEnergy = c.energy;
 			c.prefabEsplosione = blood;
 			c.sfxFemmina = new AudioClip();
 			c.sfxScheletro = new AudioClip();

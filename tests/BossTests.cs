@@ -54,6 +54,16 @@ public class BossTests
 	}
 
 	[Fact]
+	public void AShotDownArrowScoresOnceAndFliesAgainWhole()
+	{
+		StartLevel(2);
+		Play.Do("wait 3");
+		for (int i = 0; i < 4; i++) Play.Do("send EnemyFreccia GunHitMe");
+		Play.Do("wait 0.1");
+		Assert.Equal("000500", GameObject.Find("UIRoot/UIManager/puntiKillsTxt").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
 	public void ASwipeTakesTheRunesItCrossesAndTheWrongOrderFailsTheMove()
 	{
 		StartLevel(7);
@@ -82,15 +92,7 @@ public class BossTests
 		StartLevel(9);
 		PlayUntil(() => GameObject.FindWithTag("BoccettaOscilla"), 80);
 		Play.Do("hit Hero BoccettaOscilla");
-		string swings = "";
-		for (int i = 0; i < 80; i++)
-		{
-			Play.Do("wait 0.125");
-			float z = Camera.main.transform.eulerAngles.z;
-			string side = z > 14 && z < 180 ? "+" : z < 346 && z > 180 ? "-" : "";
-			if (side != "" && !swings.EndsWith(side)) swings += side;
-		}
-		Assert.Equal("+-+-", swings);
+		Assert.Equal("+-+-", Play.CameraSwings(10));
 	}
 
 	[Fact]

@@ -29,4 +29,12 @@ public class DebugTests
 		}
 		finally { Environment.SetEnvironmentVariable("GAME_WWW_ROOT", null); }
 	}
+
+	[Fact]
+	public void TheSwayButtonRocksTheCameraToBothSidesAndBack()
+	{
+		Play.Launch();
+		Play.Do("add UIRoot GenericTestClass", "wait 0.1", "click Galeone Oscillante™");
+		Assert.Equal("+-+-", Play.CameraSwings(7.5f));
+	}
 }

@@ -80,6 +80,14 @@ public class GameTests
 		// a jump onto the higher ground ahead, then a strike as the first enemy comes within the sword's reach
 		Play.Do("wait 7.4", "tap 200 300", "wait 3.9", "tap 1000 300", "wait 0.6");
 		Assert.Equal("000250", Text("UIRoot/UIManager/puntiKillsTxt"));
+		// the killed runner goes back to its pool and comes out of it again in its own colour
+		var killed = UnityEngine.Object.FindObjectsOfType<ElementColliderCheckBase>().Single(e => e.myRend.material.color == GameColors.enemyKillColor);
+		GameObject runner = killed.papa.gameObject, prefab = Spawner.spawner.caches.Select(c => c.prefab).First(p => p.name == "enemy3D1");
+		Play.Do("wait 1");
+		Assert.False(runner.activeSelf);
+		for (int i = 0; i < 6 && !runner.activeSelf; i++) Spawner.Spawn(prefab, Vector3.zero, Quaternion.identity);
+		Play.Do("wait 0.1");
+		Assert.Equal(Color.white, killed.myRend.material.color);
 		Play.Do("hit Hero DeadZone", "wait 15");
 		Assert.Equal("[aaaaaa]BEST COMBO: [ffffff]1", Text("UIRoot/UIGameOver/l5_bestCombo"));
 		Assert.Equal(1, ObscuredPrefs.GetInt("PP_TOT_KILLS"));
@@ -155,7 +163,8 @@ public class GameTests
 			ObscuredPrefs.SetInt("PP_TOT_N_GEM", 4999);
 			ObscuredPrefs.SetInt("PP_MY_GEMS", 30);
 		});
-		Play.Do("wait 3", "hit Hero BonusGemma", "wait 1", "hit Hero DeadZone", "wait 0.1");
+		// two falls in one frame: one death
+		Play.Do("wait 3", "hit Hero BonusGemma", "wait 1", "hit Hero DeadZone", "hit Hero DeadZone", "wait 0.1");
 		Assert.Null(GameObject.Find("Hero"));
 		Play.Do("wait 15");
 		Assert.Equal("[666666]HIGHSCORE: [ffffff]1000", Text("UIRoot/UIGameOver/l1_highscore"));
@@ -163,6 +172,7 @@ public class GameTests
 		Assert.Equal("[aaaaaa]BEST COMBO: [ffffff]0", Text("UIRoot/UIGameOver/l5_bestCombo"));
 		Assert.Equal(1000, ObscuredPrefs.GetInt("PP_HIGHSCORE_STORY"));
 		Assert.Equal(100, ObscuredPrefs.GetInt("PP_TOT_HERO_FALL"));
+		Assert.Equal(1, ObscuredPrefs.GetInt("PP_TOT_HERO_DEAD"));
 		Assert.Equal("THE FALLEN", Text("UIRoot/UIGameOver/nome"));
 		Play.Do("send UIRoot/UIGameOver/next OnClick");
 		Assert.Equal("MY PRECIOUS", Text("UIRoot/UIGameOver/nome"));
@@ -189,5 +199,13 @@ public class GameTests
 		Assert.Equal(6, ObscuredPrefs.GetInt("PP_W1_L_MODE_STORY"));
 		Assert.Equal(1, ObscuredPrefs.GetInt("PP_SEL_LEVEL"));
 		Assert.Equal(GameStats.continue_begin, ObscuredPrefs.GetInt("PP_CONTINUE"));
+	}
+
+	[Fact]
+	public void ATurboLevelDrawsItsBonusSpacingFromAnUnbrokenRange()
+	{
+		Play.Level(4, mode: GameStats.MODE_TURBO);
+		Play.Do("wait 1");
+		Assert.True(GameStats.nTilesPerBonus_min < GameStats.nTilesPerBonus_max);
 	}
 }

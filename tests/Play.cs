@@ -67,6 +67,21 @@ public static class Play
 		});
 	}
 
+	/// <summary>Runs `seconds` of play and returns the sides the main camera leaned to in turn, as
+	/// "+" (past 14 degrees) and "-" (past -14).</summary>
+	public static string CameraSwings(float seconds)
+	{
+		string swings = "";
+		for (float t = 0; t < seconds; t += 0.125f)
+		{
+			Do("wait 0.125");
+			float z = Camera.main.transform.eulerAngles.z;
+			string side = z > 14 && z < 180 ? "+" : z < 346 && z > 180 ? "-" : "";
+			if (side != "" && !swings.EndsWith(side)) swings += side;
+		}
+		return swings;
+	}
+
 	/// <summary>Runs start-program commands, one a line; returns what they printed.</summary>
 	public static string Do(params string[] lines)
 	{

@@ -19,10 +19,13 @@ public class ScreenTests
 
 		Screen.width = 720; Screen.height = 1280; // the device held upright
 		Play.Do("add UIRoot UIRootAdjustment", "add UIRoot RatioFixAL", "add UIRoot/UIManager/gr_combo FadePanel",
-			"add SpawnPoint Controller2D", "add Paths DontKillMe", "wait 0.5");
+			"add SpawnPoint Controller2D", "add Paths DontKillMe", "add Hero/ombra GotToTextureUV", "wait 0.5");
 		Assert.Equal(1280, GameObject.Find("UIRoot").GetComponent<UIRoot>().manualHeight);
 		Assert.Equal(0.3164f, Camera.main.rect.height, 3);
 		Assert.InRange(GameObject.Find("UIRoot/UIManager/gr_combo/combo_num").GetComponent<UILabel>().alpha, 0.3f, 0.7f);
+		Material sheet = GameObject.Find("Hero/ombra").renderer.material;
+		Assert.Equal(new Vector2(0.25f, 0.25f), sheet.mainTextureScale);
+		Assert.Equal(new Vector2(0.5f, 0.75f), sheet.mainTextureOffset);
 		Transform body = GameObject.Find("SpawnPoint").transform;
 		float y = body.position.y;
 		Play.Do("key Space", "wait 0.2");

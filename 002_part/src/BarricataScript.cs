@@ -55,9 +55,10 @@ public class BarricataScript : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void StartTimerForEnemies ()
 	{
-		GameStats.barricateInAction++;
-		// Cancelling first keeps one pending release per barricade, but every call still adds one
-		// to the counter.
+		// A barricade is counted once: a call while its release is pending only reschedules it, so
+		// one release always takes it off again.
+		if (!IsInvoking ("OnEndWaitForEnemies"))
+			GameStats.barricateInAction++;
 		CancelInvoke ("OnEndWaitForEnemies");
 		Invoke ("OnEndWaitForEnemies", GameStats.timeBarricataStradaLibera);
 	}

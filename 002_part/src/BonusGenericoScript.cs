@@ -190,7 +190,7 @@ public class BonusGenericoScript : MonoBehaviour {
                 y_start = 160;
 				break;
 			case "BonusCascoA":
-                x_start = 98;
+                x_start = 96;
                 y_start = 216;
 				break;
 			case "BonusCascoOro":

@@ -40,14 +40,14 @@ public class Element3DColliderCheckT2 : ElementColliderCheckBase
 		// The roll picks the spin angle of the yoyo rotation played while the enemy falls.
 		float mask = UnityEngine.Random.value;
 		float rotaz = 180;
-        if (mask <= 2.5F)
+        if (mask <= 0.25F)
         {
         }
-        else if (mask <= 5)
+        else if (mask <= 0.5F)
         {
             rotaz = 270;
         }
-        else if (mask <= 7.5F)
+        else if (mask <= 0.75F)
         {
             rotaz = 360;
         }

@@ -87,6 +87,7 @@ public class ElementColliderCheckBase : MonoBehaviour {
 
 	// TXT INZIALE
 	private Texture startTxt;
+	private Color startColor;
 
 	private bool showEsplosione = true;
 
@@ -109,6 +110,7 @@ public class ElementColliderCheckBase : MonoBehaviour {
 
 		// TXT INIZIALE
 		startTxt = myRend.material.mainTexture;
+		startColor = myRend.material.color;
 
 		esplosione = GameObject.FindGameObjectWithTag(GameTags.ESPLOSIONENEMICO);
 		if(esplosione) esp_script = esplosione.GetComponent(typeof(GestoreEsplosioni)) as GestoreEsplosioni;
@@ -126,7 +128,8 @@ public class ElementColliderCheckBase : MonoBehaviour {
 		if(!myGameObj) myGameObj = gameObject;
 		if(myGameObj) papa = myGameObj.transform.parent;
 
-		if(energy != startEnergy) energy = startEnergy;
+		// Before the first Start nothing is captured yet, and the energy stays as set.
+		if(startEnergy > 0 && energy != startEnergy) energy = startEnergy;
 
 		if(!myTrans) myTrans = transform;
 
@@ -148,6 +151,8 @@ public class ElementColliderCheckBase : MonoBehaviour {
 		freezed = false;
 
 		if(myRend) myRend.material.mainTexture = startTxt;
+		// A kill or earthquake tint from the last use goes too.
+		if(myRend) myRend.material.color = startColor;
 
 	}
 	

@@ -30,8 +30,8 @@ public class FperSec : MonoBehaviour
 	{
 		timeleft -= Time.deltaTime;
 		// Dividing timeScale by deltaTime counts frames per second of game time, so a timeScale of
-		// 0 adds nothing.
-		accum += Time.timeScale/Time.deltaTime;
+		// 0, which also stops deltaTime, adds nothing.
+		accum += Time.deltaTime > 0 ? Time.timeScale/Time.deltaTime : 0;
 		++frames;
 		
 		// Interval ended - update GUI text and start new interval

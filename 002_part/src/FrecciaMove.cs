@@ -32,12 +32,14 @@ public class FrecciaMove : MonoBehaviour
 	private Tweener twRotazione;
 	
 	public int energy = 3;
+	private int startEnergy;
 	private int startX = 48;
 	
 	
 	public virtual void Start () 
 	{
 		myTransform = transform;
+		startEnergy = energy;
 		
 		// Moves a projectile placed left of the right border to just past it; startX keeps that
 		// spawn x as an int for every relaunch.
@@ -268,12 +270,13 @@ public class FrecciaMove : MonoBehaviour
 		
 		energy--;
 		
-		// Scores 500 once energy reaches zero and stops the flight loop; further hits keep
-		// lowering energy.
+		// Scores 500 once energy reaches zero and stops the flight loop; the energy is full again
+		// for the next flight.
 		if(energy <= 0)
 		{
 			ScoreContainer.score += 500;
 			GameStats.timeToMoveArrow = false;
+			energy = startEnergy;
 		}
 		
 	}

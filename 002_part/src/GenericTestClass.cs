@@ -97,10 +97,10 @@ public class GenericTestClass : MonoBehaviour
 		// Moves at 15 degrees per second toward the target angle.
 		angle = Mathf.MoveTowardsAngle(cam.transform.eulerAngles.z, angleFin, 15*Time.deltaTime);
 			
-		// eulerAngles.z comes back in 0 to 360, so -15 reads as 345; the exact compares work
-		// because MoveTowardsAngle lands on the target.
+		// eulerAngles.z comes back in 0 to 360, so the -15 side is aimed at and compared as 345;
+		// the exact compares work because MoveTowardsAngle lands on the target.
 		if(angle == 15)
-					angleFin = -15;
+					angleFin = 345;
 		else if(angle == 345)
 					angleFin = 15;
 				
@@ -120,7 +120,7 @@ public class GenericTestClass : MonoBehaviour
 			angle = Mathf.MoveTowardsAngle(cam.transform.eulerAngles.z, angleFin, 15*Time.deltaTime);
 			
 			if(angle == 15)
-					angleFin = -15;
+					angleFin = 345;
 			else if(angle == 345)
 					angleFin = 15;
 				

@@ -36,7 +36,7 @@ public class GotToTextureUV: MonoBehaviour
 	    renderer.material.SetTextureScale  ("_MainTex", size );
 	}
     
-	public virtual void Main() 
+	public virtual void Start() 
 	{
 		SetSpriteAnimation (  colCount , rowCount , rowNumber , colNumber , totalCells , fps );
 	}

@@ -573,6 +573,8 @@ public class LevelScript : MonoBehaviour {
 		if(currLevel >= 13) colossoScript.SpostaLatoDx();
 
 		SetStats();
+		// One rock chain at a time: CreaRoccia already reschedules itself.
+		CancelInvoke("CreaRoccia");
 		if(GameStats.mettiRoccia) Invoke("CreaRoccia", 10f);
 	}
 	

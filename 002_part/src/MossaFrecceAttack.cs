@@ -35,10 +35,10 @@ public class MossaFrecceAttack : MonoBehaviour {
 			// This overwrites the signed value chosen above, so the angle is always non-negative.
 			// deltaY stays 0, so it equals the absolute x distance.
 			angle = Mathf.Sqrt(deltaY*deltaY + deltaX*deltaX);
-			Quaternion rotation = elem.rotation;
-			float z = elem.rotation.z + angle;
+			Vector3 rotation = elem.eulerAngles;
+			float z = elem.eulerAngles.z + angle;
 			rotation.z = z;
-			elem.rotation = rotation;
+			elem.eulerAngles = rotation;
 			elem.Rotate(0 , 0, angle);
 			// A random 0.7 to 1.3 second duration keeps the arrows from landing together. The
 			// tween uses the normal update, so at time scale 0.2 it takes five times longer in

@@ -107,9 +107,11 @@ public class OscillaScript : MonoBehaviour
 		this.CancelInvoke ("FaiSalita");
 		this.CancelInvoke ("FaiDiscesa");
 		// rotation.z is the quaternion component, not degrees; it is 0 only when there is no roll.
-		// If there is no roll, onEndRaddrizza is never called and areTwRunning stays true.
+		// With no roll there is nothing to level, and the sway gets the camera back at once.
 		if (this.cam.transform.rotation.z != 0)
 			Holoville.HOTween.HOTween.To (this.cam.transform, 4, new Holoville.HOTween.TweenParms().Prop("localRotation", new Vector3(0,0,0), false).Ease(Holoville.HOTween.EaseType.EaseInOutQuint).OnComplete(this.onEndRaddrizza));
+		else
+			this.onEndRaddrizza ();
 	}
 	
 	public virtual void onEndRaddrizza ()

@@ -180,7 +180,8 @@ public class PlayerScriptAdv : MonoBehaviour
 
     public void  OnTriggerEnter(Collider col)
     {
-        if (col.CompareTag(GameTags.DEADZONE)) {
+        // A hero already killed this frame by another contact is not counted again.
+        if (col.CompareTag(GameTags.DEADZONE) && !GameStats.heroIsDead) {
             GameStats.burnDead = true; GameStats.energy = 0; ScoreContainer.totHeroFalls++; KillTheHero();
         }
 
@@ -227,7 +228,7 @@ public class PlayerScriptAdv : MonoBehaviour
                 Time.timeScale = 1;
                 if (!debugMode && !show_sfera) {GameStats.energy = 0; KillTheHero();}
             }
-            if (col.CompareTag(GameTags.ENEMYROCCE) && !debugMode) { GameStats.energy = 0; KillTheHero(); ScoreContainer.totDeadByRock ++;}
+            if (col.CompareTag(GameTags.ENEMYROCCE) && !debugMode && !GameStats.heroIsDead) { GameStats.energy = 0; KillTheHero(); ScoreContainer.totDeadByRock ++;}
             if (col.CompareTag(GameTags.SPIKES)) {
                 SpikesColliderCheck spikesSc = col.gameObject.GetComponent(typeof(SpikesColliderCheck)) as SpikesColliderCheck;
                 // Spikes do no harm during the thrust animation, or while they are frozen.
@@ -343,10 +344,9 @@ public class PlayerScriptAdv : MonoBehaviour
             #endregion
             //Cast a ray straight down.
             RaycastHit hit = new RaycastHit();
-            // Three rays are cast: one to the right and two straight down. Multiplying
-            // Vector3.down by distanzaColpoGiu only scales the direction, so both downward rays
-            // use distanzaColpo or 3 as their length. Hit holds whichever ray succeeded first.
-            if (Physics.Raycast(myTransform.position, Vector3.right, out hit, distanzaColpo) || Physics.Raycast(myTransform.position, Vector3.down * distanzaColpoGiu, out hit, distanzaColpo) || Physics.Raycast(myTransform.position, Vector3.down * distanzaColpoGiu, out hit, 3)) {
+            // Three rays are cast: one to the right and two straight down, distanzaColpoGiu and 3
+            // long (the direction's length does not count). Hit holds whichever ray succeeded first.
+            if (Physics.Raycast(myTransform.position, Vector3.right, out hit, distanzaColpo) || Physics.Raycast(myTransform.position, Vector3.down * distanzaColpoGiu, out hit, distanzaColpoGiu) || Physics.Raycast(myTransform.position, Vector3.down * distanzaColpoGiu, out hit, 3)) {
                 Debug.DrawLine(myTransform.position, myTransform.position + Vector3.right * distanzaColpo, Color.green);
                 Debug.DrawLine(myTransform.position, myTransform.position + Vector3.down * distanzaColpoGiu, Color.red);
 
@@ -522,10 +522,9 @@ public class PlayerScriptAdv : MonoBehaviour
             // the division yields infinity or NaN.
             if (xm <= 10) { sbuffo.emit = true; perc = (GameStats.bordoSin_forMeal + 1) / xm;
                 // Past the left border the hero is pinned at the border, the eaten animation
-                // starts and the kill comes timeGetMeal + 0.5 seconds later. This check runs every
-                // frame while x stays under the border, so the counter, the animation call and the
-                // Invoke can repeat on later frames.
-                if (xm < GameStats.bordoSin_forMeal) {
+                // starts and the kill comes timeGetMeal + 0.5 seconds later. Once eaten, later
+                // frames under the border count, animate and schedule nothing more.
+                if (xm < GameStats.bordoSin_forMeal && !GameStats.eatenDead) {
                     ScoreContainer.totEatenAlive++;
                     float ee = GameStats.bordoSin_forMeal; Vector3 ii = myTransform.position; ii.x = ee; myTransform.position = ii;
                     GameStats.eatenDead = true; gestoreLevelsScrp.timeToGetEaten(); //lancio animazione
@@ -664,6 +663,8 @@ public class PlayerScriptAdv : MonoBehaviour
 
     public void  KillTheHero()
     {
+        // A second deadly contact in the same frame, before the hero is gone, kills nothing more.
+        if (GameStats.heroIsDead) return;
         ScoreContainer.totHeroDeads++;
         // Before this point time_oneGame holds the start time. From here on it holds the length of
         // the game.

@@ -249,8 +249,9 @@ public class ScontroGiganteScript : MonoBehaviour {
 
 
 	public void StopMeToKill() {
-		// Killing tweens first stops pending OnComplete callbacks from reactivating or moving the
-		// giant after reset.
+		// Killing tweens and the pending fall first stops callbacks from reactivating or moving
+		// the giant after reset.
+		CancelInvoke("TimeToFall");
 		HOTween.Kill(myTrans);
 		HOTween.Kill(childTrans);
 		ResetGigante();

@@ -14,11 +14,10 @@ public class SparoCannoneFlyerBehind : GestoreMoveEnemyBase
 		base.Start ();
 		this.baseTrans = this.@base.transform;
 		int rot = 90;
-		Quaternion quaternion = this.baseTrans.rotation;
-		// This writes 90 into a raw quaternion component, not an angle in degrees; Unity
-		// normalises the result.
-		quaternion.x = rot;
-		this.baseTrans.rotation = quaternion;
+		Vector3 angles = this.baseTrans.eulerAngles;
+		// The base is turned 90 degrees about x.
+		angles.x = rot;
+		this.baseTrans.eulerAngles = angles;
 	}
 	
 	public override void OnEnable ()

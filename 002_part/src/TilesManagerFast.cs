@@ -441,7 +441,7 @@ public class TilesManagerFast : MonoBehaviour {
 				// primo_cubo is handled first, but its prev_tile is the tail, which has not moved
 				// yet this frame. It gets the same frame's shift so the gap stays one tile wide.
 				if(obj == primo_cubo){
-					float newX = cubeTrans.position.x - GameStats.currentTileSpeed * Time.deltaTime;
+					float newX = cubeTrans.position.x + xShifting;
 					
 					Vector3 nPos = cubeTrans.position;
 					
@@ -1469,7 +1469,7 @@ public class TilesManagerFast : MonoBehaviour {
 			GameStats.nTileBoccetta -= 3;
 			
 			GameStats.nTilesPerBonus_min -= 7;
-			GameStats.nTilesPerBonus_max = 10;
+			GameStats.nTilesPerBonus_max -= 10;
 			
 		}
 		

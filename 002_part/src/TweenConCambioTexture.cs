@@ -37,7 +37,7 @@ public class TweenConCambioTexture : MonoBehaviour {
 		myTrailRenderer = myGameObj.GetComponentInChildren(typeof(TrailRenderer)) as TrailRenderer;
 		script_pp = GetComponentInChildren(typeof(PixelPerfect)) as PixelPerfect;
 		mySfx = audio;
-		hudMan = uiHud.GetComponentInChildren(typeof(HudManager)) as HudManager;
+		if(uiHud) hudMan = uiHud.GetComponentInChildren(typeof(HudManager)) as HudManager;
 	}
 	
 	public void ReStartTween() {

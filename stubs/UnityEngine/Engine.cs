@@ -355,8 +355,6 @@ namespace UnityEngine
 				if (b.started || !b.awoken || b.destroyed || !b.isActiveAndEnabled) continue;
 				b.started = true;
 				if (!(b is MonoBehaviour m)) continue;
-				// Scripts first written in UnityScript keep their top-level code in Main, which runs before Start.
-				CallMessage(m, "Main", null, false);
 				if (!m.destroyed && CallMessage(m, "Start", null, false) is IEnumerator routine)
 					StartCoroutine(m, routine, "Start");
 			}
@@ -451,6 +449,11 @@ namespace UnityEngine
 		internal static void CancelInvoke(MonoBehaviour target, string method)
 		{
 			invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
+		}
+
+		internal static bool IsInvoking(MonoBehaviour target, string method)
+		{
+			return invokes.Exists(i => i.target == target && i.method == method);
 		}
 
 		static void RunInvokes()

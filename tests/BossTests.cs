@@ -15,14 +15,14 @@ public class BossTests
 	/// <summary>Plays until `done`, as a player would: drinks the bottles that keep the hero running, and
 	/// answers each move as it comes (skulls tapped, duel taps, end-of-road jump and rune swipe, strikes
 	/// on the hand, taps on the rune circle).</summary>
-	static void PlayUntil(Func<bool> done, float seconds, bool swipeRunes = true)
+	static void PlayUntil(Func<bool> done, float seconds, bool swipeRunes = true, bool tapSkulls = true)
 	{
 		bool runesSwiped = false;
 		for (float t = 0; t < seconds && !done(); t += 0.25f)
 		{
 			Play.Do("wait 0.25");
 			if (GameObject.FindWithTag("Boccetta")) Play.Do("hit Hero Boccetta");
-			if (Active("FlyingGiant")) Play.Do("send UIRoot/MossaFlyingGiant/skull1 OnClick", "send UIRoot/MossaFlyingGiant/skull2 OnClick", "send UIRoot/MossaFlyingGiant/skull3 OnClick");
+			if (Active("FlyingGiant") && tapSkulls) Play.Do("send UIRoot/MossaFlyingGiant/skull1 OnClick", "send UIRoot/MossaFlyingGiant/skull2 OnClick", "send UIRoot/MossaFlyingGiant/skull3 OnClick");
 			if (Active("UIRoot/UIManager/ditoUpMultiTouch"))
 				for (int i = 0; i < 60; i++) Play.Do("tap 900 300", "wait 0.034");
 			GameObject end = GameObject.FindWithTag("TriggerPlayer"), hero = GameObject.Find("Hero");
@@ -48,9 +48,22 @@ public class BossTests
 		Assert.False(Active("FlyingGiant"));
 		PlayUntil(() => ScoreContainer.totBossBeaten == 1, 40);
 		PlayUntil(() => ScoreContainer.handsInARow == 1, 40);
+		// the struck hand's halo is put back, and its shrink does not go on
+		Play.Do("wait 3");
+		Assert.Equal(Vector3.one, UnityEngine.Object.FindObjectOfType<GestoreManona>().aloneTr.localScale);
 		Assert.True(GameStats.colosso_Energy <= 0);
 		Assert.True(Active("Hero"));
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AMissedFlyingGiantLeavesTheGameAtFullSpeed()
+	{
+		StartLevel(3);
+		PlayUntil(() => Active("FlyingGiant"), 60, tapSkulls: false);
+		Assert.Equal(0.2f, Time.timeScale);
+		Play.Do("wait 16");
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]

@@ -159,7 +159,7 @@ public class GameTests
 		Play.Level(1, prefs: () =>
 		{
 			ObscuredPrefs.SetInt("PP_HIGHSCORE_STORY", 500);
-			ObscuredPrefs.SetInt("PP_TOT_HERO_FALL", 99);
+			ObscuredPrefs.SetInt("PP_TOT_HERO_FALL", 999);
 			ObscuredPrefs.SetInt("PP_TOT_N_GEM", 4999);
 			ObscuredPrefs.SetInt("PP_MY_GEMS", 30);
 		});
@@ -171,7 +171,7 @@ public class GameTests
 		Assert.StartsWith("[aaaaaa]YOUR DISTANCE: ", Text("UIRoot/UIGameOver/l4_yourDistance"));
 		Assert.Equal("[aaaaaa]BEST COMBO: [ffffff]0", Text("UIRoot/UIGameOver/l5_bestCombo"));
 		Assert.Equal(1000, ObscuredPrefs.GetInt("PP_HIGHSCORE_STORY"));
-		Assert.Equal(100, ObscuredPrefs.GetInt("PP_TOT_HERO_FALL"));
+		Assert.Equal(1000, ObscuredPrefs.GetInt("PP_TOT_HERO_FALL"));
 		Assert.Equal(1, ObscuredPrefs.GetInt("PP_TOT_HERO_DEAD"));
 		Assert.Equal("THE FALLEN", Text("UIRoot/UIGameOver/nome"));
 		Play.Do("send UIRoot/UIGameOver/next OnClick");

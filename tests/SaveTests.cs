@@ -57,9 +57,12 @@ public class SaveTests
 	[Fact]
 	public void EachGameOverAddsItsRunsLengthAndGemsToTheTotals()
 	{
-		Play.Level(1, prefs: () => ObscuredPrefs.SetInt("PP_TOT_SECS", 60));
+		// a player whose best combo went past 100 before any combo award
+		Play.Level(1, prefs: () => { ObscuredPrefs.SetInt("PP_TOT_SECS", 60); ObscuredPrefs.SetInt("PP_BEST_COMBO_EVER", 150); });
 		Play.Do("wait 3", "hit Hero BonusGemma", "wait 1", "hit Hero BonusGemma", "wait 2.5", "hit Hero DeadZone", "wait 15");
 		Assert.Equal(66, ObscuredPrefs.GetInt("PP_TOT_SECS"));
+		Assert.Equal(1, ObscuredPrefs.GetInt("AC_TOP_COMBO_L6"));
+		Assert.Equal(1000, ObscuredPrefs.GetInt("PP_BEST_COMBO_NEXT"));
 		Assert.Equal(2, ObscuredPrefs.GetInt("PP_TOT_N_GEM"));
 		Assert.Equal(2 * GameStats.gemmaVal, ObscuredPrefs.GetInt("PP_TOT_VAL_GEM"));
 		// the next run starts once the level is loaded again

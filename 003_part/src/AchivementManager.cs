@@ -338,7 +338,7 @@ public class AchivementManager : MonoBehaviour
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("PP_TOT_HERO_FALL", ScoreContainer.totHeroFalls);
 
 			// This check and the ones below use >= for their thresholds.
-			if (ScoreContainer.totHeroFalls >= 100)
+			if (ScoreContainer.totHeroFalls >= 1000)
 			{
 				if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("AC_TOT_HERO_FALL") == 0)
 				{
@@ -776,15 +776,14 @@ public class AchivementManager : MonoBehaviour
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("PP_BEST_COMBO_EVER", ScoreContainer.bestComboEver);
 			ScoreContainer.next_topCombo = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("PP_BEST_COMBO_NEXT");
 
-			// The combo block only runs while bestComboEver is at most 100. A value of 101 or more
-			// skips it entirely, and no tier or threshold is updated.
-			if (ScoreContainer.bestComboEver >= ScoreContainer.next_topCombo && ScoreContainer.bestComboEver <= 100)
+			// The combo block runs once bestComboEver reaches the next threshold; the highest tier
+			// reached is paid with the lower ones still owed.
+			if (ScoreContainer.bestComboEver >= ScoreContainer.next_topCombo)
 			{
 				string placeHolder = "-";
 				Achievement tmp_rec = new Achievement(placeHolder, placeHolder);
 
-				// Top combo tier. It moves the next threshold to 1000, which the <= 100 guard
-				// above never reaches.
+				// Top combo tier. It moves the next threshold to 1000, past which no tier is left.
 				if (ScoreContainer.bestComboEver >= 100)
 				{
 					if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("AC_TOP_COMBO_L6") == 0)

@@ -118,7 +118,8 @@ public class Controller2DFixedX : MonoBehaviour {
 		halfScreen=(int)(Screen.width*0.5f);
 		
 		myTransform = transform;
-		jump = new PlatformerControllerJumping();
+		// The jump settings set on the component are kept; only a missing set gets the defaults.
+		if(jump == null) jump = new PlatformerControllerJumping();
 		controller = GetComponent<CharacterController>();
 		
 		myTransform.position=new Vector3(myTransform.position.x,3000,myTransform.position.z);  
@@ -310,14 +311,14 @@ public class Controller2DFixedX : MonoBehaviour {
 			premutoJump=false;
 			ancoraPremutoJump=false;
 			
-			// When several touches qualify, the last one decides. Began means a press and Moved
-			// means held. Any other phase, including Stationary, clears both.
+			// When several touches qualify, the last one decides. Began means a press, Moved and
+			// Stationary mean held. Any other phase clears both.
 			foreach(Touch touch in Input.touches){    
 				if (touch.position.x<(halfScreen-GameStats.centroAreaFranca)){
 					if(touch.position.y<GameStats.limiteYtouchPausa){
 						if(touch.phase==TouchPhase.Began){
 							premutoJump=true;
-						}else if(touch.phase==TouchPhase.Moved){
+						}else if(touch.phase==TouchPhase.Moved || touch.phase==TouchPhase.Stationary){
 							ancoraPremutoJump=true;
 							premutoJump=false;
 						}else{

@@ -456,6 +456,8 @@ public class GestoreManona : MonoBehaviour
 		
 		gestoreSwipe.SetActive(false);
 		
+		// The halo's shrink may still be running; it stops before the halo is put back.
+		if(twAlone != null) twAlone.Kill();
 		Vector3 posOrig = aloneTr.position; 
 		posOrig.z = -10;
 		aloneTr.position = posOrig;

@@ -205,9 +205,8 @@ public class GestoreMossaCoppiaClick : MonoBehaviour
             default:
                 break;
         }
-        // z comes from the world position while x and y are local, so it is kept as it was rather
-        // than recomputed.
-        sp.transform.localPosition = new Vector3(target.x, target.y, sp.transform.position.z);
+        // x and y are the new local place; the local z is kept as it was.
+        sp.transform.localPosition = new Vector3(target.x, target.y, sp.transform.localPosition.z);
     }
 
     private void CreaCerchioSwipeSin(UISprite sp, int new_posiz)
@@ -244,7 +243,7 @@ public class GestoreMossaCoppiaClick : MonoBehaviour
         }
         if (sp)
         {
-            sp.transform.localPosition = new Vector3(target.x, target.y, sp.transform.position.z);
+            sp.transform.localPosition = new Vector3(target.x, target.y, sp.transform.localPosition.z);
         }
     }
 }

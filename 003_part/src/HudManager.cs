@@ -411,7 +411,7 @@ public class HudManager : MonoBehaviour {
 		// The loop stops at i > 0 because the last swap would only exchange an element with
 		// itself.
 		for (int i = posCubArr.Length-1; i > 0; i--) {
-			int j = Random.Range (0, posCubArr.Length);
+			int j = Random.Range (0, i + 1);
 			string k = posCubArr [i];
 			posCubArr[i] = posCubArr[j];
 			posCubArr[j] = k;

@@ -4,8 +4,6 @@ using System.Collections;
 [ExecuteInEditMode]
 public class RatioFixAL : MonoBehaviour
 {
-    private Resolution[] resolutions; 
-
 	void Start ()
 	{
         StartCoroutine("Do");
@@ -16,7 +14,6 @@ public class RatioFixAL : MonoBehaviour
 	{
         // Waits for the end of the frame, so cameras created in other Start methods are found.
         yield return new WaitForEndOfFrame();
-        resolutions = Screen.resolutions;
         
 		float targetaspect = 16.0f / 9.0f;
         

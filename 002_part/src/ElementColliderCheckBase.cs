@@ -150,9 +150,8 @@ public class ElementColliderCheckBase : MonoBehaviour {
 
 		freezed = false;
 
-		if(myRend) myRend.material.mainTexture = startTxt;
-		// A kill or earthquake tint from the last use goes too.
-		if(myRend) myRend.material.color = startColor;
+		// A kill or earthquake tint from the last use goes with the texture.
+		if(myRend) { myRend.material.mainTexture = startTxt; myRend.material.color = startColor; }
 
 	}
 	

@@ -80,8 +80,6 @@ public class GestoreMossaFlyingGiant : MonoBehaviour
             HOTween.To(flyG, 1f, new TweenParms().
                 Prop("position", new Vector3(GameStats.bordoSin - 10, GameStats.puntoZeroPixel.y - 15, 10), false).
                 OnComplete(this.ResetMe));
-            // Normal speed is restored on success and on a miss alike.
-            Time.timeScale = 1;
         }
         else
         {
@@ -89,8 +87,9 @@ public class GestoreMossaFlyingGiant : MonoBehaviour
             // here.
             HOTween.To(flyG, 0.5f, new TweenParms().
              Prop("position", new Vector3(-60 , 0, 0), true)); // ESCE-ENTRA
-            Time.timeScale = 1;
         }
+        // Normal speed is restored on success and on a miss alike.
+        Time.timeScale = 1;
         // Setting -1 keeps late skull presses from reaching 0 and firing EndAttacco again.
         conta = -1;
         panelloMossa.alpha = 0;

@@ -152,14 +152,11 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); Engine.GoToBackground(); }
 	}
 
-	public struct Resolution { public int width; public int height; public int refreshRate; }
-
 	public static class Screen
 	{
 		public static int width = 1280;
 		public static int height = 720;
 		public static int sleepTimeout;
-		public static Resolution[] resolutions { get { return new[] { new Resolution { width = width, height = height, refreshRate = 60 } }; } }
 	}
 
 	/// <summary>Int, float and string values by key, written to the file named by the setting GAME_PREFS_FILE.</summary>

@@ -278,8 +278,8 @@ public class MenuManager : MonoBehaviour {
 			ObscuredPrefs.SetInt("PP_SEL_LEVEL",GameStats.currentLevel);
 		}
 		//--turbo
-		bool isLocked = ObscuredPrefs.GetInt("PP_W1_STORY_END") == 1?true:false;
-		if(isLocked) {
+		bool isUnlocked = ObscuredPrefs.GetInt("PP_W1_STORY_END") == 1?true:false;
+		if(isUnlocked) {
 			sp_turbo.alpha = 1;
 			btn_turbo.enabled = true;
 			btn_turbo.collider.enabled = true;			
@@ -291,8 +291,8 @@ public class MenuManager : MonoBehaviour {
 			label_LockedTurbo.enabled = true;
 		}
 		// The same rule applies one step on: finishing turbo unlocks extreme.
-		isLocked = ObscuredPrefs.GetInt("PP_W1_TURBO_END") == 1?true:false;
-		if(isLocked) {
+		isUnlocked = ObscuredPrefs.GetInt("PP_W1_TURBO_END") == 1?true:false;
+		if(isUnlocked) {
 			sp_extreme.alpha = 1;
 			btn_extreme.enabled = true;
 			btn_extreme.collider.enabled = true;			
@@ -303,7 +303,7 @@ public class MenuManager : MonoBehaviour {
 			btn_extreme.collider.enabled = false;
 			label_LockedExtreme.enabled = true;
 		}
-		isLocked = ObscuredPrefs.GetInt("PP_W1_EXTREME_END") == 1?true:false;
+		isUnlocked = ObscuredPrefs.GetInt("PP_W1_EXTREME_END") == 1?true:false;
 		if(ObscuredPrefs.GetInt("PP_HIDE_TUTORIAL") == 1) {
 			GameStats.hideTutorial = true;
 		} else {

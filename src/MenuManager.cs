@@ -222,8 +222,8 @@ public class MenuManager : MonoBehaviour {
 	void Awake() {
 		//FIND MUSIC
 		HOTween.defEaseType = EaseType.Linear;
-		GameObject obj = GameObject.FindGameObjectWithTag ("MusicaIntro");
-		if(!obj) {
+		GameObject musicObj = GameObject.FindGameObjectWithTag ("MusicaIntro");
+		if(!musicObj) {
 			Object.Instantiate(musicPrefab,Vector3.zero,Quaternion.identity);
 		}
 		// This is an exact float comparison against 4/3, so only a camera aspect of exactly 4:3
@@ -1069,9 +1069,9 @@ public class MenuManager : MonoBehaviour {
 	}
 		
 	void OnPressedToGo() {
-		GameObject obj = GameObject.FindGameObjectWithTag ("MusicaIntro");
-		if(obj) {
-			Destroy(obj);
+		GameObject musicObj = GameObject.FindGameObjectWithTag ("MusicaIntro");
+		if(musicObj) {
+			Destroy(musicObj);
 		}
 		// All tweens are killed here, including the AutoKill(false) ones, so none keep running
 		// into the ad or the next scene.
@@ -1277,9 +1277,9 @@ public class MenuManager : MonoBehaviour {
 	}
 	
 	void FadeOutMusic() {
-		GameObject obj = GameObject.FindGameObjectWithTag ("MusicaIntro");
-		if(obj) {
-			AudioSource audio = obj.audio;
+		GameObject musicObj = GameObject.FindGameObjectWithTag ("MusicaIntro");
+		if(musicObj) {
+			AudioSource audio = musicObj.audio;
 			// The music fades over 0.8 s after a 0.4 s delay. The object is left in place, and
 			// OnPressedToGo destroys it later.
 			HOTween.To(audio,0.8f,new TweenParms().Prop("volume",0).Delay(0.4f));

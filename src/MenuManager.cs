@@ -608,9 +608,9 @@ public class MenuManager : MonoBehaviour {
 		}
 	}
 	
-	void OnModePress(GameObject obj) {
+	void OnModePress(GameObject modeBtn) {
 		// The id from ElementId picks both the tab sprite and the description text.
-		int id = obj.GetComponent<ElementId>().myId;
+		int id = modeBtn.GetComponent<ElementId>().myId;
 		
 		PlaySfxFoglio();
 		
@@ -825,8 +825,8 @@ public class MenuManager : MonoBehaviour {
 	}
 	
 	
-	void OnCharaConfirm(GameObject obj) {
-		int id = obj.GetComponent<ElementId>().myId;
+	void OnCharaConfirm(GameObject heroBtn) {
+		int id = heroBtn.GetComponent<ElementId>().myId;
 		if(id == 0) {
 			charaSelected = pageChara01Tr;
 		} else {
@@ -940,10 +940,10 @@ public class MenuManager : MonoBehaviour {
 		levelsSbloccati = 0;
 	}
 	
-	void OnPressTorriW1(GameObject obj) {
-		print("OnPressTorriW1 "+obj.GetComponent<ElementId>().myId);
+	void OnPressTorriW1(GameObject torre) {
+		print("OnPressTorriW1 "+torre.GetComponent<ElementId>().myId);
 		// The marker ids are 0-based, so id 0 becomes level 1.
-		current_lvl = 1+obj.GetComponent<ElementId>().myId;
+		current_lvl = 1+torre.GetComponent<ElementId>().myId;
 		print(" current_lvl "+current_lvl);
 		ObscuredPrefs.SetString("PP_CURRENT_WORLD","WORLD1");
 		ObscuredPrefs.SetInt("PP_SEL_LEVEL",current_lvl);

@@ -785,25 +785,25 @@ public class MenuManager : MonoBehaviour {
 	void OnInfinityMode() {
 		GameStats.currentGameMode = GameStats.MODE_INFINITY;
 		// Infinity levels last 60 s. The other modes use 90 s.
-		GameStats.level_duration = 60;
+		GameStats.level_duration = GameStats.level_duration_infinity;
 		OnSelectedGameMode();
 	}
 	
 	void OnStoryMode() {
 		GameStats.currentGameMode = GameStats.MODE_STORY;
-		GameStats.level_duration = 90;
+		GameStats.level_duration = GameStats.level_duration_base;
 		OnSelectedGameMode();
 	}
 	
 	void OnTurboMode() {
 		GameStats.currentGameMode = GameStats.MODE_TURBO;
-		GameStats.level_duration = 90;
+		GameStats.level_duration = GameStats.level_duration_base;
 		OnSelectedGameMode();
 	}
 	
 	void OnExtremeMode() {
 		GameStats.currentGameMode = GameStats.MODE_EXTREME;
-		GameStats.level_duration = 90;
+		GameStats.level_duration = GameStats.level_duration_base;
 		OnSelectedGameMode();
 	}
 	

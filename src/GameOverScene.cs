@@ -691,7 +691,7 @@ public class GameOverScene : MonoBehaviour,IRevMobListener
 		CancelInvoke("OnShowAllGems");
 		
 		
-		if((object)(revmob)!=null)
+		if(revmob!=null)
 		{
 			revmob.HideBanner();
 		}
@@ -761,7 +761,7 @@ public class GameOverScene : MonoBehaviour,IRevMobListener
 	{
 		if(BannerUtils.showRevmob)
 		{
-			if((object)(revmob)!=null)
+			if(revmob!=null)
 			{
 				revmob.ShowFullscreen();
 			}

@@ -266,7 +266,7 @@ public class Controller2D : MonoBehaviour {
 		if (emitters!=areEmittersOn)
 		{
 			
-			ParticleEmitter[] particles = GetComponentsInChildren<ParticleEmitter>() as ParticleEmitter[];
+			ParticleEmitter[] particles = GetComponentsInChildren<ParticleEmitter>();
 
 				foreach(ParticleEmitter emit in particles)
 				{

@@ -148,12 +148,12 @@ public class Controller2D : MonoBehaviour {
 		float smoothness = movement.speedSmoothing * Time.deltaTime;
 		
 		// Choose target speed
-		float frontalng=Mathf.Min(Mathf.Abs(h),1.0f);
-		frontalng*=movement.runSpeed;
+		float targetSpeed=Mathf.Min(Mathf.Abs(h),1.0f);
+		targetSpeed*=movement.runSpeed;
 		
 		// Each frame closes speedSmoothing*deltaTime of the gap. With 20 at 60 fps, that is a
 		// third of it.
-		movement.speed=Mathf.Lerp(movement.speed, frontalng, smoothness);
+		movement.speed=Mathf.Lerp(movement.speed, targetSpeed, smoothness);
 		
 		movement.hangTime=0;
 	}
@@ -261,9 +261,9 @@ public class Controller2D : MonoBehaviour {
 	private void UpdateEffects ()
 	{
 		// Emit effects based on if we're jumping and moving fast enough
-		bool emitters = areEmittersOn;
+		bool wereEmittersOn = areEmittersOn;
 		areEmittersOn =jump.jumping && movement.verticalSpeed > 0;
-		if (emitters!=areEmittersOn)
+		if (wereEmittersOn!=areEmittersOn)
 		{
 			
 			ParticleEmitter[] particles = GetComponentsInChildren<ParticleEmitter>();

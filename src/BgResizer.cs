@@ -70,8 +70,8 @@ public class BgResizer : MonoBehaviour
 	{
 		if(terra1)
 		{
-			script_pp1=(PixelPerfect_C)terra1.GetComponent<PixelPerfect_C>();
-			script_pp2=(PixelPerfect_C)terra2.GetComponent<PixelPerfect_C>();
+			script_pp1=terra1.GetComponent<PixelPerfect_C>();
+			script_pp2=terra2.GetComponent<PixelPerfect_C>();
 		}
 		
 		if(cuboPerSwipe)

@@ -24,7 +24,7 @@ public class PixelPerfect_C : MonoBehaviour {
 			// With an empty array nothing is set up, including myGameObj, which Reset relies on.
 			if(arrText.Length > 0){
 				// Start always shows the first texture, whatever currentTexture holds.
-				Texture2D arrText2 = arrText[0];
+				Texture2D texture = arrText[0];
 			
 				myGameObj = gameObject;
 
@@ -51,7 +51,7 @@ public class PixelPerfect_C : MonoBehaviour {
 					renderer.material.color = Colore;
 				}
 				if(WantTexture){
-					renderer.material.SetTexture ("_MainTex",arrText2);
+					renderer.material.SetTexture ("_MainTex",texture);
 				}
 				if(WantBeChildren){
 					transform.parent = Father.transform;
@@ -71,7 +71,7 @@ public class PixelPerfect_C : MonoBehaviour {
 				currentTexture = arrText.Length - 1;
 			}	
 
-			Texture2D arrText2 = arrText[currentTexture];
+			Texture2D texture = arrText[currentTexture];
 			pixel = 1f / textureSize.x;//  32 / 1024 = 0,03125
 		
 			tiling.x = pixel * SpriteSize.x + (pixel * scarto.x);
@@ -90,7 +90,7 @@ public class PixelPerfect_C : MonoBehaviour {
 				renderer.material.color = Colore;
 			}
 			if(WantTexture){
-				renderer.material.SetTexture ("_MainTex",arrText2);
+				renderer.material.SetTexture ("_MainTex",texture);
 			}
 	}
 	

@@ -35,7 +35,7 @@ public class BoccettaScriptTutorial : MonoBehaviour {
 	
 	void OnTriggerEnter (Collider col) {
 		if(col.CompareTag(GameTags.PLAYER)) {
-			GameStats.attracter = -0.49f;
+			GameStats.attracter = GameStats.attracterConst;
 			GameStats.sprinter = GameStats.SPRINT_POWER;
 			GameStats.tutorialStep = 6;
 			Destroy(gObj);

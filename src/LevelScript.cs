@@ -1024,7 +1024,7 @@ public class LevelScript : MonoBehaviour {
 			Vector3 placeToSpawn = Vector3.zero;
 			placeToSpawn.z = 21;//z temporaneo
 			bool che_gruppo = GameStats.fineGruppo;
-			GameObject enemySpawn = (GameObject) Spawner.Spawn(enemyRoccia, new Vector3(0, 0, -2), Quaternion.identity);
+			GameObject enemySpawn = Spawner.Spawn(enemyRoccia, new Vector3(0, 0, -2), Quaternion.identity);
 			enemySpawn.transform.parent = myTransform;
 			placeToSpawn.y = GameStats.hTilesNuove;
 			placeToSpawn.x = GameStats.bordoDestro + GameStats.currentTileSpeed * 0.01f + Random.Range(3.5f, 8f);
@@ -1069,7 +1069,7 @@ public class LevelScript : MonoBehaviour {
 				// waves must pass before the first one appears. From level 6 up, contaFlyer only
 				// restarts at 0 after passing gruppoFlyerN.
 				if(contaFlyer > nFlyers && GameStats.currentLevel > 5) {
-					GameObject enemySpawn = (GameObject) Spawner.Spawn(enemyFlyer01, new Vector3(0, 0, -2), Quaternion.identity);
+					GameObject enemySpawn = Spawner.Spawn(enemyFlyer01, new Vector3(0, 0, -2), Quaternion.identity);
 					enemySpawn.transform.parent = myTransform;
 					enemySpawn.layer = 9;
 					forceX = Random.Range(GameStats.minForzaX, GameStats.maxForzaX);
@@ -1095,7 +1095,7 @@ public class LevelScript : MonoBehaviour {
 				// enemy3D2 and 40% for the others.
 				if(randEnemy < 0.3f || GameStats.currentLevel == 1) {
 					// enemy 1 liv 1
-					GameObject enemySpawn = (GameObject) Spawner.Spawn(enemy3D1, new Vector3(0, 0, -2), Quaternion.identity);
+					GameObject enemySpawn = Spawner.Spawn(enemy3D1, new Vector3(0, 0, -2), Quaternion.identity);
 					enemySpawn.layer = 9;
 					forceX = Random.Range(GameStats.minForzaX_start, GameStats.maxForzaX_start);
 					enemySpawn.transform.parent = myTransform;
@@ -1148,7 +1148,7 @@ public class LevelScript : MonoBehaviour {
 				} else if(randEnemy < 0.6f) {
 					
 					// enemy 2
-					GameObject enemySpawn = (GameObject) Spawner.Spawn(enemy3D2, new Vector3(0, 0, -2), Quaternion.identity);
+					GameObject enemySpawn = Spawner.Spawn(enemy3D2, new Vector3(0, 0, -2), Quaternion.identity);
 					enemySpawn.layer = 9;
 					forceX = 0;
 					enemySpawn.transform.parent = myTransform;
@@ -1184,25 +1184,25 @@ public class LevelScript : MonoBehaviour {
 					// levels use enemy3D3 and enemy3D4 only.
 					if(GameStats.currentLevel > 8) {
 						if(whichEnemy <= 0.25f) 
-							enemySpawn = (GameObject) Spawner.Spawn(enemy3D3, new Vector3(0, 0, -2), Quaternion.identity);
+							enemySpawn = Spawner.Spawn(enemy3D3, new Vector3(0, 0, -2), Quaternion.identity);
 						else if(whichEnemy <= 0.5f)
-							enemySpawn = (GameObject) Spawner.Spawn(enemy3D4, new Vector3(0, 0, -2), Quaternion.identity);
+							enemySpawn = Spawner.Spawn(enemy3D4, new Vector3(0, 0, -2), Quaternion.identity);
 						else if(whichEnemy <= 0.75f)
-							enemySpawn = (GameObject) Spawner.Spawn(enemy3D5, new Vector3(0, 0, -2), Quaternion.identity);
+							enemySpawn = Spawner.Spawn(enemy3D5, new Vector3(0, 0, -2), Quaternion.identity);
 						else
-							enemySpawn = (GameObject) Spawner.Spawn(enemy3D6gigante, new Vector3(0, 0, -2), Quaternion.identity);
+							enemySpawn = Spawner.Spawn(enemy3D6gigante, new Vector3(0, 0, -2), Quaternion.identity);
 					} else if (GameStats.currentLevel > 4) {
 						if(whichEnemy <= 0.33f) 
-							enemySpawn = (GameObject) Spawner.Spawn(enemy3D3, new Vector3(0, 0, -2), Quaternion.identity);
+							enemySpawn = Spawner.Spawn(enemy3D3, new Vector3(0, 0, -2), Quaternion.identity);
 						else if(whichEnemy <= 0.66f)
-							enemySpawn = (GameObject) Spawner.Spawn(enemy3D4, new Vector3(0, 0, -2), Quaternion.identity);
+							enemySpawn = Spawner.Spawn(enemy3D4, new Vector3(0, 0, -2), Quaternion.identity);
 						else
-							enemySpawn = (GameObject) Spawner.Spawn(enemy3D5, new Vector3(0, 0, -2), Quaternion.identity);
+							enemySpawn = Spawner.Spawn(enemy3D5, new Vector3(0, 0, -2), Quaternion.identity);
 					} else {
 						if(whichEnemy <= 0.50f) 
-							enemySpawn = (GameObject) Spawner.Spawn(enemy3D3, new Vector3(0, 0, -2), Quaternion.identity);
+							enemySpawn = Spawner.Spawn(enemy3D3, new Vector3(0, 0, -2), Quaternion.identity);
 						else 
-							enemySpawn = (GameObject) Spawner.Spawn(enemy3D4, new Vector3(0, 0, -2), Quaternion.identity);
+							enemySpawn = Spawner.Spawn(enemy3D4, new Vector3(0, 0, -2), Quaternion.identity);
 					}
 					enemySpawn.layer = 9;
 					enemySpawn.transform.parent = myTransform;

@@ -257,8 +257,8 @@ public class LevelScript : MonoBehaviour {
 
 		// In modes other than infinity and story, level 1 keeps whatever level_duration GameStats
 		// already held.
-		if(GameStats.currentGameMode == GameStats.MODE_INFINITY) GameStats.level_duration = 60;
-		else if(currLevel > 1) GameStats.level_duration = 90;
+		if(GameStats.currentGameMode == GameStats.MODE_INFINITY) GameStats.level_duration = GameStats.level_duration_infinity;
+		else if(currLevel > 1) GameStats.level_duration = GameStats.level_duration_base;
 		else if(currLevel == 1 && GameStats.currentGameMode == GameStats.MODE_STORY) GameStats.level_duration = 60;
 
 		// level_secs is fixed for the whole run. The exact comparisons with 90 in LanciaMossa

@@ -261,8 +261,8 @@ public class LevelScript : MonoBehaviour {
 		else if(currLevel > 1) GameStats.level_duration = GameStats.level_duration_base;
 		else if(currLevel == 1 && GameStats.currentGameMode == GameStats.MODE_STORY) GameStats.level_duration = 60;
 
-		// level_secs is fixed for the whole run. The exact comparisons with 90 in LanciaMossa
-		// depend on it.
+		// level_secs is fixed for the whole run. The exact comparisons with level_duration_base
+		// (90) in LanciaMossa depend on it.
 		level_secs = GameStats.level_duration;
 
 		// START GAME CON LA CHIAMATA ALLA INTRO
@@ -461,11 +461,11 @@ public class LevelScript : MonoBehaviour {
 			if(currLevel < 8 || currLevel == 14) {
 				// The exact comparison works only because level_secs is always set from whole
 				// numbers.
-				if(level_secs == 90) timeToMossa = Random.Range(40f, 60f);
+				if(level_secs == GameStats.level_duration_base) timeToMossa = Random.Range(40f, 60f);
 				else timeToMossa = Random.Range(25f, 32f);
 				Invoke("MossaStart", timeToMossa);
 			} else {
-				if(level_secs == 90) {
+				if(level_secs == GameStats.level_duration_base) {
 					timeToMossa = Random.Range(20f, 30f);
 					Invoke("MossaStart", timeToMossa );
 					timeToMossa = Random.Range(50f, 60f);

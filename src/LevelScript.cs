@@ -364,7 +364,7 @@ public class LevelScript : MonoBehaviour {
 		GameStats.player_dontcontroll = false;
 
 		SetStats();
-		GameStats.attracter = -0.49f;
+		GameStats.attracter = GameStats.attracterConst;
 		Time.timeScale = 1;
 
 

@@ -1330,9 +1330,9 @@ public class LevelScript : MonoBehaviour {
 			GameStats.extraNoEnemy = 0;
 		} else GameStats.extraNoEnemy = 0;
 
-		int currLevel2 = currLevel;
+		int level = currLevel;
 
-		if(currLevel2 == 1) {
+		if(level == 1) {
 			if(GameStats.currentGameMode == GameStats.MODE_EXTREME) {
 				GameStats.extraNoEnemy = 2;
 			}
@@ -1347,7 +1347,7 @@ public class LevelScript : MonoBehaviour {
 			GameStats.n_TileLunga = 20;
 			GameStats.throwArrow = false;
 
-		} else if (currLevel2 == 2) {
+		} else if (level == 2) {
 			
 			if(GameStats.currentGameMode == GameStats.MODE_EXTREME) {
 				GameStats.extraNoEnemy = 2;
@@ -1366,7 +1366,7 @@ public class LevelScript : MonoBehaviour {
 			GameStats.n_TileLunga = 20;
 			GameStats.throwArrow = false;
 
-		} else if (currLevel2 == 3) {
+		} else if (level == 3) {
 			
 			GameStats.limitSwipeTime = 5.3f;			
 
@@ -1380,7 +1380,7 @@ public class LevelScript : MonoBehaviour {
 			GameStats.n_TileLunga = 20;
 			
 			
-		} else if (currLevel2 == 4) {
+		} else if (level == 4) {
 			
 			oscillaScr.raddrizza ();
 
@@ -1388,7 +1388,7 @@ public class LevelScript : MonoBehaviour {
 			GameStats.n_TileLunga = 19;
 			GameStats.throwArrow = false;
 
-		} else if (currLevel2 == 5) {
+		} else if (level == 5) {
 			
 			GameStats.n_TileLunga = 18;
 			
@@ -1401,7 +1401,7 @@ public class LevelScript : MonoBehaviour {
 
 			oscillaScr.FaiDiscesa ();
 			
-		} else if (currLevel2 == 6) {
+		} else if (level == 6) {
 			
 			oscillaScr.raddrizza ();
 
@@ -1413,7 +1413,7 @@ public class LevelScript : MonoBehaviour {
 				frecciaScript.ReStartTween();
 			}
 			
-		} else if (currLevel2 == 7) {
+		} else if (level == 7) {
 			
 			GameStats.limitSwipeTime = 4.5f;
 			GameStats.n_TileLunga = 18;
@@ -1430,7 +1430,7 @@ public class LevelScript : MonoBehaviour {
 			
 			oscillaScr.FaiSalita ();
 			
-		} else if (currLevel2 == 8) {
+		} else if (level == 8) {
 			
 			oscillaScr.raddrizza ();
 			GameStats.limitSwipeTime = 4.4f;
@@ -1441,7 +1441,7 @@ public class LevelScript : MonoBehaviour {
 			}
 			GameStats.n_TileLunga = 17;
 			
-		} else if (currLevel2 == 9) {
+		} else if (level == 9) {
 			
 			GameStats.limitSwipeTime = 4.3f;
 			particelle.minEmission = 12; 
@@ -1462,7 +1462,7 @@ public class LevelScript : MonoBehaviour {
 			GameStats.throwArrow = false;
 
 
-		} else if (currLevel2 == 10) {
+		} else if (level == 10) {
 			
 			GameStats.limitSwipeTime = 4.2f;
 
@@ -1477,7 +1477,7 @@ public class LevelScript : MonoBehaviour {
 			}
 			
 			
-		} else if (currLevel2 == 11) {
+		} else if (level == 11) {
 			
 			oscillaScr.raddrizza ();
 			GameStats.limitSwipeTime = 4.1f;
@@ -1486,7 +1486,7 @@ public class LevelScript : MonoBehaviour {
 			particelle.emit = false;
 			GameStats.throwArrow = false;
 			
-		} else if (currLevel2 == 12) {
+		} else if (level == 12) {
 			
 			GameStats.n_TileLunga = 15;
 			GameStats.limitSwipeTime = 4f;
@@ -1495,7 +1495,7 @@ public class LevelScript : MonoBehaviour {
 			
 			oscillaScr.FaiSalita ();
 			
-		} else if (currLevel2 == 13) {
+		} else if (level == 13) {
 			
 			GameStats.limitSwipeTime = 4f;
 			GameStats.n_TileLunga = 14;
@@ -1506,7 +1506,7 @@ public class LevelScript : MonoBehaviour {
 			}
 			oscillaScr.FaiDiscesa ();
 			
-		} else if (currLevel2 == 14) {
+		} else if (level == 14) {
 			
 			GameStats.limitSwipeTime = GameStats.limitSwipeTime_MIN;
 			particelle.minEmission = 46; 

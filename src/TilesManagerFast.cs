@@ -371,7 +371,7 @@ public class TilesManagerFast : MonoBehaviour {
 	/// </summary>
 	public void UpdateMe(){
 		
-		GameObject obj = primo_cubo;
+		GameObject currCube = primo_cubo;
 		
 		Transform cubeTrans = null;
 		
@@ -392,11 +392,11 @@ public class TilesManagerFast : MonoBehaviour {
 		// tile_brake is added to the move speed but not to the ramp target below.
 		currSpeed = GameStats.currentTileSpeed + GameStats.tile_brake;
 		
-		while(obj){
+		while(currCube){
 			
-			cubeTrans = obj.transform;
+			cubeTrans = currCube.transform;
 			
-			tileSc = (TilePiece)obj.GetComponent(typeof(TilePiece));
+			tileSc = (TilePiece)currCube.GetComponent(typeof(TilePiece));
 			
 			xShifting = -currSpeed * Time.deltaTime;
 			
@@ -416,7 +416,7 @@ public class TilesManagerFast : MonoBehaviour {
 				if(putBoccettaOscilla && !GameStats.oscilla)nTileBoccettaOscilla++;
 				else nTileBoccettaOscilla = 0;
 				
-				BonusGenericoScript scriptBonus = (BonusGenericoScript)obj.GetComponentInChildren(typeof(BonusGenericoScript));
+				BonusGenericoScript scriptBonus = (BonusGenericoScript)currCube.GetComponentInChildren(typeof(BonusGenericoScript));
 				if(scriptBonus){
 					// A bonus is detached before its tile is moved, so it does not travel with the
 					// recycled tile.
@@ -440,7 +440,7 @@ public class TilesManagerFast : MonoBehaviour {
 				
 				// primo_cubo is handled first, but its prev_tile is the tail, which has not moved
 				// yet this frame. It gets the same frame's shift so the gap stays one tile wide.
-				if(obj == primo_cubo){
+				if(currCube == primo_cubo){
 					float newX = cubeTrans.position.x + xShifting;
 					
 					Vector3 nPos = cubeTrans.position;
@@ -814,7 +814,7 @@ public class TilesManagerFast : MonoBehaviour {
 				
 			}//else no prev
 			
-			obj = tileSc.next_tile;
+			currCube = tileSc.next_tile;
 			
 		}//while
 		

@@ -650,8 +650,8 @@ public class TilesManagerFast : MonoBehaviour {
 									newBarricata.SendMessage("StartTimerForEnemies");
 								}else if( fileTexture < 1 && GameStats.levelWithPulloutSpikes ){
 									
-									GameObject temp = Spawner.Spawn(punte3D ,new Vector3(cubeTrans.position.x,cubeTrans.position.y + 4.5f,21f), Quaternion.identity);
-							    	temp.transform.parent = cubeTrans;
+									GameObject newPunte = Spawner.Spawn(punte3D ,new Vector3(cubeTrans.position.x,cubeTrans.position.y + 4.5f,21f), Quaternion.identity);
+							    	newPunte.transform.parent = cubeTrans;
 									
 								}else{
 									

@@ -101,7 +101,7 @@ public class PlayerScriptAdv : MonoBehaviour
         if (debugMode) GameStats.energy = 3000;
         scudoFuoco.renderer.enabled = false;
         myTransform = transform;
-        if (spostaInAlto) { int i = 30; Vector3 posy = myTransform.position; posy.y = i; myTransform.position = posy; }
+        if (spostaInAlto) { Vector3 posy = myTransform.position; posy.y = 30; myTransform.position = posy; }
         myGameObj = gameObject;
         myAnims = chara3d.animation;
         myAnims.Stop();
@@ -198,7 +198,7 @@ public class PlayerScriptAdv : MonoBehaviour
             col.transform.parent = null; //lo tolgo dalla sua tile, perchè potrebbe andare da sola
             // The trigger is detached from its tile and moved five units past the right border, so
             // it stops moving with the tile.
-            float mm = GameStats.bordoDestro +5; Vector3 es = col.transform.position; es.x = mm; col.transform.position = es;
+            Vector3 pos = col.transform.position; pos.x = GameStats.bordoDestro +5; col.transform.position = pos;
         }
         if(col.CompareTag(GameTags.ENEMYSWIPE)) {//se colpisce il nemico swiping
             FadeCameraGame fdSc = cam.GetComponent(typeof(FadeCameraGame)) as FadeCameraGame;
@@ -299,12 +299,12 @@ public class PlayerScriptAdv : MonoBehaviour
         ChangeSpeedRun();
         myEnergy = GameStats.energy;
 
-        if (spostaInAlto) { int i = 300; Vector3 posy = myTransform.position; posy.y = i; myTransform.position = posy; int n = 300; Vector3 posx = myTransform.position; posx.x = n; myTransform.position = posx; }
-        if (GameStats.tutorialStep == 5f || GameStats.tutorialStep == 5.2f) if (myTransform.position.x < GameStats.bordoSin_forMeal + 1) { float i = GameStats.bordoSin_forMeal + 1; Vector3 posy = myTransform.position; posy.x = i; myTransform.position = posy; }
-        if (xFissa || GameStats.xFissa) { int i = 14; Vector3 posy = myTransform.position; posy.x = i; myTransform.position = posy; }
-        if (GameStats.xFissaBoccettaAttiva) if (myTransform.position.x < 14) { float i = myTransform.position.x + 0.2f; Vector3 posy = myTransform.position; posy.x = i; myTransform.position = posy; }
+        if (spostaInAlto) { Vector3 posy = myTransform.position; posy.y = 300; myTransform.position = posy; Vector3 posx = myTransform.position; posx.x = 300; myTransform.position = posx; }
+        if (GameStats.tutorialStep == 5f || GameStats.tutorialStep == 5.2f) if (myTransform.position.x < GameStats.bordoSin_forMeal + 1) { Vector3 posx = myTransform.position; posx.x = GameStats.bordoSin_forMeal + 1; myTransform.position = posx; }
+        if (xFissa || GameStats.xFissa) { Vector3 posx = myTransform.position; posx.x = 14; myTransform.position = posx; }
+        if (GameStats.xFissaBoccettaAttiva) if (myTransform.position.x < 14) { Vector3 posx = myTransform.position; posx.x = myTransform.position.x + 0.2f; myTransform.position = posx; }
 
-        if (debugMode) { if (myTransform.position.y <= 1) { int i = 16; Vector3 posy = myTransform.position; posy.y = i; myTransform.position = posy; }
+        if (debugMode) { if (myTransform.position.y <= 1) { Vector3 posy = myTransform.position; posy.y = 16; myTransform.position = posy; }
             GameStats.energy = 3000;
         }
         comboSecs = (int)(Time.time - ScoreContainer.startTimeCombo);
@@ -326,9 +326,9 @@ public class PlayerScriptAdv : MonoBehaviour
                     // tuboLuceTr and tuboLuce are set only in Start when a TuboLuce object exists,
                     // and this step uses them without checking for null.
                     tuboLuceTr.position = myTransform.position;
-                    int aa = -110; Vector3 yy = tuboLuceTr.position; yy.y = aa; tuboLuceTr.position = yy;
+                    Vector3 posTubo = tuboLuceTr.position; posTubo.y = -110; tuboLuceTr.position = posTubo;
                     tuboLuce.SendMessage("ComeSaverLight", SendMessageOptions.DontRequireReceiver);
-                    float us = GameStats.screenSize.y + 2; Vector3 ppp = myTransform.position; ppp.y = us; myTransform.position = ppp;
+                    Vector3 posy = myTransform.position; posy.y = GameStats.screenSize.y + 2; myTransform.position = posy;
                     ScoreContainer.totFalligSaver++;
                 }
             } else fallingSaverTime = -1;
@@ -526,7 +526,7 @@ public class PlayerScriptAdv : MonoBehaviour
                 // frames under the border count, animate and schedule nothing more.
                 if (xm < GameStats.bordoSin_forMeal && !GameStats.eatenDead) {
                     ScoreContainer.totEatenAlive++;
-                    float ee = GameStats.bordoSin_forMeal; Vector3 ii = myTransform.position; ii.x = ee; myTransform.position = ii;
+                    Vector3 posx = myTransform.position; posx.x = GameStats.bordoSin_forMeal; myTransform.position = posx;
                     GameStats.eatenDead = true; gestoreLevelsScrp.timeToGetEaten(); //lancio animazione
                     Invoke("KillTheHero", GameStats.timeToGetMeal + 0.5f);
                     if (hudMan) hudMan.Colpito(100);
@@ -571,7 +571,7 @@ public class PlayerScriptAdv : MonoBehaviour
     public void  HitMe()
     {
         // On every hit the hero is snapped to depth 21, even when no damage ends up being applied.
-        int z = 21; Vector3 pos = myTransform.position; pos.z = z; myTransform.position = pos;
+        Vector3 pos = myTransform.position; pos.z = 21; myTransform.position = pos;
         ScoreContainer.combo_counter = 0;
         // One hit costs one energy, but not while a hit is already in progress or the shield is
         // up. With cascoEnergy non-zero the armour absorbs the hit instead, and no energy is lost.
@@ -583,7 +583,7 @@ public class PlayerScriptAdv : MonoBehaviour
                     myAudio.clip = audioClips[3];
                     if (myAudio.enabled) myAudio.Play();
                     hitByEnemy = true;
-                    if (!GameStats.xFissaBoccettaAttiva) { float px = myTransform.position.x - GameStats.spintaHit; Vector3 cc = myTransform.position; cc.x = px; myTransform.position = cc; }
+                    if (!GameStats.xFissaBoccettaAttiva) { Vector3 posx = myTransform.position; posx.x = myTransform.position.x - GameStats.spintaHit; myTransform.position = posx; }
                     if (cam)
                         if (myGameObj) {
                             HOTween.Shake(cam.transform, 0.8f, "position", new Vector3(-4, -2, 0), true, 0.3f, 0.12f);

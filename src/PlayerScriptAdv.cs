@@ -108,10 +108,9 @@ public class PlayerScriptAdv : MonoBehaviour
         myEnergy = GameStats.energy;
 
         scriptCs = myGameObj.GetComponent(typeof(Controller2DFixedX)) as Controller2DFixedX;
-        int layerZero = 1;
         myAnims[myAttack].speed = 1.5f;
         AnimationState jState = myAnims[myJump];
-        jState.layer = layerZero;
+        jState.layer = 1;
         jState.wrapMode = WrapMode.Once;
 
         inputCtrl = ControllerSingleton.Instance;
@@ -154,8 +153,7 @@ public class PlayerScriptAdv : MonoBehaviour
 
     public void  OnCollisionEnter(Collision collision)
     {
-        Collider col = collision.collider;
-        CheckCollision(col);
+        CheckCollision(collision.collider);
     }
 
     public void  CheckCollision(Collider col)

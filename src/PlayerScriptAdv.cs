@@ -481,7 +481,7 @@ public class PlayerScriptAdv : MonoBehaviour
                         myAudio.clip = audioClips[1];myAudio.Play();
                     } else {myAnims.CrossFade(myAttackVolante, 0.1f, PlayMode.StopAll);sfxSparo02.Play();}//else se è in volo
 
-                Vector3 aa = myTransform.position;aa.x = aa.x + 4;aa.y = aa.y + 1.5f; //sparo da lui
+                Vector3 posSparo = myTransform.position;posSparo.x = posSparo.x + 4;posSparo.y = posSparo.y + 1.5f; //sparo da lui
                 if (GameStats.ammo > 0 && canShoot)
                     if (tempoProiettile > GameStats.timeToProiettile) {
                         GameObject proiett = proiettile; string bonussesAtt = GameStats.ProiettileAttivo;
@@ -489,7 +489,7 @@ public class PlayerScriptAdv : MonoBehaviour
                             else if (bonussesAtt == "BonusProiettiliIce") proiett = proiettileIce;
 
                         GameStats.ammo--;
-                        Spawner.Spawn(proiett, aa, Quaternion.identity); 
+                        Spawner.Spawn(proiett, posSparo, Quaternion.identity); 
                         startTimeProiett = Time.time;
                     }
                 fireButton = false;
@@ -507,8 +507,8 @@ public class PlayerScriptAdv : MonoBehaviour
             // The fire projectile is launched only after the thrust animation has finished, which
             // is why playAffondo has to survive across frames.
             if (playAffondo && !myAnims.IsPlaying(myAttackAffondo)) {
-                Vector3 aa = myTransform.position;aa.x = aa.x + 4;aa.y = aa.y + 1.5f; //sparo da lui
-                Spawner.Spawn(proiettileFire, aa, Quaternion.identity);
+                Vector3 posSparo = myTransform.position;posSparo.x = posSparo.x + 4;posSparo.y = posSparo.y + 1.5f; //sparo da lui
+                Spawner.Spawn(proiettileFire, posSparo, Quaternion.identity);
                 playAffondo = false;
                 ScoreContainer.totSpikesBraker ++;
             }
@@ -557,10 +557,10 @@ public class PlayerScriptAdv : MonoBehaviour
         myAnims[myAttackAffondo].wrapMode = WrapMode.Once;
         startTimeAffondo = Time.time; premuto = false;
         myAnims.CrossFade(myAttack, 0.1f);// speed dalla mossa
-        // dd is the x offset from the current position to two units past spawnPoint.x. The final
-        // true makes the tween relative, so the hero slides by dd along x.
-        float dd = GameStats.spawnPoint.x - myTransform.position.x + 2;
-        HOTween.To(myTransform, 0.8f, "position", new Vector3(dd, 0, 0), true);
+        // offsetX is the x offset from the current position to two units past spawnPoint.x. The
+        // final true makes the tween relative, so the hero slides by offsetX along x.
+        float offsetX = GameStats.spawnPoint.x - myTransform.position.x + 2;
+        HOTween.To(myTransform, 0.8f, "position", new Vector3(offsetX, 0, 0), true);
     }
 
     public void  KillFromSpinta()

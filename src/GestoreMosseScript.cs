@@ -45,12 +45,12 @@ public class GestoreMosseScript : MonoBehaviour {
 
 	void Start () {
 		this.fullResist = this.resistenzaGigante;
-		this.playerScript = (PlayerScriptAdv) this.hero.GetComponentInChildren(typeof(PlayerScriptAdv)) as PlayerScriptAdv;
-		this.hudMan = (HudManager) this.hud.GetComponent(typeof(HudManager)) as HudManager;
+		this.playerScript = this.hero.GetComponentInChildren(typeof(PlayerScriptAdv)) as PlayerScriptAdv;
+		this.hudMan = this.hud.GetComponent(typeof(HudManager)) as HudManager;
 		this.heroTr = this.hero.transform;
 		this.myAudio = this.audio;
 		this.aloneTrans = this.alone.transform;
-		this.giganteMS_anim = (Animation) this.giganteMossaSlice.GetComponentInChildren(typeof(Animation)) as Animation;
+		this.giganteMS_anim = this.giganteMossaSlice.GetComponentInChildren(typeof(Animation)) as Animation;
 		this.giganteMossaSliceTr = this.giganteMossaSlice.transform;
 		this.giganteMossaSliceRot = this.giganteMossaSliceTr.rotation;
 		this.giganteMossaSlice.SetActive(false);
@@ -69,7 +69,7 @@ public class GestoreMosseScript : MonoBehaviour {
 		this.segnaDito.transform.position = new Vector3(21, 12.5f, -8);
 		this.giganteMossaSliceTr.position = new Vector3(GameStats.screenSize.x, 0, GameStats.screenSize.z - 2);
 		this.giganteMossaSlice.tag = GameTags.ENEMYSWIPE;
-		this.scr = (SparoCannone) this.giganteMossaSlice.GetComponent(typeof(SparoCannone)) as SparoCannone;
+		this.scr = this.giganteMossaSlice.GetComponent(typeof(SparoCannone)) as SparoCannone;
 		foreach (Transform trans in this.giganteMossaSliceTr) {
 			trans.tag = GameTags.ENEMYSWIPE;
 		}
@@ -216,7 +216,7 @@ public class GestoreMosseScript : MonoBehaviour {
 		GameStats.lowYtile = true;
 		GameStats.mossa_multiPress = true;
 		this.giganteSfida = GameObject.FindGameObjectWithTag(GameTags.GIGANTEGIALLO);
-		this.giganteScrp = (ScontroGiganteScript) this.giganteSfida.GetComponent(typeof(ScontroGiganteScript)) as ScontroGiganteScript;
+		this.giganteScrp = this.giganteSfida.GetComponent(typeof(ScontroGiganteScript)) as ScontroGiganteScript;
 		this.giganteScrp.StartAttack();
 	}
 
@@ -358,7 +358,7 @@ public class GestoreMosseScript : MonoBehaviour {
 		GameStats.lowYtile = true;
 		GameStats.mossa_multiPress = true;
 		this.giganteSfida = GameObject.FindGameObjectWithTag(GameTags.GIGANTEGIALLO);
-		this.giganteScrp = (ScontroGiganteScript) this.giganteSfida.GetComponent(typeof(ScontroGiganteScript)) as ScontroGiganteScript;
+		this.giganteScrp = this.giganteSfida.GetComponent(typeof(ScontroGiganteScript)) as ScontroGiganteScript;
 		this.giganteScrp.AttackFromSky();
 	}
 }

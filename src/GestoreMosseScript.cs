@@ -78,8 +78,7 @@ public class GestoreMosseScript : MonoBehaviour {
 		GameStats.tile_brake = -5;
 		this.segnaDito.transform.position = GameStats.screenSize * 0.5f;
 		Vector3 position = this.segnaDito.transform.position;
-		int num2 = -8;
-		position.z = num2;
+		position.z = -8;
 		this.segnaDito.transform.position = position;
 		// Both the stored current_timeScale and Unity's Time.timeScale are set, so anything
 		// reading GameStats sees the same 0.2 that physics and animation use.
@@ -304,8 +303,7 @@ public class GestoreMosseScript : MonoBehaviour {
 		this.tendinaBg.SetActive(false);
 		this.pressedMulti = false;
 		Vector3 position = this.aloneTrans.position;
-		int num = -10;
-		position.z = num;
+		position.z = -10;
 		this.aloneTrans.position = position;
 		this.aloneTrans.localScale = new Vector3(1, 1, 1);
 		this.aloneGfx.renderer.material.color = UnityEngine.Color.white;

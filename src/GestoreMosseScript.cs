@@ -120,24 +120,21 @@ public class GestoreMosseScript : MonoBehaviour {
 				this.sfxFineSfida.Play();
 				GameStats.xSwipeDelimiter = -3;
 				Sequence sequence = new Sequence(new SequenceParms().UpdateType(UpdateType.TimeScaleIndependentUpdate).OnComplete(new TweenDelegate.TweenCallback(this.OnEndTweenScontro)));
-				float arg_19F_0 = GameStats.tileAtterraggio.position.x - 4;
-				float num = GameStats.tileAtterraggio.position.y + 9;
-				Vector3 vector2 = this.heroTr.position;
-				Vector3 vector3 = new Vector3(arg_19F_0, num, vector2.z);
+				Vector3 heroOffset = new Vector3(GameStats.tileAtterraggio.position.x - 4, GameStats.tileAtterraggio.position.y + 9, this.heroTr.position.z);
 				// Everything computed above is discarded here; only the x and y set below reach
 				// the relative position tween.
-				vector3 = Vector3.zero;
-				vector3.y += 2.5f;
-				vector3.x = 4;
-				vector3.y = GameStats.screenSize.y - this.heroTr.position.y - 2;
-				vector3.x = GameStats.spawnPoint.x - this.heroTr.position.x + 10.3f;
+				heroOffset = Vector3.zero;
+				heroOffset.y += 2.5f;
+				heroOffset.x = 4;
+				heroOffset.y = GameStats.screenSize.y - this.heroTr.position.y - 2;
+				heroOffset.x = GameStats.spawnPoint.x - this.heroTr.position.x + 10.3f;
 				// Six loops of 0.2 seconds give a 1.2 second spin, finishing inside the 1.65
 				// second move.
 				sequence.Insert(0, HOTween.To(this.heroTr, 0.2f, 
 												new TweenParms().Prop("eulerAngles", new Vector3(0, 0, 360), true)
 												.Ease(EaseType.Linear).Loops(6, LoopType.Restart)));
 				sequence.Insert(0, HOTween.To(this.heroTr, 1.65f, 
-				                              new TweenParms().Prop("position", vector3, true)
+				                              new TweenParms().Prop("position", heroOffset, true)
 				                              ));
 				sequence.Insert(0, HOTween.To(this.giganteMossaSliceTr, 1.8f, 
 				                      new TweenParms().Prop("eulerAngles", new Vector3(270, 0, 0), true)

@@ -100,9 +100,8 @@ public class GestoreBomba : MonoBehaviour {
 			if(inputCtrl && inputCtrl.vibrazione) Handheld.Vibrate ();
 
 			// METTO LA BOMBA PIU IN ALTO PER NON FARLA SCALPARE AL TILE
-			float zPos1 = myTransform.localPosition.y + 1;
 			Vector3 pos = myTransform.localPosition;
-			pos.y = zPos1;
+			pos.y = myTransform.localPosition.y + 1;
 			myTransform.localPosition = pos;
 
 		}
@@ -115,9 +114,8 @@ public class GestoreBomba : MonoBehaviour {
 			tile = null;
 			fuoriSchermo = true;
 			
-			float zPos = myTransform.position.x - 16;
 			Vector3 pos = myTransform.position;
-			pos.x = zPos;
+			pos.x = myTransform.position.x - 16;
 			myTransform.position = pos;
 			
 			myTransform.parent = null;
@@ -138,9 +136,8 @@ public class GestoreBomba : MonoBehaviour {
 		
 		if(myTransform)
 		{
-			float zPos = startZ;
 			Vector3 pos = myTransform.position;
-			pos.z = zPos;
+			pos.z = startZ;
 			myTransform.position = pos;
 			letsFall = true;
 			startSfx.Play();

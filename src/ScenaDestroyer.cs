@@ -102,9 +102,8 @@ public class ScenaDestroyer : MonoBehaviour
 	public void KillAllObjs ()
 	{
 		if (hero) {
-			int paz = 0;
 			Vector3 partVec = hero.transform.position;
-			partVec.z = paz;
+			partVec.z = 0;
 			hero.transform.position = partVec;
 		}
 		// Time.timeScale is global and persists across scene loads, so it is reset here to leave
@@ -159,9 +158,8 @@ public class ScenaDestroyer : MonoBehaviour
 		// Z is forced to 0 again right before the hero is stopped, since it may have moved after
 		// the first reset at the top.
 		if (hero) {
-			int paz = 0;
 			Vector3 partVec = hero.transform.position;
-			partVec.z = paz;
+			partVec.z = 0;
 			hero.transform.position = partVec;
 			heroScript.StopMeToKill ();
 			Destroy (hero);

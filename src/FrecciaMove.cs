@@ -231,7 +231,7 @@ public class FrecciaMove : MonoBehaviour
 		
 		myTrailRenderer.enabled = true;
 		
-		int i = Random.Range(2,4);
+		int delay = Random.Range(2,4);
 		if(myGameObj)
 		{
 		
@@ -242,7 +242,7 @@ public class FrecciaMove : MonoBehaviour
 				
 					.Prop("position", new Vector3(-3,posi.y, posi.z) )
 					.Ease(EaseType.Linear)
-					.Delay(i)
+					.Delay(delay)
 					.OnStart(PlaySfx)
 					.OnComplete(OnTweenEnd)
 					.Id("TweenFreccina") 
@@ -253,7 +253,7 @@ public class FrecciaMove : MonoBehaviour
 				
 				// Spins only when the chosen frame sits at x 256.
 				if(nx == 256) //controllo texture
-					HOTween.To(myTransform, 0.3f, new TweenParms().Prop("rotation", new Vector3(0,0,180) ).Ease(EaseType.Linear).Delay(i).Loops(-1).Id("TweenStellinaRotante")  );
+					HOTween.To(myTransform, 0.3f, new TweenParms().Prop("rotation", new Vector3(0,0,180) ).Ease(EaseType.Linear).Delay(delay).Loops(-1).Id("TweenStellinaRotante")  );
 		}	
 		
 	}

@@ -78,8 +78,8 @@ public class BarricataScript : UnityEngine.MonoBehaviour
 	public virtual void HittenBySword ()
 	{
 		myTrans.parent = null;
-		UnityEngine.Object.Destroy (((UnityEngine.Object)(myCollider)));
-		UnityEngine.Object.Destroy (((UnityEngine.Object)(myRigidBody)));
+		UnityEngine.Object.Destroy (myCollider);
+		UnityEngine.Object.Destroy (myRigidBody);
 		sfx.Play ();
 		{
 			IEnumerator childEnumerator = myTrans.GetEnumerator ();
@@ -101,6 +101,6 @@ public class BarricataScript : UnityEngine.MonoBehaviour
 	}
 	public virtual void  Killme ()
 	{
-		UnityEngine.Object.Destroy (((UnityEngine.Object)(myGobj)));
+		UnityEngine.Object.Destroy (myGobj);
 	}
 }

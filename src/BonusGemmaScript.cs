@@ -93,16 +93,16 @@ public class BonusGemmaScript : MonoBehaviour {
 		} else contaPreso = GameStats.valPerGemmaGrossa;
 		
 		// The float range is truncated to whole seconds.
-		int val2 = (int)Random.Range(minAttesaNext,maxAttesaNext);
-		yield return new WaitForSeconds(val2);
+		int waitSeconds = (int)Random.Range(minAttesaNext,maxAttesaNext);
+		yield return new WaitForSeconds(waitSeconds);
 		renderer.enabled = true;
 		transform.rotation = Quaternion.identity;
 
 		// 0..6: path01 and path02 get 2 of 7 chances each, path03 gets 3 of 7.
-		int val = Random.Range(0,7);
+		int pathRoll = Random.Range(0,7);
 		string pathName = null;
-		if(val<2) pathName = "Bonus_path01";
-		else if(val<4) pathName = "Bonus_path02";
+		if(pathRoll<2) pathName = "Bonus_path01";
+		else if(pathRoll<4) pathName = "Bonus_path02";
 		else pathName = "Bonus_path03";
 		
 		TweenParms tpms =  new TweenParms().Prop("position",new PlugVector3Path(iTweenPath.GetPath(pathName),EaseType.Linear,PathType.Curved))

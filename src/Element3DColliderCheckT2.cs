@@ -38,16 +38,16 @@ public class Element3DColliderCheckT2 : ElementColliderCheckBase
 		tryed = false;
 		beginFall = true;
 		// The roll picks the spin angle of the yoyo rotation played while the enemy falls.
-		float mask = UnityEngine.Random.value;
+		float roll = UnityEngine.Random.value;
 		float rotaz = 180;
-        if (mask <= 0.25F)
+        if (roll <= 0.25F)
         {
         }
-        else if (mask <= 0.5F)
+        else if (roll <= 0.5F)
         {
             rotaz = 270;
         }
-        else if (mask <= 0.75F)
+        else if (roll <= 0.75F)
         {
             rotaz = 360;
         }

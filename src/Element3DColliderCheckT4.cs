@@ -20,15 +20,15 @@ public class Element3DColliderCheckT4 : ElementColliderCheckBase
 	{
 		base.Start ();
 		sp_script = ((SparoCannoneEl4)(papa.GetComponent (typeof(SparoCannoneEl4))));
-		string tmp = null;
-		tmp = aniFall;
+		string fallAni = null;
+		fallAni = aniFall;
         papa = gameObject.transform.parent;
         // The name of the fall animation is appended to the parent's name.
-        papa.name = papa.name + "_" + tmp;
+        papa.name = papa.name + "_" + fallAni;
         if (!myAnims)
             myAnims = child.animation;
 
-        myAnims.CrossFade(tmp, 0.1f, UnityEngine.PlayMode.StopAll);
+        myAnims.CrossFade(fallAni, 0.1f, UnityEngine.PlayMode.StopAll);
 		myAnims [aniRun].speed = runTimeScale;
 	}
 	public override void  OnEnable ()
@@ -118,18 +118,18 @@ public class Element3DColliderCheckT4 : ElementColliderCheckBase
 			// An enemy that is not moving plays a random idle. The int roll is 0 to 9: 0-2 exult,
 			// 3-4 breath, 5-6 urla, and 7 or more attack1.
 			if (sp_script.force == 0) {
-				string tmp = null;
+				string idleAni = null;
 				int numAniamzioneDaFare = (int)(UnityEngine.Random.value * 10);
 				if (numAniamzioneDaFare < 3) {
-					tmp = aniExult;
+					idleAni = aniExult;
 				} else if (numAniamzioneDaFare <= 4.5f) {
-					tmp = aniBreath;
+					idleAni = aniBreath;
 				} else if (numAniamzioneDaFare <= 6.5f) {
-					tmp = aniUrla;
+					idleAni = aniUrla;
 				} else {
-					tmp = attack1;
+					idleAni = attack1;
 				}
-				myAnims.CrossFade (tmp, 0.2f, UnityEngine.PlayMode.StopAll);
+				myAnims.CrossFade (idleAni, 0.2f, UnityEngine.PlayMode.StopAll);
 			} else {
 				myAnims.CrossFade (aniRun, 0.2f, UnityEngine.PlayMode.StopAll);
 			}

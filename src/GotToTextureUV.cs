@@ -27,8 +27,8 @@ public class GotToTextureUV: MonoBehaviour
 	    // v coordinate is the bottom of the image in opengl so we need to invert.
 	    Vector2 size =  new Vector2( 1.0f /colCount , 1.0f /rowCount );
 	    // With 4 columns, index 5 maps to column 1 of row 1.
-	    int uIndex =  (int)( index % colCount );
-	    int vIndex  = (int)(index / colCount );
+	    int uIndex =  index % colCount;
+	    int vIndex  = index / colCount;
 	    // Rows count from the top, so v is flipped: with 4 rows, row 0 starts at 0.75.
 	    offset = new Vector2( (uIndex + colNumber) * size.x, (1.0f - size.y) - (vIndex + rowNumber) * size.y );
 	    

@@ -8,7 +8,7 @@ public class OscillaScript : MonoBehaviour
 {
 	public virtual void Start ()
 	{
-		this.cam = (Camera.main as Camera).gameObject;
+		this.cam = Camera.main.gameObject;
 		this.angleFin = this.galeoneInclina;
 		this.angleFinRev = 360 - this.galeoneInclina;
 		this.areTwRunning = false;

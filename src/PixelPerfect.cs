@@ -42,7 +42,7 @@ public class PixelPerfect : MonoBehaviour {
 			if (currentTexture >= arrLen) {
 				currentTexture = arrLen-1;
 			}
-			Texture currentTexturE = (Texture)arrText[currentTexture];
+			Texture currentTexturE = arrText[currentTexture];
 		
 			myGameObj = gameObject;
 			CameraSize = Camera.main.orthographicSize;
@@ -50,7 +50,7 @@ public class PixelPerfect : MonoBehaviour {
 			// All UV values are in texel units divided by the texture width, so a 512-wide texture
 			// with a 64-wide sprite gives tiling 0.125; the width is used for y too, so non-square
 			// sheets need textureSize.x to match.
-			pixel = 1 / (float)textureSize.x;
+			pixel = 1 / textureSize.x;
 
 			// Tiling covers the sprite plus the scarto margin, so scarto widens or narrows the
 			// sampled window past the sprite edge.
@@ -92,9 +92,9 @@ public class PixelPerfect : MonoBehaviour {
 		if (currentTexture >= arrLen) {
 			currentTexture = arrLen-1;
 		}
-		Texture currentTexturE = (Texture)arrText[currentTexture];
+		Texture currentTexturE = arrText[currentTexture];
 		
-		pixel = 1 / (float)textureSize.x;
+		pixel = 1 / textureSize.x;
 
 		tiling.x = pixel * SpriteSize.x + pixel *scarto.x ;
 		tiling.y = pixel * SpriteSize.y + pixel *scarto.y ;			

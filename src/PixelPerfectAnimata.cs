@@ -36,7 +36,7 @@ public class PixelPerfectAnimata : MonoBehaviour {
 		bool VERO = true;
 		
 		CameraSize = GameObject.Find("Main Camera").camera.orthographicSize;
-		pixel = 1 / (float)textureSize.x;
+		pixel = 1 / textureSize.x;
 			
 		tiling.x = pixel * SpriteSize.x + pixel *scarto.x ;
 		tiling.y = pixel * SpriteSize.y + pixel *scarto.y ;

@@ -7,7 +7,7 @@ public class Roccia : MonoBehaviour
 	public virtual void Awake ()
 	{
 		this.myTrans = this.transform;
-		this.childTr = (this.child as GameObject).transform;
+		this.childTr = this.child.transform;
 	}
 	
 	public virtual void Update ()

@@ -67,7 +67,7 @@ public class Spawner : MonoBehaviour
 		{
 			// With no spawner or no matching cache, a plain instance is made. Destroy later finds
 			// it missing from the table and destroys it for real.
-			return (GameObject)GameObject.Instantiate(prefab, position, rotation) as GameObject;
+			return (GameObject)GameObject.Instantiate(prefab, position, rotation);
 		}
 		
 		//the object to spawn

@@ -30,7 +30,7 @@ public class TestingNoNGUI : MonoBehaviour
 	{
 		// Unity's bool conversion is false once the object is destroyed, so this button vanishes
 		// after use.
-		if ((bool)hudmanager)
+		if (hudmanager)
 		{
 			if (GUI.Button(new Rect(100f, 110f, 100f, 50f), "Kill NGUI"))
 			{
@@ -38,7 +38,7 @@ public class TestingNoNGUI : MonoBehaviour
 				UnityEngine.Object.Destroy(hud);
 			}
 		}
-		if ((bool)pp)
+		if (pp)
 		{
 			if (GUI.Button(new Rect(220f, 110f, 100f, 50f), "Kill pp"))
 			{

@@ -37,8 +37,7 @@ public class ManagerPalazzi : MonoBehaviour
 			Holoville.HOTween.TweenParms parms = new Holoville.HOTween.TweenParms ().Prop ("position", new Holoville.HOTween.Plugins.PlugVector3Path (iTweenPath.GetPath ("PathPalazzi"), Holoville.HOTween.PathType.Curved)).OnComplete (this.OnEndPath);
 			parms.Ease (Holoville.HOTween.EaseType.Linear);
 			parms.Id ("tweenPalazzo");
-			Holoville.HOTween.TweenParms procParms = parms;
-			Holoville.HOTween.HOTween.To (this.myTransform, this.myTweenTime, procParms);
+			Holoville.HOTween.HOTween.To (this.myTransform, this.myTweenTime, parms);
 		} else {
 			// suPathFinale lets the final path start only once per component, however often this
 			// is called.
@@ -55,11 +54,10 @@ public class ManagerPalazzi : MonoBehaviour
 				rett2.y = GameStats.yPosRifTorri + 7.49f;
 				rett2.x = GameStats.bordoSin + 8.72143f;
 				newPath [2] = rett2;
-				Holoville.HOTween.TweenParms parms1 = new Holoville.HOTween.TweenParms ().Prop ("position", new Holoville.HOTween.Plugins.PlugVector3Path (newPath, Holoville.HOTween.PathType.Curved));
-				parms1.Ease (Holoville.HOTween.EaseType.Linear);
-				parms1.Id ("tweenPalazzoFinale");
-				Holoville.HOTween.TweenParms procParms1 = parms1;
-				Holoville.HOTween.HOTween.To (this.myTransform, this.myTweenTime, procParms1);
+				Holoville.HOTween.TweenParms parmsFinale = new Holoville.HOTween.TweenParms ().Prop ("position", new Holoville.HOTween.Plugins.PlugVector3Path (newPath, Holoville.HOTween.PathType.Curved));
+				parmsFinale.Ease (Holoville.HOTween.EaseType.Linear);
+				parmsFinale.Id ("tweenPalazzoFinale");
+				Holoville.HOTween.HOTween.To (this.myTransform, this.myTweenTime, parmsFinale);
 			}
 		}
 		// showPathGizmos only changes drawing in the editor, not movement.

@@ -36,8 +36,7 @@ public class MossaFrecceAttack : MonoBehaviour {
 			// deltaY stays 0, so it equals the absolute x distance.
 			angle = Mathf.Sqrt(deltaY*deltaY + deltaX*deltaX);
 			Vector3 rotation = elem.eulerAngles;
-			float z = elem.eulerAngles.z + angle;
-			rotation.z = z;
+			rotation.z = elem.eulerAngles.z + angle;
 			elem.eulerAngles = rotation;
 			elem.Rotate(0 , 0, angle);
 			// A random 0.7 to 1.3 second duration keeps the arrows from landing together. The

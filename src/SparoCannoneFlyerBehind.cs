@@ -13,10 +13,9 @@ public class SparoCannoneFlyerBehind : GestoreMoveEnemyBase
 	{
 		base.Start ();
 		this.baseTrans = this.@base.transform;
-		int rot = 90;
 		Vector3 angles = this.baseTrans.eulerAngles;
 		// The base is turned 90 degrees about x.
-		angles.x = rot;
+		angles.x = 90;
 		this.baseTrans.eulerAngles = angles;
 	}
 	

@@ -48,8 +48,7 @@ public class TestingNoNGUI : MonoBehaviour
 		// bg is not null-checked, unlike hudmanager and pp.
 		if (GUI.Button(new Rect(340f, 110f, 100f, 50f), "bg active"))
 		{
-			bool flag = !bg.activeSelf;
-			bg.SetActive(flag);
+			bg.SetActive(!bg.activeSelf);
 		}
 		if (GUI.Button(new Rect(460f, 110f, 100f, 50f), "pl debug"))
 		{

@@ -26,11 +26,10 @@ public class SparoCannone : GestoreMoveEnemyBase
 	{
 		base.Update ();
 		if (this.ondeggia_y) {
-			var y1 = Mathf.Sin (this.angolo);
-			float newY = this.startY + y1 * this.ampiezzaOscilla;
-			Vector3 transformStar = this.myTrans.position;
-			transformStar.y = newY;
-			this.myTrans.position = transformStar;
+			float newY = this.startY + Mathf.Sin (this.angolo) * this.ampiezzaOscilla;
+			Vector3 pos = this.myTrans.position;
+			pos.y = newY;
+			this.myTrans.position = pos;
 			// The step is per frame, not scaled by time, so the bob speed follows the frame rate;
 			// at 60 fps 0.05 gives about 3 rad per second.
 			this.angolo += this.incremento;
@@ -40,8 +39,7 @@ public class SparoCannone : GestoreMoveEnemyBase
 	public override void OnCollisionEnter (Collision collision)
 	{
 		base.OnCollisionEnter (collision);
-		var collisor1 = collision.collider.tag;
-		this.OnCollisioneWith (collisor1);
+		this.OnCollisioneWith (collision.collider.tag);
 	}
 	
 	public override void OnCollisioneWith (string theTag)

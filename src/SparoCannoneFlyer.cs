@@ -30,11 +30,10 @@ public class SparoCannoneFlyer : GestoreMoveEnemyBase
 		base.Update ();
 		this.speedPerTile = GameStats.currentTileSpeed;
 		if (this.ondeggia_y) {
-			var y1 = Mathf.Sin (this.angolo);
-			float newY = this.startY + y1 * this.ampiezzaOscilla;
-			Vector3 transformStar = this.myTrans.position;
-			transformStar.y = newY;
-			this.myTrans.position = transformStar;
+			float newY = this.startY + Mathf.Sin (this.angolo) * this.ampiezzaOscilla;
+			Vector3 pos = this.myTrans.position;
+			pos.y = newY;
+			this.myTrans.position = pos;
 			// Unlike SparoCannone, the phase here scales with time: 0.05 rad per second is roughly
 			// a two-minute period.
 			this.angolo += this.incremento * Time.deltaTime;
@@ -44,8 +43,7 @@ public class SparoCannoneFlyer : GestoreMoveEnemyBase
 	public override void OnCollisionEnter (Collision collision)
 	{
 		base.OnCollisionEnter (collision);
-		var collisor1 = collision.collider.tag;
-		this.OnCollisioneWith (collisor1);
+		this.OnCollisioneWith (collision.collider.tag);
 	}
 	
 	public override void OnCollisioneWith (string theTag)

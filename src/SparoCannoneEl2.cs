@@ -55,8 +55,7 @@ public class SparoCannoneEl2 : GestoreMoveEnemyBase
 	public override void OnCollisionEnter (Collision collision)
 	{
 		base.OnCollisionEnter (collision);
-		var collisor2 = collision.collider.tag;
-		this.OnCollisioneWith (collisor2);
+		this.OnCollisioneWith (collision.collider.tag);
 	}
 	
 	public override void OnCollisioneWith (string theTag)

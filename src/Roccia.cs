@@ -16,23 +16,23 @@ public class Roccia : MonoBehaviour
 			// Rolling moves left at tile speed plus force, less the projectile push; the push
 			// decays by 5% per frame whatever the state.
 			float xPos = this.myTrans.position.x - (GameStats.currentTileSpeed + this.force - this.forzaProiettileX) * Time.deltaTime;
-			Vector3 mxStar = this.myTrans.position;
-			mxStar.x = xPos;
-			this.myTrans.position = mxStar;
+			Vector3 pos = this.myTrans.position;
+			pos.x = xPos;
+			this.myTrans.position = pos;
 		} else if (this.rientra) {
 			// While returning, force is taken away, so the rock drifts right when force is bigger
 			// than the tile speed.
-			float xPos1 = this.myTrans.position.x - (GameStats.currentTileSpeed - this.force) * Time.deltaTime;
-			Vector3 mxStar1 = this.myTrans.position;
-			mxStar1.x = xPos1;
-			this.myTrans.position = mxStar1;
+			float xPos = this.myTrans.position.x - (GameStats.currentTileSpeed - this.force) * Time.deltaTime;
+			Vector3 pos = this.myTrans.position;
+			pos.x = xPos;
+			this.myTrans.position = pos;
 		}
 		this.forzaProiettileX *= 0.95f;
 		if (this.si_muove_y) {
 			float yPos = this.myTrans.position.y + (this.forceY + this.forzaProiettileY) * Time.deltaTime;
-			Vector3 mxStar2 = this.myTrans.position;
-			mxStar2.y = yPos;
-			this.myTrans.position = mxStar2;
+			Vector3 pos = this.myTrans.position;
+			pos.y = yPos;
+			this.myTrans.position = pos;
 		}
 		// The vertical push decays faster, by 10% per frame.
 		this.forzaProiettileY *= 0.9f;
@@ -47,10 +47,9 @@ public class Roccia : MonoBehaviour
 	
 	public virtual void HitByTerremoto ()
 	{
-		int zDep = 2;
-		Vector3 myTransStar = this.myTrans.position;
-		myTransStar.z = zDep;
-		this.myTrans.position = myTransStar;
+		Vector3 pos = this.myTrans.position;
+		pos.z = 2;
+		this.myTrans.position = pos;
 	}
 
 	public virtual void OnTriggerExit (Collider col)
@@ -63,20 +62,20 @@ public class Roccia : MonoBehaviour
 
 	public virtual void OnCollisionEnter (Collision colission)
 	{
-		Collider colLayer = colission.collider;
-		if (colLayer.CompareTag (GameTags.ENEMY)) {
-			Element3DColliderCheck script = colLayer.GetComponent (typeof(Element3DColliderCheck)) as Element3DColliderCheck;
+		Collider col = colission.collider;
+		if (col.CompareTag (GameTags.ENEMY)) {
+			Element3DColliderCheck script = col.GetComponent (typeof(Element3DColliderCheck)) as Element3DColliderCheck;
 			if (script) {
 				script.energy = 1;
 				script.KilledBySword ();
 			} else {
-				Element3DColliderCheckT2 scriptT2 = colLayer.GetComponent (typeof(Element3DColliderCheckT2)) as Element3DColliderCheckT2;
+				Element3DColliderCheckT2 scriptT2 = col.GetComponent (typeof(Element3DColliderCheckT2)) as Element3DColliderCheckT2;
 				if (scriptT2) {
 					scriptT2.energy = 1;
 					scriptT2.isHitByRock = true;
 					scriptT2.KilledBySword ();
 				} else {
-					Element3DColliderCheckT4 scriptT4 = colLayer.GetComponent (typeof(Element3DColliderCheckT4)) as Element3DColliderCheckT4;
+					Element3DColliderCheckT4 scriptT4 = col.GetComponent (typeof(Element3DColliderCheckT4)) as Element3DColliderCheckT4;
 					if (scriptT4 && scriptT4.canBeHittenByFire) {
 						scriptT4.energy = 1;
 						scriptT4.KilledBySword ();
@@ -102,9 +101,9 @@ public class Roccia : MonoBehaviour
 		if (col.CompareTag (GameTags.PLAYER)) {
 			// A player touch pushes the rock to z 2 and throws it up at 15 per second with force
 			// 2.
-			Vector3 pos1 = this.myTrans.position;
-			pos1.z = 2;
-			this.myTrans.position = pos1;
+			Vector3 pos = this.myTrans.position;
+			pos.z = 2;
+			this.myTrans.position = pos;
 			this.si_muove_y = true;
 			this.forceY = 15;
 			this.force = 2;
@@ -139,9 +138,7 @@ public class Roccia : MonoBehaviour
 	
 	public virtual void SpawnDestroy ()
 	{
-		GameObject mx;
-		mx = this.gameObject;
-		Spawner.Destroy (mx);
+		Spawner.Destroy (this.gameObject);
 	}
 	
 	

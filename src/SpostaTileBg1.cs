@@ -15,15 +15,15 @@ public class SpostaTileBg1 : MonoBehaviour
 		scrPos.y = 512;
 		pos = Camera.main.ScreenToWorldPoint (new Vector3 (scrPos.x, Screen.height - scrPos.y, 43));
 		float newX = pos.x;
-		Vector3 transformStar = this.myTransform.position;
+		Vector3 posWithX = this.myTransform.position;
 		float newY;
-		Vector3 transformStar2;
-		transformStar.x = newX;
-		this.myTransform.position = transformStar;
+		Vector3 posWithY;
+		posWithX.x = newX;
+		this.myTransform.position = posWithX;
 		newY = pos.y;
-		transformStar2 = this.myTransform.position;
-		transformStar2.y = newY;
-		this.myTransform.position = transformStar2;
+		posWithY = this.myTransform.position;
+		posWithY.y = newY;
+		this.myTransform.position = posWithY;
 	}
 	
 	public virtual void UpdateMe ()

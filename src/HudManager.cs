@@ -645,10 +645,10 @@ public class HudManager : MonoBehaviour {
 
 	public void StartGame() {
 		levelTxt.text = "LEVEL " + GameStats.currentLevel;
-		string o = GameStats.currentGameMode;
+		string modeName = GameStats.currentGameMode;
 		// Drops the first five characters of the mode name and shows the rest.
-		o = o.Substring(5);
-		gameTypeTxt.text = o;
+		modeName = modeName.Substring(5);
+		gameTypeTxt.text = modeName;
 	}
 	
 	public	void	HideTutorialStep(float delOut) {
@@ -827,16 +827,16 @@ public class HudManager : MonoBehaviour {
 		}
 		
 		if (!GameStats.isLowRes) {
-			Vector3 v3;
+			Vector3 dustPos;
 			string curr_sprite = string.Empty;
 			string myFile = string.Empty;
 			foreach(UISprite dust in ppSprite) {
-				v3 = dust.transform.localPosition;
-				v3.x -= GameStats.currentTileSpeed * 10 * Time.deltaTime;
+				dustPos = dust.transform.localPosition;
+				dustPos.x -= GameStats.currentTileSpeed * 10 * Time.deltaTime;
 				// When a dust sprite scrolls past the left edge, it jumps back to the right and
 				// gets a random "pp_1" to "pp_16" sprite. The int Random.Range excludes 17.
-				if(v3.x < -32 ) {
-					v3.x = 32 + anchorRifTR.gameObject.transform.localPosition.x * 0.4f - GameStats.currentTileSpeed * 10 * Time.deltaTime;
+				if(dustPos.x < -32 ) {
+					dustPos.x = 32 + anchorRifTR.gameObject.transform.localPosition.x * 0.4f - GameStats.currentTileSpeed * 10 * Time.deltaTime;
 					// Re-rolls until the name differs from the one just given out, so two sprites
 					// recycled in the same frame never share an image.
 					while (curr_sprite == myFile) {
@@ -844,7 +844,7 @@ public class HudManager : MonoBehaviour {
 					}
 					dust.spriteName = curr_sprite = myFile;
 				}
-				dust.transform.localPosition = v3;
+				dust.transform.localPosition = dustPos;
 			}
 		}
 		if (Application.platform == RuntimePlatform.Android && Input.GetKeyUp (KeyCode.Escape)) {
@@ -1016,9 +1016,9 @@ public class HudManager : MonoBehaviour {
 		int ci = -1;
 		// Flashes every heart up to the current energy from red back to white.
 		while ((ci += 1) < GameStats.energy) {
-			UISprite tmp = arrCuori[ci];
-			tmp.color = Color.white;
-			HOTween.From(tmp, 0.6f, new TweenParms().Id("cuoriTween").Prop("color", Color.red).Ease(EaseType.EaseInOutQuad));
+			UISprite cuore = arrCuori[ci];
+			cuore.color = Color.white;
+			HOTween.From(cuore, 0.6f, new TweenParms().Id("cuoriTween").Prop("color", Color.red).Ease(EaseType.EaseInOutQuad));
 		}
 	}
 	

@@ -807,7 +807,7 @@ public class HudManager : MonoBehaviour {
 			puntiCorsaTxt.text = km_t;
 		}
 		else {
-			ScoreContainer.km = (float)(0);
+			ScoreContainer.km = 0;
 		}
 		// An ammo value of -1 marks the counter as already cleared. Reaching 0 hides the icon once
 		// and then sets -1, so this branch does not run again every frame.
@@ -1368,7 +1368,7 @@ public class HudManager : MonoBehaviour {
 	private	void OnQuit() {
 		CancelInvoke("hideBanner");
 		shareGObj.SetActive(false);
-		ScoreContainer.km = (float)(0);
+		ScoreContainer.km = 0;
 		if (GameStats.currentGameMode == GameStats.MODE_EXTREME) {
 			GameStats.currentLevel = 1;
 		}

@@ -231,7 +231,7 @@ public class GameStats : MonoBehaviour {
 	public static float SPRINT_NEGATIVE = -26f;
 	public static float SPRINT_REDUCER = 0.958f;
 	
-	public static float attracter = -0.49f;
+	public static float attracter = attracterConst;
 	public static float attracterHit = -0.43f;
 	public static float xSwipeDelimiter = 0;
 	
@@ -518,6 +518,6 @@ public class GameStats : MonoBehaviour {
 	/// <summary>
 	/// Defaults to level_duration_base; it is not reset by ResetForNewGame.
 	/// </summary>
-	public static int level_duration = 90;
+	public static int level_duration = level_duration_base;
 	
 }

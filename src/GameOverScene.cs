@@ -506,10 +506,10 @@ public class GameOverScene : MonoBehaviour,IRevMobListener
 		{
 			// This is the gem remainder after converting to continues, e.g. 47 - 2*20 = 7. The
 			// counter tweens down from the full total to this value.
-			int punti100=ScoreContainer.gems_tot-(nuoviCredits*20);
+			int gemmeRestanti=ScoreContainer.gems_tot-(nuoviCredits*20);
 			startGems=ScoreContainer.gems_tot;
 			float ritardo=0.5f;
-			TweenParms parmsNewCred=new TweenParms().Prop("startGems",punti100).Delay(ritardo).Ease(EaseType.Linear).OnUpdate(OnUpdateCredits).OnComplete(OnEndCredits);
+			TweenParms parmsNewCred=new TweenParms().Prop("startGems",gemmeRestanti).Delay(ritardo).Ease(EaseType.Linear).OnUpdate(OnUpdateCredits).OnComplete(OnEndCredits);
 			HOTween.To(this, 0.5f, parmsNewCred);
 			
 			
@@ -684,8 +684,8 @@ public class GameOverScene : MonoBehaviour,IRevMobListener
 		// Destroying the home button prevents a second exit from being triggered during the outro.
 		Destroy(homeBtn.gameObject);
 		
-		TweenParms showLogo=new TweenParms().Prop("alpha",0);
-		HOTween.To(panelTR, 0.4f,showLogo);
+		TweenParms hidePanel=new TweenParms().Prop("alpha",0);
+		HOTween.To(panelTR, 0.4f,hidePanel);
 		crystalRossoEfx.alpha=0.0f;
 		
 		CancelInvoke("OnShowAllGems");
@@ -724,17 +724,17 @@ public class GameOverScene : MonoBehaviour,IRevMobListener
 	/// Passing true disables both buttons' colliders. The try-again collider can only be turned on
 	/// while its sprite is enabled.
 	/// </summary>
-	private void spegniBtns(bool vero)
+	private void spegniBtns(bool spegni)
 	{
 		if(tryAgainBtn.enabled)
 		{
-			tryAgainBtn.collider.enabled=!vero;
+			tryAgainBtn.collider.enabled=!spegni;
 		}
 		else
 		{
 			tryAgainBtn.collider.enabled=false;
 		}
-		homeBtn.collider.enabled=!vero;
+		homeBtn.collider.enabled=!spegni;
 	}
 	
 	

@@ -115,9 +115,9 @@ public class UniShareSample : MonoBehaviour
 		string description = "Ogre Looser, you can't beat me!";
 			
 			
-		string tmp = "Download FREE COLOSSUS ESCAPE now for iOS and ANDROID and show what YOU can do!";
+		string caption = "Download FREE COLOSSUS ESCAPE now for iOS and ANDROID and show what YOU can do!";
 		
-		Facebook.instance.ShareWithImage(message, title, url, description, tmp, imgUrl);
+		Facebook.instance.ShareWithImage(message, title, url, description, caption, imgUrl);
 	}
 	
 	
@@ -133,9 +133,7 @@ public class UniShareSample : MonoBehaviour
 		else
 		{
 			
-			string tmp2 = "AUTHORIZATION IS NEEDED FOR SHARING.\n PLEASE LOGIN.";
-			
-			shareNotDone(tmp2);
+			shareNotDone("AUTHORIZATION IS NEEDED FOR SHARING.\n PLEASE LOGIN.");
 		}
 
 		
@@ -147,9 +145,7 @@ public class UniShareSample : MonoBehaviour
 		if(res.returnType == ReturnType.Failure)
 		{
 			
-			string tmp = "PLEASE TRY AGAIN.\n";
-			
-			shareNotDone(tmp + res.description);
+			shareNotDone("PLEASE TRY AGAIN.\n" + res.description);
 			
 		}
 		else if(res.returnType == ReturnType.Cancel)
@@ -173,10 +169,7 @@ public class UniShareSample : MonoBehaviour
 				
 			shareBtn.isEnabled = false;
 			
-			string tmp = "THANK YOU!";
-			
-			
-			labelScudo.text = tmp;
+			labelScudo.text = "THANK YOU!";
 			
 			// The thank-you stays for 3 s, then the panel slides off-screen and OnHideScudo runs.
 			HOTween.To(panelPost.transform, 0.3f, new TweenParms().Prop("localPosition", new Vector3(0f, GameStats.halfScreenH_px*6, 0f)).Delay(3.0f).OnComplete(OnHideScudo));
@@ -186,9 +179,7 @@ public class UniShareSample : MonoBehaviour
 			
 			print("_SHARE ERR");
 			
-			string tmp = "PLEASE TRY AGAIN.\n";
-			
-			shareNotDone(tmp + res.description);
+			shareNotDone("PLEASE TRY AGAIN.\n" + res.description);
 			
 		}
 	}

@@ -96,9 +96,7 @@ public class Level_VO {
 	/// through float, integers above 16777216 may round.
 	/// </summary>
 	int giveMeInt(object m){
-		float mu = (float)(double)m;
-		int ml= (int)(mu);
-		return ml;
+		return (int)(float)(double)m;
 		
 	}
 	
@@ -106,9 +104,7 @@ public class Level_VO {
 	/// Same boxed double requirement. Precision is cut to float.
 	/// </summary>
 	float giveMeFloat(object m){
-		float mu = (float)(double)m;
-		float ml= mu;
-		return ml;
+		return (float)(double)m;
 		
 	}
 }

@@ -191,7 +191,7 @@ public class ScontroGiganteScript : MonoBehaviour {
 		// back to zero.
 		childTrans.localPosition = new Vector3(18.33f, -1.12f, 0);
 
-		myTrans.position = myTrans.position = new Vector3(GameStats.centroCamera.x, myTrans.position.y, myTrans.position.z);
+		myTrans.position = new Vector3(GameStats.centroCamera.x, myTrans.position.y, myTrans.position.z);
 
 
 		// Relies on mosseObj found when the attack started; it is null if neither StartAttack nor

@@ -8,6 +8,10 @@ public class GameTags : MonoBehaviour
 {
 	public static string UNTAGGED 	= "Untagged";
 	
+	/// <summary>
+	/// Only this string is used in ResetForNewGame to find the player, so renaming it without
+	/// renaming the scene tag leaves hero null.
+	/// </summary>
 	public static string PLAYER 	= "Player";
 	
 	public static string DEADZONE	= "DeadZone";
@@ -42,10 +46,6 @@ public class GameTags : MonoBehaviour
 	
 	public static string BONUSGEMMA  	= "BonusGemma";
 	
-	/// <summary>
-	/// Only this string is used in ResetForNewGame to find the player, so renaming it without
-	/// renaming the scene tag leaves hero null.
-	/// </summary>
 	public static string TRIGGERPLAYER 	= "TriggerPlayer"; // x scena in scena 8
 	
 	public static string TRIGGERNEARHERO   = "TriggerNearHero";
